@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no behaviour.
+/// </summary>
+public class TuPoAnimation : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
