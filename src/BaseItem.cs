@@ -42,7 +42,7 @@ public class BaseItem : BaseView
     /// The view is set up by the base constructor first, so Update in UpdateItemVO already has
     /// mTrans and toggle.
     /// </summary>
-    public BaseItem(GameObject go, object itemVO)
+    public BaseItem(GameObject go, object itemVO = null)
         : base(go)
     {
         UpdateItemVO(itemVO);
@@ -155,7 +155,7 @@ public class BaseItem : BaseView
     /// <summary>
     /// Unlike the constructor path, this also raises onVOChange for listeners.
     /// </summary>
-    public void ResetItemVO(object itemVO)
+    public void ResetItemVO(object itemVO = null)
     {
         UpdateItemVO(itemVO);
         if (onVOChange != null)

@@ -1,14 +1,7 @@
 using UnityEngine;
-using FennoLix.Common.vo.item;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using FennoLix.Common.enums;
-using FennoLix.SanGuo.prototype.factory;
-using FennoLix.Common.vo.config.Stage;
-using FennoLix.SanGuo.enums;
-using FennoLix.Common.constant;
-using FennoLix.Common.vo.staticdata;
 
 public class BattleLevelView : BaseView
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Model;
 using Spine;
 using UnityEngine;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Scripts.Model;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 

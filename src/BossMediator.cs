@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using Assets.Scripts.Model;
 
 /// <summary>
 /// Opens, closes and switches tabs of the strong-enemy panel in response to notifications.

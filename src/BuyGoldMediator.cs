@@ -20,30 +20,30 @@ using UnityEngine;
         public BuyGoldMediator() : base(MEDIATOR_NAME)
         {
             _uiLayer = UIManager.Layer.Second;
-            mNotify = NotificationDefine.OPEN_BUYGOLD_VIEW;
+            mNotify = NotifyDef.OPEN_BUYGOLD_VIEW;
         }
 
         public override IList<string> ListNotificationInterests()
         {
-            return new List<string> { NotificationDefine.OPEN_BUYGOLD_VIEW, NotificationDefine.CLOSE_BUYGOLD_VIEW, NotificationDefine.UPDATE_BUYGOLD_VIEW };
+            return new List<string> { NotifyDef.OPEN_BUYGOLD_VIEW, NotifyDef.CLOSE_BUYGOLD_VIEW, NotifyDef.UPDATE_BUYGOLD_VIEW };
         }
         public override void HandleNotification(INotification notification)
         {
             switch (notification.Name)
             {
-                case NotificationDefine.OPEN_BUYGOLD_VIEW:
+                case NotifyDef.OPEN_BUYGOLD_VIEW:
                     OpenView();
                     // Hides the loading indicator shown during the first Init once the view is
                     // open.
                     UITool.ShowLoading(false);
                     break;
-                case NotificationDefine.CLOSE_BUYGOLD_VIEW:
+                case NotifyDef.CLOSE_BUYGOLD_VIEW:
                     // Clears the crit banner so it does not reappear the next time the panel
                     // opens.
                     view.critSprite.alpha = 0;
                     CloseView();
                     break;
-                case NotificationDefine.UPDATE_BUYGOLD_VIEW:
+                case NotifyDef.UPDATE_BUYGOLD_VIEW:
                     // Sent after each purchase to refresh the remaining count and price.
                     view.setinfo();
                     break;

@@ -154,7 +154,7 @@ using UnityEngine;
                 Index++;
                 StatisticsManager.Instance.LogUserCoin();
                 UIDataManager.Instance.AddRewardData(param);
-                Facade.Instance.SendNotification(NotificationDefine.UPDATE_BUYGOLD_VIEW);
+                Facade.Instance.SendNotification(NotifyDef.UPDATE_BUYGOLD_VIEW);
             }, null);
         }
     }

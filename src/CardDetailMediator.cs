@@ -19,17 +19,17 @@ using PureMVC.Patterns;
         public CardDetailMediator() : base(MEDIATOR_NAME)
         {
             _uiLayer = UIManager.Layer.Second;
-            mNotify = NotificationDefine.OPEN_CARD_DETAIL;
+            mNotify = NotifyDef.OPEN_CARD_DETAIL;
         }
 
         public override IList<string> ListNotificationInterests()
         {
             return new List<string>
             {
-                NotificationDefine.OPEN_CARD_DETAIL,
-                NotificationDefine.OPEN_DEBRIS_DETAIL,
-                NotificationDefine.ADD_STRENGTH_GUILD,
-                NotificationDefine.ADD_EVOlE_GUILD
+                NotifyDef.OPEN_CARD_DETAIL,
+                NotifyDef.OPEN_DEBRIS_DETAIL,
+                NotifyDef.ADD_STRENGTH_GUILD,
+                NotifyDef.ADD_EVOlE_GUILD
             };
         }
 
@@ -37,7 +37,7 @@ using PureMVC.Patterns;
         {
             switch (notification.Name)
             {
-                case NotificationDefine.OPEN_CARD_DETAIL:
+                case NotifyDef.OPEN_CARD_DETAIL:
                     if (!string.IsNullOrEmpty(notification.Type))
                     {
                         // Remembers where the detail was opened from when the sender supplies it.
@@ -47,7 +47,7 @@ using PureMVC.Patterns;
                     levelData = cardVO.lvData[cardVO.CurrQualityIndex];
                     OpenView();
                     break;
-                case NotificationDefine.OPEN_DEBRIS_DETAIL:
+                case NotifyDef.OPEN_DEBRIS_DETAIL:
                     if (!string.IsNullOrEmpty(notification.Type))
                     {
                         lastNotify = notification.Type;
@@ -62,13 +62,13 @@ using PureMVC.Patterns;
                     // Set after OpenView so the debris panel exists.
                     view.debrisDetail.debrisCount = UIDataManager.Instance.GetFragmentConut(debrisVO);
                     break;
-                case NotificationDefine.ADD_STRENGTH_GUILD:
+                case NotifyDef.ADD_STRENGTH_GUILD:
                     if (view != null)
                     {
                         addNewGuild();
                     }
                     break;
-                case NotificationDefine.ADD_EVOlE_GUILD:
+                case NotifyDef.ADD_EVOlE_GUILD:
                     if (view != null)
                     {
                         addNewGuild();
@@ -159,7 +159,7 @@ using PureMVC.Patterns;
                     {
                         if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.EVOlE_Step4)
                         {
-                            SendNotification(NotificationDefine.OPEN_EVOLVE, cardVO);
+                            SendNotification(NotifyDef.OPEN_EVOLVE, cardVO);
                             NewGuildManager.Instance.removeGuild(view.bagCardDetail.cachedGO, true);
                         }
                     }
@@ -171,7 +171,7 @@ using PureMVC.Patterns;
                             return;
                         }
 
-                        SendNotification(NotificationDefine.OPEN_EVOLVE, cardVO);
+                        SendNotification(NotifyDef.OPEN_EVOLVE, cardVO);
                     }
 
                     view.guide1.SetActive(false);
@@ -292,7 +292,7 @@ using PureMVC.Patterns;
                             view.debrisDetail.resetSuipianLab();
                         }
                     }
-                    SendNotification(NotificationDefine.UPDATE_DEBRIS_BAG);
+                    SendNotification(NotifyDef.UPDATE_DEBRIS_BAG);
                     // Clamped to zero so the display never shows a negative count.
                     view.debrisDetail.debrisCount = UIDataManager.Instance.GetFragmentConut(debrisVO) < 0 ? 0 : UIDataManager.Instance.GetFragmentConut(debrisVO); ;
                     
@@ -317,7 +317,7 @@ using PureMVC.Patterns;
                 cardVO.SkillKill.Level++;
                 // Coins are deducted locally right away; the server only gets the change in Close.
                 UIDataManager.Instance.role.RoleInfo.Coin -= lg;
-                SendNotification(NotificationDefine.UPDATE_ROLE_INFO);
+                SendNotification(NotifyDef.UPDATE_ROLE_INFO);
                 if (view.bagCardDetail.modelAnim.AnimationName != "Win")
                 {
                     view.bagCardDetail.modelAnim.state.SetAnimation(0, "Win", false);
@@ -365,7 +365,7 @@ using PureMVC.Patterns;
                     UITool.ShowFloatMsg("卡牌等级大于角色等级，无法强化");
                     return;
                 }
-                SendNotification(NotificationDefine.OPEN_UPGRADE, cardVO);
+                SendNotification(NotifyDef.OPEN_UPGRADE, cardVO);
             }
             else
             {

@@ -27,7 +27,7 @@ public class CardGridItem : BaseItem
     public GameObject plus, hp;
     public UISprite hpSp;
 
-    public CardGridItem(GameObject go, object itemVO)
+    public CardGridItem(GameObject go, object itemVO = null)
         : base(go, itemVO)
     {
         // The cell's toggle is not enabled; Update sets its selection value directly from

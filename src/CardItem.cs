@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DataModel;
 using LitJson;
 using UnityEngine;
-using AssetBundleLib;
 
 
 /// <summary>
@@ -307,7 +305,7 @@ public class CardItem : MonoBehaviour
         HeroConfig hero = MyHerosMs.hero;
 
         // Attack interval is floored at 0.5 so a zero or tiny ATKS can't blow up the attack term.
-        float atkS = Mathf.Max(hero.ATKS, 0.5f);
+        float atkS = Mathf.Max((float)hero.ATKS, 0.5f);
         int nowHp = hero.lvData[hero.CurrQualityIndex].Hp_Max + hero.Level * hero.lvData[hero.CurrQualityIndex].Hp_MaxDelta;// 当前血量
         int nowAtk = hero.lvData[hero.CurrQualityIndex].ATK + hero.Level * hero.lvData[hero.CurrQualityIndex].ATKDelta;
         int skillLvl = hero.SkillKill.Level + 1;// 技能等级

@@ -21,7 +21,7 @@ public class CardItemView : BaseItem
     public UISprite SpecialImage;
     private UILabel SpecialDes;
 
-    public CardItemView(GameObject go, object itemVO) : base(go, itemVO) { }
+    public CardItemView(GameObject go, object itemVO = null) : base(go, itemVO) { }
 
     // 初始化节点对象引用
     protected override void InitStatic()

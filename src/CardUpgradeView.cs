@@ -605,7 +605,7 @@ public class CardUpgradeView : BaseView {
         // compare against them after the reward is applied.
         StatisticsManager.Instance.remain_Coin = UIDataManager.Instance.role.RoleInfo.Coin;
         StatisticsManager.Instance.CoinType = 53;
-        Cmds1.UpgradeCard(new UniteDemo.UseCards1() { Type = upgradeMode, MajorCard = mainID, MaterialCards = materialID }, (RewardConfig data) => {
+        Cmds1.UpgradeCard(new UseCards1() { Type = upgradeMode, MajorCard = mainID, MaterialCards = materialID }, (RewardConfig data) => {
             // A successful upgrade during tutorial step 5 moves the guide to step 6, both locally
             // and on the server.
             if (UIDataManager.Instance.localGuideStep == 5) {

@@ -533,7 +533,7 @@ public class DataManager : MonoBehaviour
 	{
 		if (RoleData.IsBeiDongSkill == 0)
 			return;
-		SkillManager.MySkillHit (null);
+		SkillManager.MySkillHit ();
 		if (this.tag == "Enemy") {
 			if (RoleData.UiSeat == null) {
 				Debug.LogError ("位置是空的");

@@ -5,8 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using tnt;
-using tntsdk;
 
 public class DataReader
 {

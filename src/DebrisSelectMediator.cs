@@ -146,5 +146,6 @@ public class DebrisSelectMediator : BaseMediator
     public enum Type
     {
         SkillUpgrade,
+        Compose,
     }
 }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using JALSAREN;
 
 /// <summary>
 /// Runs the opening cutscene. Go plays Spine clips 0 and 1 and then the dialogue. Go2 plays clips 2

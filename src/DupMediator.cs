@@ -17,12 +17,12 @@ public class DupMediator : BaseMediator
         : base(MEDIATOR_NAME)
     {
         _uiLayer = UIManager.Layer.Second;
-        mNotify = UINotifyConst.OPEN_DUP;
+        mNotify = NotifyDef.OPEN_DUP;
     }
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string>() { UINotifyConst.OPEN_DUP, UINotifyConst.CLOSE_DUP };
+        return new List<string>() { NotifyDef.OPEN_DUP, NotifyDef.CLOSE_DUP };
     }
 
 
@@ -31,7 +31,7 @@ public class DupMediator : BaseMediator
         lastNotify = notification.Type;
         switch (notification.Name)
         {
-            case UINotifyConst.OPEN_DUP:
+            case NotifyDef.OPEN_DUP:
                 {
                     // A missing body becomes -1, which skips both unlock checks below.
                     int value = (notification.Body != null) ? ((int)notification.Body) : -1;
@@ -62,7 +62,7 @@ public class DupMediator : BaseMediator
                     }
                 }
                 break;
-            case UINotifyConst.CLOSE_DUP:
+            case NotifyDef.CLOSE_DUP:
                 CloseView();
                 break;
 
@@ -132,7 +132,7 @@ public class DupMediator : BaseMediator
         // the panel.
         if (view.currTab == DupView.Tab.TimeLimitDupChoice)
         {
-            SendNotification(UINotifyConst.OPEN_DUP, DupView.Tab.TimeLimitDup);
+            SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
         }
     }
 

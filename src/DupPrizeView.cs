@@ -277,7 +277,7 @@ public class DupPrizeView : BaseView
         curCofing = DataSource.PaTaZhenConfigs[DataSource.PaTaZhenConfigs.Count-1];
         type = PrizeType.NORMAL;
 
-        Facade.Instance.SendNotification(UINotifyConst.OPEN_DUP, DupView.Tab.DupPrize);
+        Facade.Instance.SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.DupPrize);
     }
 
 
@@ -307,7 +307,7 @@ public class DupPrizeView : BaseView
         saoDanRewardConfig = config;
         type = PrizeType.SAODAN;
 
-        Facade.Instance.SendNotification(UINotifyConst.OPEN_DUP, DupView.Tab.DupPrize);
+        Facade.Instance.SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.DupPrize);
     } 
     #endregion
 }

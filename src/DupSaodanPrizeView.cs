@@ -194,7 +194,7 @@ public class DupSaodanPrizeView : BaseView
     {
         saoDanRewardConfig = config;
 
-        Facade.Instance.SendNotification(UINotifyConst.OPEN_DUP, DupView.Tab.SaodanPrize); 
+        Facade.Instance.SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.SaodanPrize); 
     } 
     #endregion
 

@@ -19,7 +19,7 @@ public class EmbattleMediator : BaseMediator
     public EmbattleMediator()
         : base(MEDIATOR_NAME)
     {
-        mNotify = Notifications.OPEN_EMBATTLE;
+        mNotify = NotifyDef.OPEN_EMBATTLE;
         _uiLayer = UIManager.Layer.Second;
     }
 
@@ -27,8 +27,8 @@ public class EmbattleMediator : BaseMediator
     {
         return new List<string>()
         {
-            Notifications.OPEN_EMBATTLE,
-            Notifications.CLOSE_EMBATTLE, Notifications.ADD_BATTILE_GUILD, Notifications.ADD_GUILD_SKILl,Notifications.ADD_FIGHT_GUILD
+            NotifyDef.OPEN_EMBATTLE,
+            NotifyDef.CLOSE_EMBATTLE, NotifyDef.ADD_BATTILE_GUILD, NotifyDef.ADD_GUILD_SKILl,NotifyDef.ADD_FIGHT_GUILD
         };
     }
 
@@ -36,28 +36,28 @@ public class EmbattleMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case Notifications.OPEN_EMBATTLE:
+            case NotifyDef.OPEN_EMBATTLE:
                 // An empty Type keeps the earlier lastNotify.
                 if (!string.IsNullOrEmpty(notification.Type))
                     lastNotify = notification.Type;
                 OpenView();
                 break;
-            case Notifications.CLOSE_EMBATTLE:
+            case NotifyDef.CLOSE_EMBATTLE:
                 CloseView();
                 break;
-            case Notifications.ADD_BATTILE_GUILD:
+            case NotifyDef.ADD_BATTILE_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case Notifications.ADD_GUILD_SKILl:
+            case NotifyDef.ADD_GUILD_SKILl:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case Notifications.ADD_FIGHT_GUILD:
+            case NotifyDef.ADD_FIGHT_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
@@ -95,27 +95,27 @@ public class EmbattleMediator : BaseMediator
         switch (SceneControl.Instance.battleType)
         {
             case SceneControl.BattleType.Level:
-                SendNotification(Notifications.OPEN_BATTLE);
+                SendNotification(NotifyDef.OPEN_BATTLE);
                 break;
             case SceneControl.BattleType.PaTaDup:
-                SendNotification(Notifications.OPEN_DUP, DupView.Tab.PataDup);
+                SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.PataDup);
                 break;
             case SceneControl.BattleType.TimeLimitDup:
-                SendNotification(Notifications.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                 break;
             case SceneControl.BattleType.Challenge:
-                SendNotification(Notifications.OPEN_CHALLENGE);
+                SendNotification(NotifyDef.OPEN_CHALLENGE);
                 break;
             case SceneControl.BattleType.Boss:
-                SendNotification(Notifications.Open_Boss);
+                SendNotification(NotifyDef.Open_Boss);
                 break;
             case SceneControl.BattleType.Experience:
-                SendNotification(Notifications.OPEN_EXPERICENCE_VIEW);
+                SendNotification(NotifyDef.OPEN_EXPERICENCE_VIEW);
                 break;
             case SceneControl.BattleType.FIELD:
                 // This case sends through the Facade singleton directly instead of through the
                 // mediator's own SendNotification.
-                PureMVC.Patterns.Facade.Instance.SendNotification(Notifications.OPEN_NATIONAL_VIEW);
+                PureMVC.Patterns.Facade.Instance.SendNotification(NotifyDef.OPEN_NATIONAL_VIEW);
                 break;
           
         }

@@ -45,9 +45,12 @@ public class EvolveManager : MonoBehaviour {
 
 	public void Setup(HeroConfig oldData , HeroConfig newData)
 	{
+		Reset();
 		RightCard.GetComponent<CardMsLoad>().Setup(oldData , true);
 		LefttCard.GetComponent<CardMsLoad>().Setup(oldData , true);
 		NewCardMan.GetComponent<CardMsLoad>().Setup(newData , true);
+		JinHua.SetActive(true);
+		StartMix();
 	}
 
 	public void Reset()

@@ -1,5 +1,3 @@
-using D_Evolution.MongoDB.UnityDriver;
-using Facebook.MiniJSON;
 using HTTP;
 using ProtoBuf;
 using System;

@@ -1,4 +1,3 @@
-using D_Evolution.MongoDB.UnityDriver;
 using HTTP;
 using ProtoBuf;
 using System;

@@ -104,7 +104,7 @@ public class ExperienceDetailView : BaseView {
         // The total shown is always 15, whatever number of stages the map has.
         numLab.text =stage+"/"+ maxStage;
         gonghuiLab.text = config.MoreInfos[3];
-        HeroConfig hero_config = config.MoreInfos[2].DeserializeFromBase64String<HeroSimpleConfig>().GetHeroFromSimple();
+        HeroConfig hero_config = ConvertHelper1.DeserializeFromBase64String<HeroSimpleConfig>(config.MoreInfos[2]).GetHeroFromSimple();
         string iconName = "C" + hero_config.CardId;
         Log.Cly("iconName:" + iconName,"");
         if (tex != null) {

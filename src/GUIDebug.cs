@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using PureMVC.Patterns;
 
 /// <summary>
 /// On-screen debug console: FPS and memory readout, a scrolling log, and GM and maintenance

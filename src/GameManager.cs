@@ -559,8 +559,8 @@ public class GameManager : MonoBehaviour
         EXPERIENCE, //试炼副本
         BOSS, //boss模式
         SHOWGAME, //展示逻辑
-        FIELD
-        //擂台赛
+        FIELD, //擂台赛
+        MAZE
     }
 
     /// <summary>

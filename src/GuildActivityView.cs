@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Activity list inside the guild page. One entry fetches fatigue data, the other opens the prize

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Prize wheel paid for with guild contribution. It has twelve slots 30 degrees apart and shows a

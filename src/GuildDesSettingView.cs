@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 /// <summary>
 /// 公会描述
 /// </summary>

@@ -1,6 +1,4 @@
 using System;
-using com.game;
-using com.game.Utils;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

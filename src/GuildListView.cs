@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using com.game;
-using com.game.manager;
-using com.net.http;
 using PureMVC.Patterns;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -1,7 +1,4 @@
 using System;
-using com.game;
-using com.game.Utils;
-using com.net.http;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using com.game;
-using com.game.vo;
 using UnityEngine;
 using PureMVC.Patterns;
 

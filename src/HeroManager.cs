@@ -1341,7 +1341,7 @@ public class HeroManager : MonoBehaviour
 
     private bool Ani_TrySkillHit()
     {
-        if (RoleData.SkillTargets.Count == 0 || !DataSource.AnimationTimeNor)
+        if (SkillTargets.Count == 0 || !DataSource.AnimationTimeNor)
             return false;
         else
             return true;

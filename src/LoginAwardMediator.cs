@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using com.ixrinia.gamecenter.protobuf.imp;
 
 public class LoginAwardMediator : BaseMediator
 {

@@ -370,13 +370,13 @@ break;
                 this.LoginAwardMamager.ShowtipsUiLabel3.alpha = 0;
                 Cmds1.GainDailyLoginRewards((RewardConfig role) =>
                 {
-                    UIDataManager.Instance.AddRewardData(role, showNotice: false);
+                    UIDataManager.Instance.AddRewardData(role, showFloatMsg: false);
                     // Both the tile's config and the cached list entry with the same day are
                     // marked claimed, so a rebuilt list keeps the state; Find returns null if no
                     // entry has that day.
                     this.dailyLoginRewardsConfig.IsGetReward = 2;
                     UIDataManager.Instance.dailyLoginRewardsConfigList.Find((DailyLoginRewardsConfig a) => a.day == this.dailyLoginRewardsConfig.day).IsGetReward = 2;
-                    Facade.Instance.SendNotification(NotiConst.UPDATE_ROLE_INFO);
+                    Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
                     NGUITools.SetActive(this.LoginAwardMamager.btnQd, false);
                     this.LoginAwardMamager.ShowtipsUiLabel3.text = "已经获得奖励";
                     this.LoginAwardMamager.ShowtipsUiLabel3.alpha = 1;

@@ -1,5 +1,4 @@
 using System;
-using com.ixrinia.gamecenter.protobuf.imp;
 using UnityEngine;
 
 public class LoginAwardView : BasePanel {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using pomelo.area;
 using UnityEngine;
 
 /// <summary>
@@ -219,11 +218,11 @@ public class LoginMediator : BaseMediator
                 break;
             case "GameEnter":
                 DataSource.hasSelectServer = true;
-                if (GameStart.Instance.quasaliaLogin)
+                if (GameStart.Instance.kkkLogin)
                 {
-                    if (!DataSource.hasQUASALIALoginBack)
+                    if (!DataSource.hasKKKLoginBack)
                     {
-                        GameStart.Instance.ShowQUASALIALogin();
+                        GameStart.Instance.ShowKKKLogin();
                     }
                     else
                     {
@@ -362,9 +361,9 @@ public class LoginMediator : BaseMediator
             bool state = bool.Parse(backTxtArr[0]);
             if (state)
             {
-                if (GameStart.Instance.quasaliaLogin)
+                if (GameStart.Instance.kkkLogin)
                 {
-                    GameStart.Instance.ShowQUASALIALogin();
+                    GameStart.Instance.ShowKKKLogin();
                 }
                 else
                 {
@@ -468,7 +467,7 @@ public class LoginMediator : BaseMediator
             DataSource.newguide = false;
         }
 
-        if (GameStart.Instance.quasaliaLogin)
+        if (GameStart.Instance.kkkLogin)
         {
             string serveName = currServer != null ? currServer.name : string.Empty;
 

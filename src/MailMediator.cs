@@ -16,7 +16,7 @@ public class MailMediator : BaseMediator
 
     public MailMediator() : base(MEDIATOR_NAME)
     {
-        mNotify = NotiConst.OPEN_MAIL;
+        mNotify = NotifyDef.OPEN_MAIL;
         _uiLayer = UIManager.Layer.First;
     }
 
@@ -24,7 +24,7 @@ public class MailMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { NotiConst.OPEN_MAIL };
+        return new List<string> { NotifyDef.OPEN_MAIL };
     }
 
     public override void HandleNotification(INotification notification)
@@ -33,7 +33,7 @@ public class MailMediator : BaseMediator
 
         switch (notifyName)
         {
-            case NotiConst.OPEN_MAIL:
+            case NotifyDef.OPEN_MAIL:
                 OpenView();
                 return;
         }
@@ -62,7 +62,7 @@ public class MailMediator : BaseMediator
         NoticeConfig vo = source.itemVO as NoticeConfig;
 
         // vo is null if the item data is not a NoticeConfig; it is sent as it stands.
-        SendNotification(NotiConst.OPEN_MAIL_DETAIL, vo);
+        SendNotification(NotifyDef.OPEN_MAIL_DETAIL, vo);
     }
 
     #endregion UI Event

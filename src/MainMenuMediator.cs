@@ -20,7 +20,7 @@ public class MainMenuMediator : BaseMediator
     public MainMenuMediator()
         : base(MEDIATOR_NAME)
     {
-        mNotify = NotiConst.OPEN_MAIN_MENU;
+        mNotify = NotifyDef.OPEN_MAIN_MENU;
         _uiLayer = UIManager.Layer.MainUI;
         // Registered as main UI in the constructor, which the static Instance runs once.
         UIManager.Instance.RegisterMainUI(this);
@@ -38,7 +38,7 @@ public class MainMenuMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { NotiConst.OPEN_MAIN_MENU, NotiConst.CLOSE_MAIN_MENU, NotiConst.ADD_STRENGTH_GUILD, NotiConst.ADD_EVOlE_GUILD, NotiConst.ADD_MAINREWARD_GUILD, NotiConst.UPDATE_BAG };
+        return new List<string> { NotifyDef.OPEN_MAIN_MENU, NotifyDef.CLOSE_MAIN_MENU, NotifyDef.ADD_STRENGTH_GUILD, NotifyDef.ADD_EVOlE_GUILD, NotifyDef.ADD_MAINREWARD_GUILD, NotifyDef.UPDATE_BAG };
     }
 
     public override void HandleNotification(INotification notification)
@@ -46,33 +46,33 @@ public class MainMenuMediator : BaseMediator
         string notifyName = notification.Name;
         switch (notifyName)
         {
-            case NotiConst.OPEN_MAIN_MENU:
+            case NotifyDef.OPEN_MAIN_MENU:
                 OpenView();
                 break;
-            case NotiConst.CLOSE_MAIN_MENU:
+            case NotifyDef.CLOSE_MAIN_MENU:
                 CloseView();
                 break;
             // The three guide notifications share addNewGuild, which picks the arrow from the
             // current GuideAction; they are ignored until the view exists.
-            case NotiConst.ADD_STRENGTH_GUILD:
+            case NotifyDef.ADD_STRENGTH_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case NotiConst.ADD_EVOlE_GUILD:
+            case NotifyDef.ADD_EVOlE_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case NotiConst.ADD_MAINREWARD_GUILD:
+            case NotifyDef.ADD_MAINREWARD_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case NotiConst.UPDATE_BAG:
+            case NotifyDef.UPDATE_BAG:
                 if (view != null)
                 {
                     view.ChangeTips();
@@ -112,7 +112,7 @@ public class MainMenuMediator : BaseMediator
             {
                 UIDataManager.Instance.role.RoleInfo = roleInfo;
                 UIDataManager.Instance.HeadCard = vo;
-                SendNotification(NotiConst.UPDATE_BAG);
+                SendNotification(NotifyDef.UPDATE_BAG);
                 UITool.ShowFloatMsg(vo.Name + "已设置为援助武将");
             }, null);
         }
@@ -127,7 +127,7 @@ public class MainMenuMediator : BaseMediator
         {
             return;
         }
-        SendNotification(NotiConst.OPEN_BAG_MENU , source);
+        SendNotification(NotifyDef.OPEN_HERO_MENU , source);
     }
 
     private void OnBtnClicked(String btnName)
@@ -142,14 +142,14 @@ public class MainMenuMediator : BaseMediator
                     // step 2, and it removes the guide arrow on this menu.
                     if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.Strength_Step2 || NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.EVOlE_Step2)
                     {
-                        Facade.Instance.SendNotification(NotiConst.OPEN_CHARACTAR);
+                        Facade.Instance.SendNotification(NotifyDef.OPEN_CHARACTAR);
                         NewGuildManager.Instance.removeGuild(view.cachedGO, true);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 }
                 else
                 {
-                    Facade.Instance.SendNotification(NotiConst.OPEN_CHARACTAR);
+                    Facade.Instance.SendNotification(NotifyDef.OPEN_CHARACTAR);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
@@ -160,7 +160,7 @@ public class MainMenuMediator : BaseMediator
                     // In the tutorial the task button works only at MAIN_Awards2.
                     if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.MAIN_Awards2)
                     {
-                        SendNotification(NotiConst.OPEN_TASK);
+                        SendNotification(NotifyDef.OPEN_TASK);
                         NewGuildManager.Instance.removeGuild(view.cachedGO, true);
                         MainSceneManager.Instance.CloseAllTips();
                     }
@@ -174,7 +174,7 @@ public class MainMenuMediator : BaseMediator
                     {
                         view.guide2.SetActive(false);
                     }
-                   SendNotification(NotiConst.OPEN_TASK);
+                   SendNotification(NotifyDef.OPEN_TASK);
                    MainSceneManager.Instance.CloseAllTips();
                 }
 
@@ -188,7 +188,7 @@ public class MainMenuMediator : BaseMediator
                 }
                 else
                 {
-                   SendNotification(NotiConst.OPEN_NEWACTIVITY);
+                   SendNotification(NotifyDef.OPEN_NEWACTIVITY);
                     MainSceneManager.Instance.CloseAllTips();
                 }
 
@@ -211,7 +211,7 @@ public class MainMenuMediator : BaseMediator
                             if (limitCount == 1)
                             {
                             }
-                            Facade.Instance.SendNotification(NotiConst.OPEN_FRIEND);
+                            Facade.Instance.SendNotification(NotifyDef.OPEN_FRIEND);
                             MainSceneManager.Instance.CloseAllTips();
                         }
                         else
@@ -221,7 +221,7 @@ public class MainMenuMediator : BaseMediator
                     }
                     else
                     {
-                        Facade.Instance.SendNotification(NotiConst.OPEN_FRIEND);
+                        Facade.Instance.SendNotification(NotifyDef.OPEN_FRIEND);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 } 
@@ -234,7 +234,7 @@ public class MainMenuMediator : BaseMediator
                 }
                 else
                 {
-                    SendNotification(NotiConst.OPEN_NOTELING_VIEW);
+                    SendNotification(NotifyDef.OPEN_NOTELING_VIEW);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
@@ -251,15 +251,15 @@ public class MainMenuMediator : BaseMediator
         {
             // The strengthen and evolve steps both point at the hero button position (-460,150),
             // and MAIN_Awards2 points at the task button (-329,150).
-            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-460, 150, 0), 2, 1.5f, forward: 0, dirStr: string.Empty);
+            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-460, 150, 0), 2, 1.5f, ingoreDistance: 0, layername: string.Empty);
         }
         else if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.EVOlE_Step2)
         {
-            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-460, 150, 0), 2, 1.5f, forward: 0, dirStr: string.Empty);
+            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-460, 150, 0), 2, 1.5f, ingoreDistance: 0, layername: string.Empty);
         }
         else if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.MAIN_Awards2)
         { 
-            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-329, 150, 0), 2, 1.5f, forward: 0, dirStr: string.Empty);
+            NewGuildManager.Instance.addGuild(view.cachedGO, new Vector3(-329, 150, 0), 2, 1.5f, ingoreDistance: 0, layername: string.Empty);
         }
     } 
 }

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using DataTable;
-using Msg.ClientMessage;
 
 /// <summary>
 /// Panel for the five hub menu items; it raises the clicked item's name through onClickBtn and

@@ -1,8 +1,7 @@
-using DataTable;
 using System.Collections.Generic;
-using Msg.ClientMessage;
 using System;
 using UnityEngine;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Drives the hub map: news dots on map buttons, hints for unlocked features, camera moves, and
@@ -413,7 +412,7 @@ public class MainSceneManager : MonoBehaviour
                     NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.EVOlE_Step7)
                     {
 
-                        AppFacade.Instance.SendNotification("OPEN_BATTLE");
+                        Facade.Instance.SendNotification("OPEN_BATTLE");
                         SceneControl.Instance.battleType = SceneControl.BattleType.Level;
                         DataSource.Map_isShowCenter = true;
                         RemoveNewsTips(index);
@@ -424,7 +423,7 @@ public class MainSceneManager : MonoBehaviour
                 }
                 else
                 {
-                    AppFacade.Instance.SendNotification("OPEN_BATTLE");
+                    Facade.Instance.SendNotification("OPEN_BATTLE");
                     SceneControl.Instance.battleType = SceneControl.BattleType.Level;
                     DataSource.Map_isShowCenter = true;
                     RemoveNewsTips(index);
@@ -439,7 +438,7 @@ public class MainSceneManager : MonoBehaviour
                 {
                     if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.ZHAOMU_Step1)
                     {
-                        AppFacade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
+                        Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
                         NewGuildManager.Instance.removeGuild(Btns[1]);
                         RemoveNewsTips(index);
                         CloseAllTips();
@@ -449,7 +448,7 @@ public class MainSceneManager : MonoBehaviour
                 else
                 {
 
-                    AppFacade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
+                    Facade.Instance.SendNotification("OPEN_STORE", StoreView.Tab.GetCard);
                     RemoveNewsTips(index);
                     CloseAllTips();
                 }
@@ -463,7 +462,7 @@ public class MainSceneManager : MonoBehaviour
                 }
                 else
                 {
-                    AppFacade.Instance.SendNotification("OPEN_MAIL");
+                    Facade.Instance.SendNotification("OPEN_MAIL");
                     RemoveNewsTips(index);
                     CloseAllTips();
                 }
@@ -483,7 +482,7 @@ public class MainSceneManager : MonoBehaviour
                             Cmds1.SetLimitOpen(LimitIdEum.Jjc, delegate (bool param)
                             {
                                 CloseAllTips();
-                                AppFacade.Instance.SendNotification("OPEN_CHALLENGE");
+                                Facade.Instance.SendNotification("OPEN_CHALLENGE");
                                 RemoveNewsTips(index);
                             });
                             newGuideList[0].SetActive(false);
@@ -491,7 +490,7 @@ public class MainSceneManager : MonoBehaviour
                         }
                         else
                         {
-                            AppFacade.Instance.SendNotification("OPEN_CHALLENGE");
+                            Facade.Instance.SendNotification("OPEN_CHALLENGE");
 
                             RemoveNewsTips(index);
                         }
@@ -516,7 +515,7 @@ public class MainSceneManager : MonoBehaviour
                 if (!DataSource.newguide)
                 {
                     UnityEngine.Debug.Log("打开新商店界面");
-                    AppFacade.Instance.SendNotification("OPEN_NEWSHOP");
+                    Facade.Instance.SendNotification("OPEN_NEWSHOP");
                     RemoveNewsTips(index);
                 }
                 break;
@@ -538,7 +537,7 @@ public class MainSceneManager : MonoBehaviour
                             {
                                 CloseAllTips();
                             }
-                            AppFacade.Instance.SendNotification("OPEN_VALENT");
+                            Facade.Instance.SendNotification("OPEN_VALENT");
                             RemoveNewsTips(index);
                         }
                         else
@@ -565,7 +564,7 @@ public class MainSceneManager : MonoBehaviour
                         {
                             CloseAllTips();
                         }
-                        AppFacade.Instance.SendNotification("OPEN_DUP", DupView.Tab.PataDup);
+                        Facade.Instance.SendNotification("OPEN_DUP", DupView.Tab.PataDup);
                         RemoveNewsTips(index);
                     }
                     else
@@ -597,12 +596,12 @@ public class MainSceneManager : MonoBehaviour
                             if (limitConfig == 1)
                             {
                                 CloseAllTips();
-                                AppFacade.Instance.SendNotification("OPEN_GUID");
+                                Facade.Instance.SendNotification("OPEN_GUID");
                                 RemoveNewsTips(index);
                             }
                             // When the value is 1, OPEN_GUID is also sent above, so the
                             // notification goes out twice on a first open.
-                            AppFacade.Instance.SendNotification("OPEN_GUID");
+                            Facade.Instance.SendNotification("OPEN_GUID");
                             RemoveNewsTips(index);
                         }
                         else
@@ -646,7 +645,7 @@ public class MainSceneManager : MonoBehaviour
                         {
                             CloseAllTips();
                         }
-                        AppFacade.Instance.SendNotification("OPEN_DUP", DupView.Tab.TimeLimitDup);
+                        Facade.Instance.SendNotification("OPEN_DUP", DupView.Tab.TimeLimitDup);
                         RemoveNewsTips(index);
                     }
                     else
@@ -672,7 +671,7 @@ public class MainSceneManager : MonoBehaviour
                             CloseAllTips();
                         }
                         // Passes the same tab argument as the limited-time dungeon.
-                        AppFacade.Instance.SendNotification("OPEN_EXPERICENCE_VIEW", DupView.Tab.TimeLimitDup);
+                        Facade.Instance.SendNotification("OPEN_EXPERICENCE_VIEW", DupView.Tab.TimeLimitDup);
                         RemoveNewsTips(index);
                     }
                     else
@@ -688,7 +687,7 @@ public class MainSceneManager : MonoBehaviour
                 break;
 
             case 12:
-                AppFacade.Instance.SendNotification("OPEN_NOTELING_VIEW");
+                Facade.Instance.SendNotification("OPEN_NOTELING_VIEW");
                 break;
 
         }

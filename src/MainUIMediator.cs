@@ -1,9 +1,6 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Manager;
-using Com.Game.Data;
 using PureMVC.Patterns;
 
 /// <summary>
@@ -38,7 +35,7 @@ public class MainUIMediator : BaseMediator
     {
         // OPEN_MAIN_UI is both the notification that opens this panel and one of its listed
         // interests.
-        mNotify = ViewNotification.OPEN_MAIN_UI;
+        mNotify = NotifyDef.OPEN_MAIN_UI;
         _uiLayer = UIManager.Layer.MainUI;
         UIManager.Instance.RegisterMainUI(this);
     }
@@ -83,8 +80,8 @@ public class MainUIMediator : BaseMediator
     {
         return new List<string>()
         {
-            ViewNotification.OPEN_MAIN_UI,
-            ViewNotification.UPDATE_ROLE_INFO,
+            NotifyDef.OPEN_MAIN_UI,
+            NotifyDef.UPDATE_ROLE_INFO,
         };
     }
 
@@ -92,10 +89,10 @@ public class MainUIMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case ViewNotification.OPEN_MAIN_UI:
+            case NotifyDef.OPEN_MAIN_UI:
                 OpenView();
                 break;
-            case ViewNotification.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 UpdateData();
                 break;
             default:
@@ -117,7 +114,7 @@ public class MainUIMediator : BaseMediator
         // cover the early tutorial.
         if (UIDataManager.Instance.localGuideStep >= 7)
         {
-            SendNotification(ViewNotification.OPEN_NOTICE);
+            SendNotification(NotifyDef.OPEN_NOTICE);
         }
     }
     /// <summary>
@@ -171,17 +168,17 @@ public class MainUIMediator : BaseMediator
         {
             case "SignIn":
 
-                SendNotification(ViewNotification.OPEN_LOGINAWARD);
+                SendNotification(NotifyDef.OPEN_LOGINAWARD);
                 MainSceneManager.Instance.CloseAllTips();
                 break;
             case "Coin":
-                SendNotification(ViewNotification.OPEN_BUYGOLD_VIEW);
+                SendNotification(NotifyDef.OPEN_BUYGOLD_VIEW);
 
                 MainSceneManager.Instance.CloseAllTips();
                 break;
             // The gem display opens the VIP view, the same as Recharge.
             case "Gold":
-                Facade.Instance.SendNotification(ViewNotification.OPEN_VIP_VIEW);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_VIP_VIEW);
 
                 MainSceneManager.Instance.CloseAllTips();
                 return;
@@ -220,7 +217,7 @@ public class MainUIMediator : BaseMediator
                 break;
             case "Recharge":
 
-                SendNotification(ViewNotification.OPEN_VIP_VIEW);
+                SendNotification(NotifyDef.OPEN_VIP_VIEW);
 
                 MainSceneManager.Instance.CloseAllTips();
                 break;
@@ -232,11 +229,11 @@ public class MainUIMediator : BaseMediator
                     if (UIDataManager.Instance.role.LimitDic[LimitIdEum.StrongeEnemy] == 1)
                     {
                         MainSceneManager.Instance.CloseAllTips();
-                        SendNotification(ViewNotification.Open_Boss);
+                        SendNotification(NotifyDef.Open_Boss);
                     }
                     else
                     {
-                        SendNotification(ViewNotification.Open_Boss);
+                        SendNotification(NotifyDef.Open_Boss);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 }
@@ -258,7 +255,7 @@ public class MainUIMediator : BaseMediator
     {
         if (is_Click)
         {
-            Facade.Instance.SendNotification(ViewNotification.OPEN_VIP_VIEW, VipView.VipType.TWO);
+            Facade.Instance.SendNotification(NotifyDef.OPEN_VIP_VIEW, VipView.VipType.TWO);
         }
     }
 

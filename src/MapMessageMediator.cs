@@ -1,10 +1,6 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 
-using Com.Game.Manager;
-using Com.Game.Module;
-using Com.Game.Const;
-using Com.Game.Data;
 using LitJson;
 using System.Collections;
 using UnityEngine;
@@ -29,7 +25,7 @@ public class MapMessageMediator : BaseMediator
     {
         // Opens on the Second UI layer, above the main UI.
         _uiLayer = UIManager.Layer.Second;
-        mNotify = ViewNotification.OPEN_MAP_MESSAGE;
+        mNotify = NotifyDef.OPEN_MAP_MESSAGE;
        
     }
 
@@ -37,10 +33,10 @@ public class MapMessageMediator : BaseMediator
     {
         return new List<string>()
         {
-            ViewNotification.OPEN_MAP_MESSAGE,
-            ViewNotification.ADD_BATTILE_GUILD,
-            ViewNotification.ADD_FIGHT_GUILD,
-            ViewNotification.UPDATA_STAGERECORD_INFO,
+            NotifyDef.OPEN_MAP_MESSAGE,
+            NotifyDef.ADD_BATTILE_GUILD,
+            NotifyDef.ADD_FIGHT_GUILD,
+            NotifyDef.UPDATA_STAGERECORD_INFO,
         };
     }
 
@@ -48,7 +44,7 @@ public class MapMessageMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case ViewNotification.OPEN_MAP_MESSAGE:
+            case NotifyDef.OPEN_MAP_MESSAGE:
                 // 打开 本界面之前的界面，通过发送的Type进行面板回溯。
                 if (!string.IsNullOrEmpty(notification.Type))
                 {
@@ -60,19 +56,19 @@ public class MapMessageMediator : BaseMediator
 
                 OpenView();
                 break;
-            case ViewNotification.ADD_BATTILE_GUILD:
+            case NotifyDef.ADD_BATTILE_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case ViewNotification.ADD_FIGHT_GUILD:
+            case NotifyDef.ADD_FIGHT_GUILD:
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case ViewNotification.UPDATA_STAGERECORD_INFO:
+            case NotifyDef.UPDATA_STAGERECORD_INFO:
                 if (view != null)
                 {
                     view.UpdataStageRecod();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Stage detail panel. It fills enemies, drops, stars and costs for the current battle type, and

@@ -79,7 +79,7 @@ public class MsgBox : BasePanel
     /// <summary>
     /// Two-button form: cancel is shown and confirm moves to x = -120 beside it.
     /// </summary>
-    public void Show(BoolDelegate callBack,string title,string content,string yes,string no, bool _closeNeedCallBack = true)
+    public void Show(BoolDelegate callBack,string title,string content,string yes = "确定",string no = "取消", bool _closeNeedCallBack = true)
     {
         AudioTool.PlaySound("MsgBox.mp3");
 

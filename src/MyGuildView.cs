@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using PureMVC.Patterns;
 /// <summary>
 /// 我的工会
 /// </summary>

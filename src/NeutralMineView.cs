@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using Gamer.GameData;
-using Gamer.URL;
 /// <summary>
 /// Detail panel for one neutral territory: shows its output cap, hourly yield, holder and the
 /// holder's first-wave defenders, and offers seize or give-up.
@@ -62,8 +60,8 @@ public class NeutralMineView : BaseView
 
 	protected override void AddEvent()
 	{
-		Gamer.EventDispatch.MouseClickEvent.Get(this.NCloseBtn).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
-		Gamer.EventDispatch.MouseClickEvent.Get(this.LueDuoBtn).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.NCloseBtn).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.LueDuoBtn).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
 	}
 
 	private void OnBtnClicked(GameObject source)
@@ -81,7 +79,7 @@ public class NeutralMineView : BaseView
                     // The reply replaces the whole cached config, then the panel is redrawn from
                     // it, so the button label flips back to seizing.
                     Cmds1.HandleCountyGiveUp(this.Index, delegate (CountyFiefConfig data) {
-                        base.Log.Cly("放弃中立封地放回..", string.Empty);
+                        Log.Cly("放弃中立封地放回..", string.Empty);
                         UITool.ShowLoading(false, true);
                         FengFieldData.Instance.countyFiefConfig = data;
                         Facade.Instance.SendNotification("UPDATE_COUNTRYFIELDCONFIG");
@@ -120,7 +118,7 @@ public class NeutralMineView : BaseView
                             FengFieldData.Instance.enemycountyFiefInfo = data;
                             Facade.Instance.SendNotification("OPEN_EMBATTLE");
                         }
-                        base.Log.Cly("对手玩家封地放回..", string.Empty);
+                        Log.Cly("对手玩家封地放回..", string.Empty);
                         UITool.ShowLoading(false, true);
                     }, null);
                 }

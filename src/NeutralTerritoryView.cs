@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using Gamer.GameData;
-using Gamer.URL;
 /// <summary>
 /// Overview of the six neutral territories: names, pooled hourly yields, harvest markers and the
 /// player's own defending cards.
@@ -51,7 +49,7 @@ public class NeutralTerritoryView : BaseView
 		for (int i = 0; i < 6; i++)
 		{
 			this.items.Add(base.mTrans.Find("Sections/item" + i).gameObject);
-			Gamer.EventDispatch.MouseClickEvent.Get(base.mTrans.Find("Sections/item" + i).gameObject).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.ItemClick);
+			MouseClickEvent.Get(base.mTrans.Find("Sections/item" + i).gameObject).onClick = new MouseClickEvent.MouseClick(this.ItemClick);
 		}
 
 		this.setCardsBtn = base.mTrans.Find("Defend/Button_SetCards").GetComponent<UIButton>();
@@ -66,7 +64,7 @@ public class NeutralTerritoryView : BaseView
 
 	protected override void AddEvent()
 	{
-		Gamer.EventDispatch.MouseClickEvent.Get(this.item6).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.item6).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
 		EventDelegate.Add(this.setCardsBtn.onClick, new EventDelegate.Callback(this.ClickSetCardsBtn));
 	}
 
@@ -91,7 +89,7 @@ public class NeutralTerritoryView : BaseView
 			UITool.ShowLoading(true, true);
 			Cmds1.HandleCounryFiefHarvest(num, delegate (HarvestConfig data)
 			{
-				base.Log.Cly("中立封地获取放回..", string.Empty);
+				Log.Cly("中立封地获取放回..", string.Empty);
 				UITool.ShowLoading(false, true);
                 // Only HarvestTime is copied back from the reply; the rest of the cached entry is
                 // left as it was.
@@ -191,11 +189,11 @@ public class NeutralTerritoryView : BaseView
 		base.Show(isShow);
 		if (isShow)
 		{
-			base.Log.Cly("中立封地请求..", string.Empty);
+			Log.Cly("中立封地请求..", string.Empty);
 			UITool.ShowLoading(true, true);
 			Cmds1.HandleCounryFiefList(delegate (CountyFiefConfig data)
 			{
-				base.Log.Cly("中立封地放回..", string.Empty);
+				Log.Cly("中立封地放回..", string.Empty);
 				UITool.ShowLoading(false, true);
 				FengFieldData.Instance.countyFiefConfig = data;
 				this.setMyInformation(data);

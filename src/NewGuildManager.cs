@@ -74,6 +74,19 @@ public class NewGuildConfig
         SamsungReward2 = 10802,
     }
 
+    // Dicrtion codes of NewGuildManager.addGuild: 1 lays the arrow out above the target, 2 keeps
+    // the prefab's own layout.
+    public enum ClampMode
+    {
+        up = 1,
+        down = 2,
+    }
+
+    public static class GuideType
+    {
+        public const int TipsTexture = 2;
+    }
+
 }
 
 /// <summary>

@@ -55,8 +55,7 @@ public class NewSelectCharacter : MonoBehaviour
                     switch (trueIndex)
                     {
                         case 0:
-                            int index = int.Parse(hitInfo.collider.name.Substring(4));
-                            PureMVC.Patterns.Facade.Instance.SendNotification("SHOWSELECT", index);
+                            Cmds1.GetFirstGetNewCardList(list => PureMVC.Patterns.Facade.Instance.SendNotification("SHOWSELECT", list));
                             Close();
                             break;
                         case 1:
@@ -173,6 +172,12 @@ public class NewSelectCharacter : MonoBehaviour
     public void Close()
     {
         MainGo.SetActive(false);
+    }
+
+    public void Show()
+    {
+        canMove = true;
+        MainGo.SetActive(true);
     }
 
 

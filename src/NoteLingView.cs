@@ -299,8 +299,8 @@ public class NoteLingView : BasePanel
 			// is null past the last configured rank.
 			ZhuLingStoneUpgradeConfig curr = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel, ParametersType.GrowthLife);
             ZhuLingStoneUpgradeConfig next = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel + 1, ParametersType.GrowthLife);
-			ZhuLingStoneUpgradeConfig currATK = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel, ParametersType.GrowthAttack);
-            ZhuLingStoneUpgradeConfig nextATK = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel + 1, ParametersType.GrowthAttack);
+			ZhuLingStoneUpgradeConfig currAtkCfg = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel, ParametersType.GrowthAttack);
+            ZhuLingStoneUpgradeConfig nextAtkCfg = UIDataManager.Instance.GetZhuLingUpgradeConfig(source.ZhuLingLevel + 1, ParametersType.GrowthAttack);
             // Builds a base-config copy carrying the card's level, skills and quality, raised one
             // rank, to preview post-infusion stats.
             HeroConfig before = UIDataManager.Instance.GetHeroBaseConfigByName(source.Name);
@@ -320,7 +320,7 @@ public class NoteLingView : BasePanel
             {
                 before.ZhuLingLevel = source.ZhuLingLevel;
             }
-			currHp.text = "生命：[FF6347]" + source.GetHpData() + "[-][82e855]→" + Mathf.Floor(before.GetHpData()) + "[-]";
+			currHp.text = "生命：[FF6347]" + source.GetHpData() + "[-][82e855]→" + Mathf.Floor((float)before.GetHpData()) + "[-]";
             currATK.text = "攻击：[FF6347]" + source.GetAtkData() + "[-][82e855]→" + Mathf.Floor(before.GetAtkData()) + "[-]";
 
             // Growth deltas come from the card's current quality tier. CurrQualityIndex must be
@@ -331,17 +331,17 @@ public class NoteLingView : BasePanel
                 // Rank 0 has no multiplier, so the raw delta is current. For example, delta 10
                 // with next multiplier 1.2 shows 10→12.
                 nextHp.text = "生命成长：[FF6347]" + temp.Hp_MaxDelta + "[-][82e855]→" + (next.Parameters * temp.Hp_MaxDelta).ToString() + "[-]";
-                nextATK.text = "攻击成长：[FF6347]" + temp.ATKDelta + "[-][82e855]→" + (nextATK.Parameters * temp.ATKDelta).ToString() + "[-]";
+                nextATK.text = "攻击成长：[FF6347]" + temp.ATKDelta + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-]";
             }
             else if (source.ZhuLingLevel < UIDataManager.Instance.zhuLingUpgradeConfigNameDic.Max(o =>o.Level))
             {
                 nextHp.text = "生命成长：[FF6347]" + (curr.Parameters * temp.Hp_MaxDelta).ToString() + "[-][82e855]→" + (next.Parameters * temp.Hp_MaxDelta).ToString() + "[-]";
-                nextATK.text = "攻击成长：[FF6347]" + (currATK.Parameters * temp.ATKDelta).ToString() + "[-][82e855]→" + (nextATK.Parameters * temp.ATKDelta).ToString() + "[-]";
+                nextATK.text = "攻击成长：[FF6347]" + (currAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-]";
             }
             else if (source.ZhuLingLevel >= UIDataManager.Instance.zhuLingUpgradeConfigNameDic.Max(o => o.Level))
             {
                 nextHp.text = "生命成长：[FF6347]" + (curr.Parameters* temp.Hp_MaxDelta).ToString() + "[-][82e855]→" + (curr.Parameters * temp.Hp_MaxDelta).ToString() + "[-]";
-                nextATK.text = "攻击成长：[FF6347]" + (currATK.Parameters * temp.ATKDelta).ToString() + "[-][82e855]→" + (currATK.Parameters * temp.ATKDelta).ToString() + "[-]";
+                nextATK.text = "攻击成长：[FF6347]" + (currAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-][82e855]→" + (currAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-]";
             }
             
             combatLab.text = "战斗力：[FF6347]" + source.HeroFightNum() + "[-] [82e855]→ " + (int)Mathf.Floor((float)before.HeroFightNum()) + "[-]";

@@ -20,7 +20,7 @@ public class NoticeMediator : BaseMediator
     public static readonly NoticeMediator Instance = new NoticeMediator();
     public NoticeMediator() : base(MEDIATOR_NAME)
     {
-        mNotify = Notify.OPEN_NOTICE;
+        mNotify = NotifyDef.OPEN_NOTICE;
         _uiLayer = UIManager.Layer.Second;
     }
 
@@ -28,8 +28,8 @@ public class NoticeMediator : BaseMediator
     {
         return new List<string>
         {
-            Notify.OPEN_NOTICE,
-            Notify.OPEN_MAIL_DETAIL,
+            NotifyDef.OPEN_NOTICE,
+            NotifyDef.OPEN_MAIL_DETAIL,
         };
     }
 
@@ -37,7 +37,7 @@ public class NoticeMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case Notify.OPEN_NOTICE:
+            case NotifyDef.OPEN_NOTICE:
                 // An empty or missing queue never opens the panel.
                 if (Global.NoticeConfigList == null || Global.NoticeConfigList.Count == 0)
                 {
@@ -47,7 +47,7 @@ public class NoticeMediator : BaseMediator
                 type = 0;
                 OpenView();
                 break;
-            case Notify.OPEN_MAIL_DETAIL:
+            case NotifyDef.OPEN_MAIL_DETAIL:
                 // The body must be a NoticeConfig; any other type leaves currNotice null and later
                 // clicks on the reward button fail.
                 currNotice = notification.Body as NoticeConfig;
@@ -102,7 +102,7 @@ public class NoticeMediator : BaseMediator
                     else
                     {
                         UITool.ShowLoading(true);
-                        Cmds1.ReadedNotice(currNotice._id, delegate(proto.RewardConfig data)
+                        Cmds1.ReadedNotice(currNotice._id, delegate(RewardConfig data)
                         {
                             UIDataManager.Instance.AddRewardData(data);
                             UITool.ShowLoading(false);
@@ -133,13 +133,13 @@ public class NoticeMediator : BaseMediator
             case "MsgBoxBtn1":
                 view.mailDetailView.MsgBoxLabel.text = string.Empty;
                 view.mailDetailView.MyMsgBox.SetActive(false);
-                Facade.Instance.SendNotification(Notify.OPEN_CHARACTAR, CharactarView.Tab.Bag);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_CHARACTAR, CharactarView.Tab.Bag);
                 break;
             case "MsgBoxBtn2":
                 ShopConfig buyShop = UIDataManager.Instance.shopConfigDic[BuyShopItemType.BuyMaxBag.ToString()];
                 BuyData data1 = new BuyData() { BuyShopItemType = buyShop._id };
                 // Loading is hidden in the callback although this branch never shows it.
-                Cmds1.BuyShopItem(data1, delegate(proto.RewardConfig param)
+                Cmds1.BuyShopItem(data1, delegate(RewardConfig param)
                 {
                     UIDataManager.Instance.AddRewardData(param);
                     UITool.ShowLoading(false);

@@ -1,7 +1,5 @@
-using JALMETRAFramework;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using proto;
 
 /// <summary>
 /// Header panel with nickname, level, VIP and the helper card; registered as main UI when the
@@ -17,7 +15,7 @@ public class PlayerInfoMediator : BaseMediator
     public static readonly PlayerInfoMediator Instance = new PlayerInfoMediator();
     public PlayerInfoMediator() : base(MEDIATOR_NAME)
     {
-        mNotify = Notify.OPEN_PLAYERINFO_VIEW;
+        mNotify = NotifyDef.OPEN_PLAYERINFO_VIEW;
         _uiLayer = UIManager.Layer.MainUI;
         UIManager.Instance.RegisterMainUI(this);
     }
@@ -26,9 +24,9 @@ public class PlayerInfoMediator : BaseMediator
     {
         return new List<string>()
         {
-            Notify.OPEN_PLAYERINFO_VIEW,
-            Notify.CLOSE_PLAYERINFO_VIEW,
-            Notify.UPDATE_ROLE_INFO,
+            NotifyDef.OPEN_PLAYERINFO_VIEW,
+            NotifyDef.CLOSE_PLAYERINFO_VIEW,
+            NotifyDef.UPDATE_ROLE_INFO,
         };
     }
 
@@ -36,13 +34,13 @@ public class PlayerInfoMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case Notify.OPEN_PLAYERINFO_VIEW:
+            case NotifyDef.OPEN_PLAYERINFO_VIEW:
                 OpenView();
                 break;
-            case Notify.CLOSE_PLAYERINFO_VIEW:
+            case NotifyDef.CLOSE_PLAYERINFO_VIEW:
                 CloseView();
                 break;
-            case Notify.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 UpdateData();
                 break;
         }
@@ -94,7 +92,7 @@ public class PlayerInfoMediator : BaseMediator
                 // Local role and head card change only after the server confirms.
                 UIDataManager.Instance.role.RoleInfo = roleInfo;
                 UIDataManager.Instance.HeadCard = tvo;
-                SendNotification(proto.Notify.UPDATE_BAG);
+                SendNotification(NotifyDef.UPDATE_BAG);
 
                 UITool.ShowFloatMsg(tvo.Name + "已设置为援助武将");
             });
@@ -107,6 +105,6 @@ public class PlayerInfoMediator : BaseMediator
         {
             return;
         }
-        SendNotification(proto.Notify.OPEN_BAG_MENU, source);
+        SendNotification(NotifyDef.OPEN_HERO_MENU, source);
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using Gamer.GameData;
-using Gamer.URL;
 /// <summary>
 /// Plunder screen: pays to draw an opponent, shows their defenders and how much coin can be taken,
 /// and opens battle or revenge.
@@ -79,9 +77,9 @@ public class PlunderView : BaseView
 
 	protected override void AddEvent()
 	{
-		Gamer.EventDispatch.MouseClickEvent.Get(this.pCloseBtn).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
-		Gamer.EventDispatch.MouseClickEvent.Get(this.Button_Replacing).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
-		Gamer.EventDispatch.MouseClickEvent.Get(this.Button_Revenge).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.pCloseBtn).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.Button_Replacing).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.Button_Revenge).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
     }
 
 	private void OnBtnClicked(GameObject source)

@@ -1,9 +1,7 @@
-using JALMETRAFramework;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
 using System;
-using proto;
 
 /// <summary>
 /// One pop-up panel with several tabs: card menu, card draw, hero and fragment sorting, guild skill
@@ -36,9 +34,9 @@ public class PopBoxMediator : BaseMediator
     {
         return new List<string>
         {
-            Notify.OPEN_BAG_MENU,
-            Notify.OPEN_GUILD_SKILL_UPGRADE,
-            Notify.OPEN_SELLCARD
+            NotifyDef.OPEN_HERO_MENU,
+            NotifyDef.OPEN_GUILD_SKILL_UPGRADE,
+            NotifyDef.OPEN_SELLCARD
         };
     }
 
@@ -50,13 +48,13 @@ public class PopBoxMediator : BaseMediator
         vo = notification.Body;
         switch (notification.Name)
         {
-            case Notify.OPEN_BAG_MENU:
+            case NotifyDef.OPEN_HERO_MENU:
                 currTab = PopBoxView.Tab.HeroMenu;
                 break;
-            case Notify.OPEN_GUILD_SKILL_UPGRADE:
+            case NotifyDef.OPEN_GUILD_SKILL_UPGRADE:
                 currTab = PopBoxView.Tab.GuildSkillUpgrade;
                 break;
-            case Notify.OPEN_SELLCARD:
+            case NotifyDef.OPEN_SELLCARD:
                 currTab = PopBoxView.Tab.SellCard;
                 break;
         }
@@ -114,8 +112,8 @@ public class PopBoxMediator : BaseMediator
                         // the sale.
                         UIDataManager.Instance.Bag.Remove(selllist[i]);
                     }
-                    Facade.Instance.SendNotification(Notify.UPDATE_ROLE_INFO);//更新主界面角色属性
-                    Facade.Instance.SendNotification(Notify.UPDATE_BAG);
+                    Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);//更新主界面角色属性
+                    Facade.Instance.SendNotification(NotifyDef.UPDATE_BAG);
                     Close();
                     UITool.ShowLoading(false);
                     StatisticsManager.Instance.LogUserCoin();
@@ -157,10 +155,10 @@ public class PopBoxMediator : BaseMediator
             case "Item1":
                 break;
             case "Item2":
-                Facade.Instance.SendNotification(Notify.OPEN_SYSTEM);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_SYSTEM);
                 break;
             case "Item3":
-                SendNotification(proto.Notify.OPEN_ATLAS_VIEW);
+                SendNotification(NotifyDef.OPEN_ATLAS_VIEW);
                 break;
         }
     }

@@ -1,4 +1,3 @@
-using JALMETRAFramework;
 
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SimpleJson;
 using UnityEngine;
 using System.Collections;
 using System.Web;

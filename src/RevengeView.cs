@@ -26,7 +26,7 @@ public class RevengeView : BaseView
 
 	protected override void AddEvent()
 	{
-		Gamer.EventDispatch.MouseClickEvent.Get(this.RCloseBtn).onClick = new Gamer.EventDispatch.MouseClickEvent.MouseClick(this.OnBtnClicked);
+		MouseClickEvent.Get(this.RCloseBtn).onClick = new MouseClickEvent.MouseClick(this.OnBtnClicked);
 	}
 
 	private void OnBtnClicked(GameObject source)
@@ -44,7 +44,7 @@ public class RevengeView : BaseView
 		{
 			Cmds1.HandleFiefRevengeList(delegate (List<FiefLogConfig> data)
 			{
-				base.Log.Cly("复仇列表反回..", string.Empty);
+				Log.Cly("复仇列表反回..", string.Empty);
 				UITool.ShowLoading(false, true);
 				// A null reply empties the list instead of leaving old rows in place.
 				if (data == null)

@@ -2339,17 +2339,17 @@ public class SkillFuJiangData : MonoBehaviour
                     // value2 is a count of targets, while TargetNum is the last index. So a value2
                     // of 3 stores 2, meaning three targets: indexes 0 to 2.
                     heroManager.RoleData.TargetNum = value2 - 1;
-                    heroManager.DataManager.MyHitType = owner.RoleData.MyHitype;
+                    heroManager.DataManager.MyHitType = owner.DataManager.MyHitType;
                     heroManager.DataManager.SetAttackMode_Fighterhit2(value1);
                     break;
                 case 1:
                     heroManager.RoleData.TargetNum = value2 - 1;
-                    heroManager.DataManager.MyHitType = owner.RoleData.MyHitype;
+                    heroManager.DataManager.MyHitType = owner.DataManager.MyHitType;
                     heroManager.DataManager.SetAttackMode_ArcherHit2(value1);
                     break;
                 case 2:
                     heroManager.RoleData.TargetNum = value2 - 1;
-                    heroManager.DataManager.MyHitType = owner.RoleData.MyHitype;
+                    heroManager.DataManager.MyHitType = owner.DataManager.MyHitType;
                     heroManager.DataManager.SetAttackMode_WizardHit1(value1);
                     break;
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System;
-using Msg;
 
 public class SkillLianXie : MonoBehaviour
 {

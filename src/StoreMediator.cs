@@ -91,12 +91,12 @@ public class StoreMediator : BaseMediator
     private void addNewGuild() {
         if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.ZHAOMU_Step2) {
             view.cardView.CardBuyShow.SetActive(false);
-            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(262, -189, 0), 2.0f, 1.5f);
+            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(262, -189, 0), 2, 1.5f);
         } else if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.ZHAOMU_Step4) {
             view.cardView.CardBuyShow.SetActive(false);
-            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(588, -192, 0), 2.0f, 1.5f);
+            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(588, -192, 0), 2, 1.5f);
         } else if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.ZHAOMU_Step5) {
-            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(102, -87, 0), 2.0f, 1.5f);
+            NewGuildManager.Instance.addGuild(view.cardView.cachedGO, new Vector3(102, -87, 0), 2, 1.5f);
         }
     }
 }

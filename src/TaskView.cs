@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Common;
 
 /// <summary>
 /// Panel with four task tabs; each tab has its own ClipView list and a reminder badge sprite, kept

@@ -1,5 +1,4 @@
 using PureMVC.Interfaces;
-using Common;
 using PureMVC.Patterns;
 using PureMVC.Core;
 

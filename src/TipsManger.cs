@@ -48,7 +48,7 @@ public class TipsManger
     /// On the first registration, press and release handlers are attached. Registering again only
     /// replaces the data and offset and refreshes the tip in place.
     /// </summary>
-    public void RegisterTips(GameObject go, object vo, Vector3 postion, Layer layer = Layer.NORMAL)
+    public void RegisterTips(GameObject go, object vo, Vector3 postion = default(Vector3), Layer layer = Layer.NORMAL)
     {
         if (!tipsPool.ContainsKey(go) && !tipsPositionPool.ContainsKey(go))
         {

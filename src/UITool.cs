@@ -43,8 +43,8 @@ public class UITool
 	/// </summary>
 	private static Chouka _chouka = null;
 	private static LianChou _lianchou = null;
-	private static JinHuaManager _jinHua = null;
-	private static SelectCharacter _selectCharacter = null;
+	private static EvolveManager _jinHua = null;
+	private static NewSelectCharacter _selectCharacter = null;
 	private static ShengJI _shengJi = null;
 	
 	public static Chouka chouka {
@@ -67,20 +67,20 @@ public class UITool
 		}
 	}
 	
-	public static JinHuaManager jinHua {
+	public static EvolveManager jinHua {
 		get{ 
 			if(_jinHua == null){
-				_jinHua = FindUIEffect("JinHua").GetComponent<JinHuaManager>();
+				_jinHua = FindUIEffect("JinHua").GetComponent<EvolveManager>();
 			}
 			
 			return _jinHua;		
 		}
 	}
 	
-	public static SelectCharacter selectCharacter {
+	public static NewSelectCharacter selectCharacter {
 		get{ 
 			if(_selectCharacter == null){
-				_selectCharacter = FindUIEffect("SelectCharcter").transform.Find("GameObject").GetComponent<SelectCharacter>();
+				_selectCharacter = FindUIEffect("SelectCharcter").transform.Find("GameObject").GetComponent<NewSelectCharacter>();
 			}
 			
 			return _selectCharacter;		
@@ -293,7 +293,7 @@ public class UITool
 	/// 显示loading
 	/// </summary>
 	/// <param name="isShow">If set to <c>true</c> is show.</param>
-	public static void ShowLoading(bool isShow, bool showMask = true)
+	public static void ShowLoading(bool isShow = true, bool showMask = true)
 	{
 		// Objects are toggled only when the state differs. The mask is reconciled only on show; a
 		// hide leaves it as it was.

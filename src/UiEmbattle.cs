@@ -1825,6 +1825,65 @@ public partial class UiEmbattle : MonoBehaviour
     }
     #endregion
     #region 点击事件
+    /// <summary>
+    /// Commit: starts the fight of the current mode; the Mode_ starters clear HasCommit again. A
+    /// defence team (arena, or the fief from my territory) only closes the screen, which keeps it
+    /// (StoreLastTeam); no command sends the arena one to the server.
+    /// </summary>
+    void OnClick_Commit(GameObject ob)
+    {
+        if (HasCommit || !IsLoadHeros)
+            return;
+        HasCommit = true;
+        MakeNewDate();
+        if (DataSource.CurrentPlyaerTeam.Count == 0)
+        {
+            HasCommit = false;
+            Hint_NoneHeros();
+            return;
+        }
+        if (IsDefence)
+        {
+            OnDefenceZhenSaved(null);
+            return;
+        }
+        switch (GameManager.GAMEMODE)
+        {
+            case GameManager.GameMODE.NORMAL:
+                Mode_Normal();
+                break;
+            case GameManager.GameMODE.PVP:
+                Mode_Pvp();
+                break;
+            case GameManager.GameMODE.INFINITI:
+                Mode_Infiniti();
+                break;
+            case GameManager.GameMODE.LIMIT:
+                Mode_Limit();
+                break;
+            case GameManager.GameMODE.BOSS:
+                Mode_Boss();
+                break;
+            case GameManager.GameMODE.EXPERIENCE:
+                Mode_Experience();
+                break;
+            case GameManager.GameMODE.SHOWGAME:
+                Mode_ShowGame();
+                break;
+            case GameManager.GameMODE.FIELD:
+                if (FengFieldData.Instance.isChangeZhen == 1)
+                {
+                    HasCommit = false;
+                    gameObject.SetActive(false);
+                }
+                else
+                {
+                    Mode_Field();
+                }
+                break;
+        }
+    }
+
     void OnClick_ShowHeroDes(GameObject ob)
     {
         if (DataSource.newguide)
@@ -2629,6 +2688,12 @@ public partial class UiEmbattle : MonoBehaviour
         return ob;
     }
 
+    // No server command saves the field formation, so the saved team is taken as the fief defence
+    // here, as the server's answer would give it.
+    private void SentToServer()
+    {
+        OnFiefWaveConfigReceived(new FiefWaveConfig { Heros = UIDataManager.Instance.GetBattleConfig(4).Where(x => x.hero != null && x.seat > 0).ToDictionary(x => x.seat, x => x.hero._id) });
+    }
     private static void OnFiefWaveConfigReceived(FiefWaveConfig callback)
     {
         FengFieldData.Instance.setFiefWaveConfig(callback);

@@ -4,7 +4,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 using UnityEngine;
-using TELTERIO.Data.Net;
 
 /// <summary>
 /// Mediator for the talent panel; opened by the OPEN_VALENT notification and refreshed by role-info

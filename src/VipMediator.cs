@@ -42,7 +42,7 @@ public class VipMediator : BaseMediator
                 OpenView();
                 // The notification body, when present, must be a boxed int matching a VipType;
                 // with no body the recharge tab is shown.
-                this.currTab = (notification.Body != null) ? ((VipView.VipType)(int)notification.Body) : VipView.VipType.RECHARGE;
+                this.currTab = (notification.Body != null) ? ((VipView.VipType)(int)notification.Body) : VipView.VipType.ONE;
                 if (view != null)
                 {
                     int tempVip = UIDataManager.Instance.role.RoleInfo.VIP;

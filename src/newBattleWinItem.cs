@@ -1,5 +1,5 @@
 using System;
-using DataSource;
+using static DataSource;
 using UnityEngine;
 
 // Token: 0x02000EA3 RID: 3747

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Model;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;

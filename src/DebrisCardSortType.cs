@@ -1,0 +1,9 @@
+public enum DebrisCardSortType
+{
+    Count,
+    Country,
+    Quality,
+    Career,
+    Fight,
+    CollectTime
+}

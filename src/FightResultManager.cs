@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The fight scene's result holder, wired to GameManager in the Inspector.
+/// </summary>
+public class FightResultManager : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+public static class PriceUnit
+{
+    public const UnitType FriendPoint = UnitType.FriendPoint;
+}

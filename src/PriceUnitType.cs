@@ -1,0 +1,4 @@
+public static class PriceUnitType
+{
+    public const UnitType Point = UnitType.FriendPoint;
+}

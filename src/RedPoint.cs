@@ -1,0 +1,7 @@
+/// <summary>
+/// MainSceneManager.HasNews keys: 11 + the main-menu item index.
+/// </summary>
+public enum RedPoint
+{
+    ClanFriend = 14
+}

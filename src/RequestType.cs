@@ -1,0 +1,5 @@
+public enum RequestType
+{
+    GET,
+    POST,
+}

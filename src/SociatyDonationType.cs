@@ -1,0 +1,5 @@
+public enum SociatyDonationType
+{
+    Coin,
+    Diamond
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The currency of a price.
+/// </summary>
+public enum UnitType
+{
+    Diamond,
+    FriendPoint
+}

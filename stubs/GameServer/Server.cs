@@ -1,0 +1,280 @@
+// Stand-in for the game's server (not here): answers the game's requests on 127.0.0.1 from data/*.json.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using ProtoBuf;
+using ProtoBuf.Meta;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Plain data server: each ExchangeMethod is answered with data/&lt;Method&gt;.json read as the
+    /// reply type that Cmds1 expects (Replies), and with an empty body when there is no such file.
+    /// It keeps no game rules; only the replies that show back what the player sent are taken from
+    /// the request. Port is the one that ResControl/Res/Xml/ServerList.xml names.
+    /// </summary>
+    public static partial class Server
+    {
+        public const int Port = 18080;
+
+        private static HttpListener listener;
+        private static string dataFolder;
+        private static string dataVersion;
+        private static readonly HashSet<string> activatedAccounts = new HashSet<string>();
+        private static readonly RuntimeTypeModel model = StoredValueModel();
+        private static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings { ContractResolver = new StoredValueResolver() };
+
+        public static void Start()
+        {
+            if (listener != null)
+            {
+                return;
+            }
+            dataFolder = FindDataFolder();
+            dataVersion = ReadDataVersion();
+            lock (activatedAccounts)
+            {
+                activatedAccounts.Clear();
+            }
+            listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener.Start();
+            listener.BeginGetContext(OnContext, listener);
+        }
+
+        public static void Stop()
+        {
+            if (listener == null)
+            {
+                return;
+            }
+            listener.Close();
+            listener = null;
+        }
+
+        /// <summary>
+        /// For tests only: the account's next login reports it as activated. Nothing else marks
+        /// an account activated, and UseLoginActivationCode refuses every code.
+        /// </summary>
+        public static void ActivateAccount(string account)
+        {
+            lock (activatedAccounts)
+            {
+                activatedAccounts.Add(account);
+            }
+        }
+
+        private static void OnContext(IAsyncResult result)
+        {
+            HttpListener owner = (HttpListener)result.AsyncState;
+            HttpListenerContext context;
+            try
+            {
+                context = owner.EndGetContext(result);
+                owner.BeginGetContext(OnContext, owner);
+            }
+            catch (Exception)
+            {
+                // The listener was stopped.
+                return;
+            }
+            try
+            {
+                Answer(context);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("GameServer: " + context.Request.Url + ": " + e);
+                context.Response.StatusCode = 500;
+                context.Response.Close();
+            }
+        }
+
+        private static void Answer(HttpListenerContext context)
+        {
+            string path = context.Request.Url.AbsolutePath;
+            byte[] answer;
+            if (context.Request.HttpMethod == "POST" && (path.EndsWith("/api/user2/DataExchange/") || path.EndsWith("/api/fielcountry/DataExchange/")))
+            {
+                MemoryStream body = new MemoryStream();
+                context.Request.InputStream.CopyTo(body);
+                answer = Exchange(body.ToArray());
+                context.Response.ContentType = "application/x-protobuf";
+            }
+            else if (context.Request.HttpMethod == "GET" && path == "/api/user/Version")
+            {
+                answer = Encoding.UTF8.GetBytes(dataVersion);
+            }
+            else if (context.Request.HttpMethod == "GET" && path.StartsWith("/ResControl/"))
+            {
+                // Blank art: the resources are not here.
+                answer = new byte[0];
+            }
+            else
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            context.Response.ContentLength64 = answer.Length;
+            context.Response.OutputStream.Write(answer, 0, answer.Length);
+            context.Response.Close();
+        }
+
+        private static byte[] Exchange(byte[] request)
+        {
+            ExchangeData data = (ExchangeData)model.Deserialize(new MemoryStream(request), null, typeof(ExchangeData));
+            ExchangeMethod method = data.header.method;
+            switch (method)
+            {
+                case ExchangeMethod.UseLoginActivationCode:
+                    return Envelope(ExchangeMethod.Error, ToBytes("激活码无效"));
+                case ExchangeMethod.Charge:
+                    return Envelope(ExchangeMethod.Error, ToBytes("未收到付款，充值未完成"));
+                case ExchangeMethod.SetTutorialStep:
+                    // The new step, as sent.
+                    return Envelope(method, data.body);
+                case ExchangeMethod.MakeNick:
+                    // The chosen nick: the first of [nick, sex].
+                    return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.LoginByDevice:
+                    // The user of the data file under the account sent: [account, platform].
+                    string account = Strings(data.body)[0];
+                    User user = (User)Read(method);
+                    user.name = account;
+                    lock (activatedAccounts)
+                    {
+                        user.IsActivation = activatedAccounts.Contains(account);
+                    }
+                    return Envelope(method, ToBytes(user));
+            }
+            return Envelope(method, ToBytes(Read(method)));
+        }
+
+        private static byte[] Envelope(ExchangeMethod method, byte[] body)
+        {
+            ExchangeData reply = new ExchangeData
+            {
+                header = new DataHeader { method = method, severTicks = DateTime.UtcNow.Ticks },
+                body = body
+            };
+            return ToBytes(reply);
+        }
+
+        /// <summary>
+        /// The reply in data/&lt;Method&gt;.json as the type that Cmds1 expects, or null.
+        /// </summary>
+        private static object Read(ExchangeMethod method)
+        {
+            string file = Path.Combine(dataFolder, method + ".json");
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            return JsonConvert.DeserializeObject(File.ReadAllText(file), Replies[method], jsonSettings);
+        }
+
+        private static List<string> Strings(byte[] body)
+        {
+            return (List<string>)model.Deserialize(new MemoryStream(body), null, typeof(List<string>));
+        }
+
+        private static byte[] ToBytes(object value)
+        {
+            MemoryStream stream = new MemoryStream();
+            if (value != null)
+            {
+                model.Serialize(stream, value);
+            }
+            return stream.ToArray();
+        }
+
+        /// <summary>
+        /// stubs/GameServer/data under the folder that holds Game.sln, found upwards from the current
+        /// directory or from the program's folder; else the copy beside the program.
+        /// </summary>
+        private static string FindDataFolder()
+        {
+            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+                    {
+                        return Path.Combine(dir.FullName, "stubs", "GameServer", "data");
+                    }
+                }
+            }
+            return Path.Combine(AppContext.BaseDirectory, "data");
+        }
+
+        /// <summary>
+        /// A digest of the data files, so that the game's table cache is renewed when they change.
+        /// </summary>
+        private static string ReadDataVersion()
+        {
+            StringBuilder all = new StringBuilder();
+            foreach (string file in Directory.GetFiles(dataFolder, "*.json").OrderBy(f => f, StringComparer.Ordinal))
+            {
+                all.Append(Path.GetFileName(file)).Append(File.ReadAllText(file));
+            }
+            return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(all.ToString())));
+        }
+
+        /// <summary>
+        /// A member whose getter or setter works on the client's state (RoleInfo.Coin, Leadership
+        /// ...) keeps its value in a field named "_" + its name; the server reads and writes that
+        /// field, so that none of the client's code runs here.
+        /// </summary>
+        private static FieldInfo StoredField(MemberInfo member)
+        {
+            if (!(member is PropertyInfo))
+            {
+                return null;
+            }
+            return member.DeclaringType.GetField("_" + member.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
+        }
+
+        private static RuntimeTypeModel StoredValueModel()
+        {
+            RuntimeTypeModel result = RuntimeTypeModel.Create();
+            foreach (Type type in typeof(ExchangeData).Assembly.GetTypes())
+            {
+                List<MemberInfo> members = type.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .Where(m => m.IsDefined(typeof(ProtoMemberAttribute), false)).ToList();
+                if (!members.Any(m => StoredField(m) != null))
+                {
+                    continue;
+                }
+                MetaType meta = result.Add(type, false);
+                foreach (MemberInfo member in members)
+                {
+                    meta.Add(member.GetCustomAttribute<ProtoMemberAttribute>().Tag, (StoredField(member) ?? member).Name);
+                }
+            }
+            return result;
+        }
+
+        private class StoredValueResolver : DefaultContractResolver
+        {
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty property = base.CreateProperty(member, memberSerialization);
+                FieldInfo field = StoredField(member);
+                if (field != null)
+                {
+                    property.ValueProvider = new ReflectionValueProvider(field);
+                    property.Writable = true;
+                }
+                return property;
+            }
+        }
+    }
+}

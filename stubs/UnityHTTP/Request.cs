@@ -1,0 +1,79 @@
+// Stand-in for UnityHTTP's Request (namespace HTTP; the library is not here): real HTTP through HttpClient.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace HTTP
+{
+    /// <summary>
+    /// Send starts the request in the background; isDone turns true when it has ended. response
+    /// then holds the answer, or stays null when no answer came (connection failed).
+    /// </summary>
+    public class Request
+    {
+        private static readonly HttpClient client = new HttpClient();
+
+        private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
+
+        public string method;
+
+        public Uri uri;
+
+        public byte[] bytes;
+
+        public Response response;
+
+        public volatile bool isDone;
+
+        public Request(string method, string uri)
+        {
+            this.method = method;
+            this.uri = new Uri(uri);
+        }
+
+        public Request(string method, string uri, byte[] bytes)
+            : this(method, uri)
+        {
+            this.bytes = bytes;
+        }
+
+        public void AddHeader(string name, string value)
+        {
+            headers.Add(new KeyValuePair<string, string>(name, value));
+        }
+
+        public void Send()
+        {
+            isDone = false;
+            response = null;
+            Task.Run(() =>
+            {
+                try
+                {
+                    HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), uri);
+                    if (bytes != null)
+                    {
+                        message.Content = new ByteArrayContent(bytes);
+                    }
+                    foreach (KeyValuePair<string, string> header in headers)
+                    {
+                        if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value) && message.Content != null)
+                        {
+                            message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                        }
+                    }
+                    using (HttpResponseMessage answer = client.Send(message))
+                    {
+                        response = new Response((int)answer.StatusCode, answer.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
+                    }
+                }
+                catch (Exception)
+                {
+                    response = null;
+                }
+                isDone = true;
+            });
+        }
+    }
+}
