@@ -7,8 +7,9 @@ using System.Threading.Tasks;
 namespace HTTP
 {
     /// <summary>
-    /// Send starts the request in the background; isDone turns true when it has ended. response
-    /// then holds the answer, or stays null when no answer came (connection failed).
+    /// Send starts the request in the background; isDone waits for it to end (as the WWW stand-in
+    /// does), so frames never see a half-done request and runs repeat exactly. response then holds
+    /// the answer, or stays null when no answer came (connection failed).
     /// </summary>
     public class Request
     {
@@ -24,7 +25,12 @@ namespace HTTP
 
         public Response response;
 
-        public volatile bool isDone;
+        private Task task;
+
+        public bool isDone
+        {
+            get { return task == null || task.Wait(TimeSpan.FromSeconds(30)); }
+        }
 
         public Request(string method, string uri)
         {
@@ -45,9 +51,8 @@ namespace HTTP
 
         public void Send()
         {
-            isDone = false;
             response = null;
-            Task.Run(() =>
+            task = Task.Run(() =>
             {
                 try
                 {
@@ -72,7 +77,6 @@ namespace HTTP
                 {
                     response = null;
                 }
-                isDone = true;
             });
         }
     }
