@@ -74,11 +74,20 @@ public static class GameHost
         switch (parts[0])
         {
             case "click":
-                UICamera.Tap(Find(parts[1], output));
-                UnityHost.Run(StepSeconds);
-                break;
             case "type":
-                UICamera.Type(Find(parts[1], output), parts.Length > 2 ? parts[2] : string.Empty);
+                GameObject target = Find(parts.Length > 1 ? parts[1] : string.Empty, output);
+                if (target == null)
+                {
+                    break;
+                }
+                if (parts[0] == "click")
+                {
+                    UICamera.Tap(target);
+                }
+                else
+                {
+                    UICamera.Type(target, parts.Length > 2 ? parts[2] : string.Empty);
+                }
                 UnityHost.Run(StepSeconds);
                 break;
             case "wait":
@@ -136,9 +145,10 @@ public static class GameHost
         }
     }
 
+    /// <summary>A path under UI_Root, or from a scene root (such as MainScene/Btn0, the hub map's buildings).</summary>
     static GameObject Find(string path, TextWriter output)
     {
-        foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty))
+        foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty).Concat(UnityHost.Roots.SelectMany(root => Walk(root.transform, root.name + "/"))))
         {
             if (item.Key == path)
             {

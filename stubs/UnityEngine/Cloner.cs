@@ -104,6 +104,29 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The Inspector wiring that scenes and prefabs would hold (they are not here): a script's
+        /// serialized field of a stand-in component type (a widget, a collider ...) that is still null
+        /// gets that component on a child named after the field. Fields of the game's own types and
+        /// GameObject fields are left alone, since the game also keeps its state in such fields.
+        /// </summary>
+        internal static void Wiring(MonoBehaviour mb)
+        {
+            for (Type t = mb.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type type = f.FieldType;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly
+                        && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.Assembly == typeof(Object).Assembly && (Object)f.GetValue(mb) == null)
+                    {
+                        Transform child = mb.transform.Find(f.Name);
+                        f.SetValue(mb, type == typeof(Transform) ? child : child.gameObject.GetComponent(type) ?? child.gameObject.AddComponent(type));
+                    }
+                }
+            }
+        }
+
         private static object Blank(Type type)
         {
             if (type == typeof(string))

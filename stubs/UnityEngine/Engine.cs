@@ -92,6 +92,7 @@ namespace UnityEngine
             if (!mb.awoken)
             {
                 mb.awoken = true;
+                Cloner.Wiring(mb);
                 Messages.Call(mb, "Awake");
                 if (!Live(mb))
                 {
