@@ -39,6 +39,11 @@ namespace UnityEngine
                 return File.Exists(path) ? Tuple.Create(File.ReadAllBytes(path), (string)null)
                     : Tuple.Create(new byte[0], "Couldn't open file " + path);
             }
+            if (!new Uri(url).IsLoopback)
+            {
+                // The device here reaches this machine only, as the machine itself does.
+                return Tuple.Create(new byte[0], "Couldn't resolve host " + new Uri(url).Host);
+            }
             try
             {
                 using (HttpResponseMessage response = postData == null ? await client.GetAsync(url)
