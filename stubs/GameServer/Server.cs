@@ -28,6 +28,7 @@ namespace GameServer
         private static string dataFolder;
         private static string dataVersion;
         private static readonly HashSet<string> activatedAccounts = new HashSet<string>();
+        private static string currentAccount = string.Empty;
         private static readonly RuntimeTypeModel model = StoredValueModel();
         private static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings { ContractResolver = new StoredValueResolver() };
 
@@ -43,6 +44,7 @@ namespace GameServer
             {
                 activatedAccounts.Clear();
             }
+            currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             listener.Start();
@@ -147,6 +149,7 @@ namespace GameServer
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
+                    currentAccount = account;
                     User user = (User)Read(method);
                     user.name = account;
                     lock (activatedAccounts)
@@ -169,11 +172,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reply in data/&lt;Method&gt;.json as the type that Cmds1 expects, or null.
+        /// The reply in data/&lt;account&gt;/&lt;Method&gt;.json for the account that logged in last,
+        /// else in data/&lt;Method&gt;.json, as the type that Cmds1 expects, or null.
         /// </summary>
         private static object Read(ExchangeMethod method)
         {
-            string file = Path.Combine(dataFolder, method + ".json");
+            string file = Path.Combine(dataFolder, currentAccount, method + ".json");
+            if (!File.Exists(file))
+            {
+                file = Path.Combine(dataFolder, method + ".json");
+            }
             if (!File.Exists(file))
             {
                 return null;
