@@ -125,6 +125,11 @@ namespace UnityEngine
             {
                 Engine.Activate(mb);
             }
+            else if (c is MonoBehaviour script && transform.root.gameObject.asset)
+            {
+                // A prefab never wakes: its wiring is there from the start, and its copies keep it.
+                Cloner.Wiring(script);
+            }
             return c;
         }
 
