@@ -111,7 +111,7 @@ public static class GameHost
         foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty))
         {
             UILabel label = (UILabel)item.Value.GetComponent(typeof(UILabel));
-            if (label != null && !string.IsNullOrEmpty(label.text))
+            if (label != null && !string.IsNullOrEmpty(label.text) && Visible(label.transform))
             {
                 output.WriteLine("label " + item.Key + " = " + label.text.Replace("\n", "\\n"));
             }
@@ -122,6 +122,19 @@ public static class GameHost
         }
         output.WriteLine("--");
         output.Flush();
+    }
+
+    /// <summary>A faded widget or panel (alpha 0) hides what is under it.</summary>
+    static bool Visible(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (t.GetComponents<UIRect>().Any(rect => rect.alpha <= 0f))
+            {
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>Active objects under the parent with their paths; a repeated name gets #n (n from 2).</summary>
