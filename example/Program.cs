@@ -9,7 +9,7 @@ public static class Program
 {
     /// <summary>
     /// Starts the server stand-in (unless the caller runs it: --no-server), the start scene and the
-    /// game, then reads one command a line: click PATH, type PATH TEXT, wait SECONDS, show, quit.
+    /// game, then reads one command a line: click PATH, type PATH TEXT, key NAME, wait SECONDS, show, quit.
     /// </summary>
     public static int Main(string[] args)
     {
@@ -88,6 +88,10 @@ public static class GameHost
                 {
                     UICamera.Type(target, parts.Length > 2 ? parts[2] : string.Empty);
                 }
+                UnityHost.Run(StepSeconds);
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
                 UnityHost.Run(StepSeconds);
                 break;
             case "wait":
