@@ -53,6 +53,11 @@ public static class GameHost
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
         uiRoot.transform.Find("Camera").gameObject.AddComponent<UICamera>();
+        // The popups and bars that the start scene holds hidden under the Center anchor.
+        foreach (string view in new[] { "MsgBox", "TipsBox", "ShareLoginBox", "Tips", "ProgressBar", "BigBossBar", "ResLoading", "LevelUp" })
+        {
+            uiRoot.transform.Find("Camera/CenterAnchor/" + view).gameObject.SetActive(false);
+        }
 
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);
