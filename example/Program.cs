@@ -22,10 +22,17 @@ public static class Program
         {
             GameHost.Start();
             string line;
-            while ((line = Console.ReadLine()) != null && GameHost.Execute(line.Trim(), Console.Out))
+            while (!UnityHost.HasQuit && (line = Console.ReadLine()) != null && GameHost.Execute(line.Trim(), Console.Out))
             {
             }
-            Application.Quit();
+            if (UnityHost.HasQuit)
+            {
+                Console.WriteLine("the game has quit");
+            }
+            else
+            {
+                Application.Quit();
+            }
         }
         finally
         {

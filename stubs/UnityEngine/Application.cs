@@ -105,6 +105,7 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit; the host ends the run.</summary>
         public static void Quit()
         {
+            UnityHost.HasQuit = true;
             Engine.SendToAll("OnApplicationQuit", null);
         }
 

@@ -30,6 +30,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Whether the application has quit (Application.Quit).</summary>
+        public static bool HasQuit { get; internal set; }
+
         /// <summary>The live root objects of the scene.</summary>
         public static IEnumerable<GameObject> Roots
         {
