@@ -1,0 +1,92 @@
+using System.Linq;
+using Xunit;
+
+public class MainScreenTests
+{
+    const string Center = "Camera/CenterAnchor/";
+    const string Menu = "Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/";
+
+    static string Play(params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click " + Center + "Notice/Btns/Close" }).Concat(lines).ToArray());
+    }
+
+    [Fact]
+    public void NoticesShowAfterLogin()
+    {
+        string output = GameRun.Play("tester", GameRun.LogIn("tester").Append("show").ToArray());
+        Assert.Contains("label " + Center + "Notice/Title = 开服公告", output);
+        Assert.Contains("label " + Center + "Notice/ClipPanel/Label_Content = 欢迎来到一区，祝您游戏愉快。", output);
+    }
+
+    [Fact]
+    public void PlayerMenuShowsTheRole()
+    {
+        string output = Play("click " + Center + "PlayerInfo/Toggle", "show");
+        Assert.Contains("label " + Center + "PopBox/HeroMenu/Label/Name = 卧龙", output);
+        Assert.Contains("label " + Center + "PopBox/HeroMenu/Label/Id = 战斗力: [32CD32]857[-]", output);
+    }
+
+    [Fact]
+    public void AssistCardIsSetFromTheBag()
+    {
+        string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item0", "show",
+            "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show");
+        string[] shows = output.Split("--\n");
+        Assert.Contains("label " + Center + "BagSelect/Title = 援助武将", shows[0]);
+        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 赵云已设置为援助武将", shows[1]);
+        Assert.Contains("label " + Center + "PlayerInfo/Toggle/Level = Lv.15", shows[1]);
+    }
+
+    [Fact]
+    public void SettingsOpenResetAndClose()
+    {
+        string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item2", "show",
+            "click " + Center + "System/Setting/Music/Btn_Reset", "click " + Center + "System/Setting/Notice/Toggle_OFF",
+            "click " + Center + "System/Btn_Close", "show");
+        string[] shows = output.Split("--\n");
+        Assert.Contains("click " + Center + "System/Setting/Sound/Btn_Reset", shows[0]);
+        Assert.DoesNotContain("System/", shows[1]);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void HubBuildingsOpenTheirScreensOrSayNotOpen()
+    {
+        string output = Play("click MainScene/Btn2", "show", "click " + Center + "Mail/Btn_Close", "click MainScene/Btn8", "show");
+        string[] shows = output.Split("--\n");
+        Assert.Contains("click " + Center + "Mail/Btn_Close", shows[0]);
+        Assert.Contains("label " + Center + "MsgBox/Content = 该系统暂未开放", shows[1]);
+    }
+
+    [Fact]
+    public void BottomMenuOpensItsScreens()
+    {
+        string output = Play("click " + Menu + "Item0", "show", "click " + Center + "Charactar/Btn_Close",
+            "click " + Menu + "Item1", "show", "click " + Center + "Task/Btn_Close", "click " + Menu + "Item3", "show");
+        string[] shows = output.Split("--\n");
+        Assert.Contains("click " + Center + "Charactar/Btn_Close", shows[0]);
+        Assert.Contains("click " + Center + "Task/Btn_Close", shows[1]);
+        Assert.Contains("click " + Center + "Friend/Btn_Close", shows[2]);
+    }
+
+    [Fact]
+    public void RightSideButtonsOpenTheirScreens()
+    {
+        string output = Play("click " + Center + "MainUI/Btns_Right/SignIn", "show", "click " + Center + "LoginAward/Btn_Close",
+            "click " + Center + "MainUI/Data/Coin", "show", "click " + Center + "BuyGold/Btn_Close",
+            "click " + Center + "MainUI/Btns_Right/Recharge", "show");
+        string[] shows = output.Split("--\n");
+        Assert.Contains("click " + Center + "LoginAward/Btn_Close", shows[0]);
+        Assert.Contains("click " + Center + "BuyGold/Btn_Close", shows[1]);
+        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 充值功能未开放", shows[2]);
+    }
+
+    [Fact]
+    public void EscapeAsksToQuitAndQuits()
+    {
+        string output = Play("key Escape", "show", "click " + Center + "MsgBox/Btn_Confirm");
+        Assert.Contains("label " + Center + "MsgBox/Content = 确定退出游戏？", output);
+        Assert.Contains("the game has quit", output);
+    }
+}
