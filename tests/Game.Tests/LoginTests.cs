@@ -37,4 +37,31 @@ public class LoginTests
         Assert.Contains("Toggle/Label/Nick = 卧龙", output);
         Assert.Contains("Toggle/Label/Level = Lv", output);
     }
+
+    [Fact]
+    public void NewRoleIsNamedThenOfferedItsFirstHero()
+    {
+        string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
+        {
+            "type " + Tab + "RegisterName/Name/Input 诸葛孔明先生", "click " + Tab + "RegisterName/Btn/Login", "show",
+            "type " + Tab + "RegisterName/Name/Input 张 角", "click " + Tab + "RegisterName/Btn/Login", "show",
+        }).ToArray());
+        string[] shows = output.Split("--\n");
+        Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 名字长度不能超过4", shows[0]);
+        Assert.Contains("label " + Tab + "Select/Detial/Label1 = 关羽", shows[1]);
+        Assert.Contains("click " + Tab + "Select/Detial/Enter", shows[1]);
+    }
+
+    [Fact]
+    public void FirstHeroIsPickedAndTheGameEntered()
+    {
+        string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
+        {
+            "type " + Tab + "RegisterName/Name/Input 张角", "click " + Tab + "RegisterName/Btn/Login",
+            "click " + Tab + "Select/Detial/Enter", "wait 5", "show",
+        }).ToArray());
+        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 张角", output);
+        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
+        Assert.DoesNotContain("Exception", output);
+    }
 }
