@@ -63,6 +63,8 @@ public class GuildEnrollCheckView : BaseView
         {
             return;
         }
+        // The list focuses its first row by itself, before any row is clicked.
+        curSociatyMemberConfig = (SociatyMemberConfig)clipView.focusVO;
         switch (source.name)
         {
             case "Btn_Agree":

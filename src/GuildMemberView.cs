@@ -74,6 +74,8 @@ public class GuildMemberView : BaseView
             UITool.ShowFloatMsg("请选择操作对象");
             return;
         }
+        // The list focuses its first row by itself, before any row is clicked.
+        curSociatyMemberConfig = clipView.focusVO as SociatyMemberConfig;
 
         // Every member action is blocked when the selected member is the player themself.
         if (curSociatyMemberConfig._id == UIDataManager.Instance.role._id)

@@ -144,6 +144,30 @@ namespace GameServer
                 case ExchangeMethod.MakeNick:
                     // The chosen nick: the first of [nick, sex].
                     return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.AddSociatyByScId:
+                    // The application list: the guild id sent.
+                    return Envelope(method, ToBytes(Strings(data.body)));
+                case ExchangeMethod.CreateSociaty:
+                {
+                    // The guild of the data file under the [name, slogan, desc, icon] sent.
+                    List<string> sent = Strings(data.body);
+                    KeyValuePair<SociatyConfig, RewardConfig> created = (KeyValuePair<SociatyConfig, RewardConfig>)Read(method);
+                    created.Key.Name = sent[0];
+                    created.Key.Slogan = sent[1];
+                    created.Key.Desc = sent[2];
+                    created.Key.IcoInfo = sent[3];
+                    return Envelope(method, ToBytes(created));
+                }
+                case ExchangeMethod.ModifySociatyInfo:
+                {
+                    // The guild of the data file with the [slogan, desc, icon] sent.
+                    List<string> sent = Strings(data.body);
+                    SociatyConfig guild = (SociatyConfig)Read(method);
+                    guild.Slogan = sent[0];
+                    guild.Desc = sent[1];
+                    guild.IcoInfo = sent[2];
+                    return Envelope(method, ToBytes(guild));
+                }
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
