@@ -166,7 +166,7 @@ public class GuildTests
     }
 
     [Fact]
-    public void ManagesMembers()
+    public void ManagesMembersThenLeaves()
     {
         string[] shows = Play(Create.Concat(new[]
         {
@@ -187,6 +187,10 @@ public class GuildTests
             "click " + Box + "Btn_Confirm",
             "click " + Mine + "TabBtns/MyGuild",
             "show",
+            "click " + Mine + "MyGuild/Btns/Leave",
+            "show",
+            "click " + Box + "Btn_Confirm",
+            "show",
         }).ToArray());
         Assert.Contains(Members + "/Name/Label = 卧龙", shows[0]);
         Assert.Contains(Members + "#2/Name/Label = 水镜", shows[0]);
@@ -197,6 +201,9 @@ public class GuildTests
         Assert.Contains(Members + "#2/Name/Label = 凤雏", shows[3]);
         Assert.DoesNotContain("水镜", shows[3]);
         Assert.Contains(Mine + "MyGuild/MyInfo/Job = 职位:普通成员", shows[4]);
+        Assert.Contains(Box + "Content = 确定要离开公会？", shows[5]);
+        Assert.Contains(Rows + "/Name = 虎豹骑   LV.3", shows[6]);
+        Assert.DoesNotContain(Mine, shows[6]);
     }
 
     [Fact]
