@@ -65,6 +65,7 @@ public static class GameHost
         {
             uiRoot.transform.Find("Camera/CenterAnchor/" + view).gameObject.SetActive(false);
         }
+        Prefabs.Build(uiRoot);
 
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);
