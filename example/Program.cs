@@ -49,6 +49,7 @@ public static class GameHost
     public static void Start()
     {
         UnityHost.SetScenes(Scenes.Table);
+        UnityHost.SetPrefabWiring(Prefabs.Wiring);
         uiRoot = new GameObject("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();

@@ -144,6 +144,13 @@ namespace GameServer
                 case ExchangeMethod.MakeNick:
                     // The chosen nick: the first of [nick, sex].
                     return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.GetStageInfo:
+                    // The stage of the data file under the chapter and stage asked: [chapter, stage].
+                    List<string> asked = Strings(data.body);
+                    ZhenConfig stage = (ZhenConfig)Read(method);
+                    stage.Chapter = int.Parse(asked[0]);
+                    stage.Stage = int.Parse(asked[1]);
+                    return Envelope(method, ToBytes(stage));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];

@@ -110,6 +110,8 @@ namespace UnityEngine
         /// gets that component on a child named after the field. Fields of the game's own types and
         /// GameObject fields are left alone, since the game also keeps its state in such fields.
         /// </summary>
+        internal static Dictionary<Type, Action<MonoBehaviour>> prefabWiring;
+
         internal static void Wiring(MonoBehaviour mb)
         {
             for (Type t = mb.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
@@ -124,6 +126,10 @@ namespace UnityEngine
                         f.SetValue(mb, type == typeof(Transform) ? child : child.gameObject.GetComponent(type) ?? child.gameObject.AddComponent(type));
                     }
                 }
+            }
+            if (prefabWiring != null && prefabWiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> lists))
+            {
+                lists(mb);
             }
         }
 

@@ -14,6 +14,12 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
+        /// <summary>Script type -> fills the lists that its prefab's Inspector holds (run with the other wiring, before Awake).</summary>
+        public static void SetPrefabWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
+        {
+            Cloner.prefabWiring = wiring;
+        }
+
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {

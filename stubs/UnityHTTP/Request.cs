@@ -27,9 +27,12 @@ namespace HTTP
 
         private Task task;
 
+        private int sentFrame;
+
+        /// <summary>Never in the frame that sent it: an answer comes over the network, as in Unity.</summary>
         public bool isDone
         {
-            get { return task == null || task.Wait(TimeSpan.FromSeconds(30)); }
+            get { return task == null || (UnityEngine.Time.frameCount > sentFrame && task.Wait(TimeSpan.FromSeconds(30))); }
         }
 
         public Request(string method, string uri)
@@ -52,6 +55,7 @@ namespace HTTP
         public void Send()
         {
             response = null;
+            sentFrame = UnityEngine.Time.frameCount;
             task = Task.Run(() =>
             {
                 try

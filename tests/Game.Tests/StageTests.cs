@@ -1,0 +1,104 @@
+using System.Linq;
+using Xunit;
+
+public class StageTests
+{
+    const string Map = "Camera/CenterAnchor/Battle/Level/";
+    const string Stage = "Camera/CenterAnchor/MapMessage/";
+    const string Box = "Camera/CenterAnchor/MsgBox/";
+
+    static string[] Play(params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Append("click MainScene/Btn0").Concat(lines).ToArray()).Split("\n--\n");
+    }
+
+    [Fact]
+    public void CampaignMapHasNormalAndHardChaptersAndChestNeedsStars()
+    {
+        string[] shows = Play("show",
+            "click " + Map + "ModeBtn/HardBtn",
+            "click " + Map + "ModeBtn/Reword/RewardSprite",
+            "click " + Map + "PassReward/GetButton",
+            "show",
+            "click " + Map + "ModeBtn/NormalBtn",
+            "click " + Map + "ModeBtn/Reword/RewardSprite",
+            "show",
+            "click " + Map + "PassReward/GetButton",
+            "show");
+        Assert.Contains(Map + "ModeBtn/Reword/StarAmount = 5/5", shows[0]);
+        Assert.Contains("click " + Map + "ClipView/Panel/Chapter0/Sections/item2", shows[0]);
+        Assert.Contains(Map + "ModeBtn/Reword/StarAmount = 1/9", shows[1]);
+        Assert.DoesNotContain("Chapter0/Sections/item2", shows[1]);
+        Assert.Contains("TipsMsg/Label_tips = 通关星数达到9可领取", shows[1]);
+        Assert.Contains(Map + "PassReward/Item1/Label = 元宝:   50", shows[2]);
+        Assert.Contains("TipsMsg/Label_tips = 领取成功", shows[3]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1330", shows[3]);
+    }
+
+    [Fact]
+    public void StageShowsEnemiesAndDropsAndSweepsOnceOnlyWithThreeStars()
+    {
+        string[] shows = Play(
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item1",
+            "click " + Stage + "Detial/Tips3/SaoDang",
+            "show",
+            "click " + Box + "Btn_Confirm",
+            "click " + Stage + "Btn_Close",
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item0",
+            "click " + Stage + "Detial/Tips3/SaoDang",
+            "show");
+        Assert.Contains(Stage + "Detial/Title = 桃园结义", shows[0]);
+        Assert.Contains(Stage + "Detial/Tips0/FightAmount = 2196", shows[0]);
+        Assert.Contains("click " + Stage + "Detial/Tips1/Enemy/Sprite1", shows[0]);
+        Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:5", shows[0]);
+        Assert.Contains(Box + "Content = 三星通关后才可以扫荡", shows[0]);
+        Assert.Contains(Stage + "SaoDangOneTime/Item1/Coin = 600", shows[1]);
+        Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:2", shows[1]);
+        Assert.Contains("Detial/Tips3/Detials/LeftTime = 9/10", shows[1]);
+    }
+
+    [Fact]
+    public void TenSweepRunsTheAttemptsLeftThenRefuses()
+    {
+        string[] shows = Play(
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item0",
+            "click " + Stage + "Detial/Tips3/SaoDangTenTimes",
+            "wait 1",
+            "show",
+            "click " + Stage + "SaoDangTenTime/CloseBtn",
+            "click " + Stage + "Detial/Tips3/SaoDangTenTimes",
+            "show",
+            "click " + Box + "Btn_Confirm",
+            "click " + Stage + "Detial/Tips4/Enter",
+            "show");
+        Assert.Contains(Stage + "SaoDangTenTime/Grid/0/coin = 600", shows[0]);
+        Assert.Contains(Stage + "SaoDangTenTime/Grid/1/Exp = 60", shows[0]);
+        Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:0", shows[0]);
+        Assert.Contains(Box + "Content = 该副本挑战次数不足", shows[1]);
+        Assert.Contains(Box + "Content = 此关卡剩余数次为0", shows[2]);
+    }
+
+    [Fact]
+    public void EnterStageReachesFormationAndHardStageBuysAttempts()
+    {
+        string[] shows = Play(
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item2",
+            "click " + Stage + "Detial/Tips4/Enter",
+            "show",
+            "click Camera/CenterAnchor/AidSelect/Btn_Cancel",
+            "show",
+            "click Camera/CenterAnchor/Embattle/Btn_Close",
+            "click " + Map + "ModeBtn/HardBtn",
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item0",
+            "click " + Stage + "Detial/Tips4/Enter",
+            "show",
+            "click " + Box + "Btn_Confirm",
+            "show");
+        Assert.Contains("click Camera/CenterAnchor/AidSelect/Btn_Cancel", shows[0]);
+        Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[1]);
+        Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:0", shows[2]);
+        Assert.Contains(Box + "Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]3[-] 次数", shows[2]);
+        Assert.Contains("TipsMsg/Label_tips = 购买成功, 次数+3", shows[3]);
+        Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:3", shows[3]);
+    }
+}
