@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -6,10 +7,19 @@ public class StageTests
     const string Map = "Camera/CenterAnchor/Battle/Level/";
     const string Stage = "Camera/CenterAnchor/MapMessage/";
     const string Box = "Camera/CenterAnchor/MsgBox/";
+    const string Tower = "Camera/CenterAnchor/Dup/Tab/NewPataDup/";
+    const string Limited = "Camera/CenterAnchor/Dup/Tab/NewLimitDup/Panel/";
+    const string Choice = "Camera/CenterAnchor/Dup/Tab/LimitDupLvChoice/";
+    const string Tip = "TipsMsg/Label_tips = ";
 
     static string[] Play(params string[] lines)
     {
-        return GameRun.Play("tester", GameRun.LogIn("tester").Append("click MainScene/Btn0").Concat(lines).ToArray()).Split("\n--\n");
+        return PlayFrom("MainScene/Btn0", lines);
+    }
+
+    static string[] PlayFrom(string building, params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Append("click " + building).Concat(lines).ToArray()).Split("\n--\n");
     }
 
     [Fact]
@@ -100,5 +110,69 @@ public class StageTests
         Assert.Contains(Box + "Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]3[-] 次数", shows[2]);
         Assert.Contains("TipsMsg/Label_tips = 购买成功, 次数+3", shows[3]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:3", shows[3]);
+    }
+
+    [Fact]
+    public void TowerShowsFloorGroupsAndRefusesSpentOrLockedGroups()
+    {
+        string[] shows = PlayFrom("MainScene/Btn6", "show",
+            "click " + Tower + "Panel/item2/Btn",
+            "show",
+            "click " + Tower + "Panel/item3/Bg",
+            "show");
+        Assert.Contains(Tower + "DropItems/Sprite1/Label = 4000", shows[0]);
+        Assert.Contains("click " + Tower + "Panel/item2/Btn", shows[0]);
+        Assert.Contains(Tip + "挑战次数不足", shows[1]);
+        Assert.Contains(Tower + "DropItems/Sprite1/Label = 6500", shows[2]);
+        Assert.Contains(Tip + "请先通关前置关卡", shows[2]);
+    }
+
+    [Fact]
+    public void TowerResetsAndSweepsOnlyWhenThereIsSomethingToDo()
+    {
+        string[] shows = PlayFrom("MainScene/Btn6",
+            "click " + Tower + "Btns/saodanBtn",
+            "show",
+            "click " + Tower + "Btns/ChongzhiBtn",
+            "show",
+            "click " + Box + "Btn_Confirm",
+            "click " + Tower + "Btns/ChongzhiBtn",
+            "show",
+            "click " + Tower + "Btns/saodanBtn",
+            "click " + Box + "Btn_Confirm",
+            "show",
+            "click " + Tower + "Panel/item1/Bg",
+            "click " + Tower + "Panel/item1/Btn",
+            "show");
+        Assert.Contains(Tip + "没有可扫荡的关卡", shows[0]);
+        Assert.Contains(Box + "Content = 确定花费50元宝重置所有已通关关卡", shows[1]);
+        Assert.Contains(Tip + "您还未挑战任意关卡", shows[2]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[2]);
+        Assert.Contains("PataDaodanView/Panel/Item(Clone)/Item1/Coin = 1500", shows[3]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1220", shows[3]);
+        Assert.Contains("click Camera/CenterAnchor/AidSelect/Btn_Cancel", shows[4]);
+    }
+
+    [Fact]
+    public void LimitedDungeonsOpenByWeekdayAndDifficultyByLevel()
+    {
+        string[] shows = PlayFrom("MainScene/Btn10",
+            "click " + Limited + "item3/Btn",
+            "show",
+            "click " + Limited + "item2/Btn",
+            "show",
+            "click " + Limited + "item1/Btn",
+            "click " + Choice + "Panel/item2/Button",
+            "show",
+            "click " + Choice + "Panel/item1/Button",
+            "click " + Stage + "Detial/Tips4/Enter",
+            "show");
+        bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
+        Assert.Contains(Tip + "挑战次数已经用完", shows[0]);
+        Assert.Contains(weekday ? Choice + "LeftNum/valueLab = 2次" : Tip + "开放时间未到", shows[1]);
+        Assert.Contains(Choice + "Panel/item3/LeftPoint/valueLab = 10", shows[2]);
+        Assert.Contains(Choice + "LeftNum/valueLab = 3次", shows[2]);
+        Assert.Contains(Tip + "该难度达到20级开放", shows[2]);
+        Assert.Contains("click Camera/CenterAnchor/AidSelect/Btn_Cancel", shows[3]);
     }
 }
