@@ -157,6 +157,7 @@ public class StageTests
     public void LimitedDungeonsOpenByWeekdayAndDifficultyByLevel()
     {
         string[] shows = PlayFrom("MainScene/Btn10",
+            "click " + Limited + "item1/Question",
             "click " + Limited + "item3/Btn",
             "show",
             "click " + Limited + "item2/Btn",
@@ -168,6 +169,7 @@ public class StageTests
             "click " + Stage + "Detial/Tips4/Enter",
             "show");
         bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
+        Assert.Contains("NewLimitDup/LitmitDupInfo/Label_Title = 金币来了", shows[0]);
         Assert.Contains(Tip + "挑战次数已经用完", shows[0]);
         Assert.Contains(weekday ? Choice + "LeftNum/valueLab = 2次" : Tip + "开放时间未到", shows[1]);
         Assert.Contains(Choice + "Panel/item3/LeftPoint/valueLab = 10", shows[2]);
