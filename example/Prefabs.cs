@@ -1,8 +1,18 @@
-// The UI panels that the game finds under UI_Root's anchors (their prefabs are not in the repository): the contents that the code reads from them.
+// The UI panels that the game finds under UI_Root's anchors, and the lists that its prefabs hold in their scripts' Inspector fields (the prefabs are not in the repository).
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Prefabs
 {
+    public static readonly Dictionary<Type, Action<MonoBehaviour>> Wiring = new Dictionary<Type, Action<MonoBehaviour>>
+    {
+        { typeof(BattlePassReward), WirePassReward },
+        { typeof(SaoDangManger), WireSweepResults },
+        { typeof(SaoDangItem), WireSweepRow },
+    };
+
     /// <summary>Puts the panels, hidden, where UITool.FindUIGameObject looks for them first.</summary>
     public static void Build(GameObject uiRoot)
     {
@@ -51,5 +61,38 @@ public static class Prefabs
         panel.Find(clipView + "/Panel").GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 760f, 400f);
         panel.Find(clipView + "/Panel").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
         ((BoxCollider)panel.Find(clipView + "/Item").gameObject.collider).size = new Vector3(760f, 100f, 0f);
+    }
+
+    /// <summary>The ten-sweep results (on MapMessage): rows copied from an inactive row into SaoDangTenTime/Grid.</summary>
+    static void WireSweepResults(MonoBehaviour script)
+    {
+        SaoDangManger panel = (SaoDangManger)script;
+        panel.PaTransform = panel.transform.Find("SaoDangTenTime/Grid");
+        panel.PreItem = panel.transform.Find("SaoDangTenTime/Row").gameObject;
+        panel.PreItem.SetActive(false);
+        panel.PreItem.AddComponent<SaoDangItem>();
+    }
+
+    /// <summary>A ten-sweep row: four reward slots (Item0..Item3, each a Sprite, Frame and Stone).</summary>
+    static void WireSweepRow(MonoBehaviour script)
+    {
+        SaoDangItem row = (SaoDangItem)script;
+        row.TenItems = Slots(row, 4).Select(item => item.gameObject).ToArray();
+        row.TenSprites = Slots(row, 4).Select(item => item.Find("Sprite").GetComponent<UISprite>()).ToArray();
+        row.TenFrames = Slots(row, 4).Select(item => item.Find("Frame").GetComponent<UISprite>()).ToArray();
+        row.TenStones = Slots(row, 4).Select(item => item.Find("Stone").GetComponent<UISprite>()).ToArray();
+    }
+
+    /// <summary>The chapter chest panel: three reward slots (Item0..Item2, each a Sprite and a Label) and the chest sprite.</summary>
+    static void WirePassReward(MonoBehaviour script)
+    {
+        BattlePassReward panel = (BattlePassReward)script;
+        panel.ItemSprite = Slots(panel, 3).Select(item => item.Find("Sprite").GetComponent<UISprite>()).ToList();
+        panel.ItemLabels = Slots(panel, 3).Select(item => item.Find("Label").GetComponent<UILabel>()).ToList();
+    }
+
+    static IEnumerable<Transform> Slots(MonoBehaviour script, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => script.transform.Find("Item" + i));
     }
 }

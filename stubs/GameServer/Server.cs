@@ -170,6 +170,13 @@ namespace GameServer
                     guild.IcoInfo = sent[2];
                     return Envelope(method, ToBytes(guild));
                 }
+                case ExchangeMethod.GetStageInfo:
+                    // The stage of the data file under the chapter and stage asked: [chapter, stage].
+                    List<string> asked = Strings(data.body);
+                    ZhenConfig stage = (ZhenConfig)Read(method);
+                    stage.Chapter = int.Parse(asked[0]);
+                    stage.Stage = int.Parse(asked[1]);
+                    return Envelope(method, ToBytes(stage));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
