@@ -144,6 +144,10 @@ namespace GameServer
                 case ExchangeMethod.MakeNick:
                     // The chosen nick: the first of [nick, sex].
                     return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.BuyShopItem:
+                    // The reply for the item bought: data/BuyShopItem.<BuyShopItemType>.json, else the plain file.
+                    BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
+                    return Envelope(method, ToBytes(Read(method, buy.BuyShopItemType)));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
@@ -169,11 +173,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reply in data/&lt;Method&gt;.json as the type that Cmds1 expects, or null.
+        /// The reply in data/&lt;Method&gt;.&lt;key&gt;.json (a reply chosen by what was asked), else in
+        /// data/&lt;Method&gt;.json, as the type that Cmds1 expects, or null.
         /// </summary>
-        private static object Read(ExchangeMethod method)
+        private static object Read(ExchangeMethod method, string key = null)
         {
-            string file = Path.Combine(dataFolder, method + ".json");
+            string file = Path.Combine(dataFolder, method + "." + key + ".json");
+            if (key == null || !File.Exists(file))
+            {
+                file = Path.Combine(dataFolder, method + ".json");
+            }
             if (!File.Exists(file))
             {
                 return null;

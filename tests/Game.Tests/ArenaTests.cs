@@ -1,0 +1,58 @@
+using System.Linq;
+using Xunit;
+
+public class ArenaTests
+{
+    const string Arena = "Camera/CenterAnchor/Challenge/Center/";
+    const string Main = Arena + "MainView/";
+    const string Rival = Main + "Challenge/Role/";
+    const string Buy = "click " + Main + "MyRoleInfo/Btns/Button_buychance";
+    const string Confirm = "click Camera/CenterAnchor/MsgBox/Btn_Confirm";
+
+    static string[] Play(params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Append("click MainScene/Btn3").Concat(lines).ToArray()).Split("\n--\n");
+    }
+
+    [Fact]
+    public void ScreenShowsRankAttemptsRivalsTopTenAndRecords()
+    {
+        // The record overlay comes up open on the blank prefab: it is closed, then opened from its button.
+        string[] shows = Play(
+            "show",
+            "click " + Main + "MyRoleInfo/Btns/Button_Ranking",
+            "click " + Arena + "Record/Button_Close",
+            "click " + Main + "MyRoleInfo/Btns/Button_Record",
+            "show");
+        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 128", shows[0]);
+        Assert.Contains("MyRoleInfo/Chance/Label_Time = [ff0000]0[-] / 5", shows[0]);
+        Assert.Contains(Rival + "Label_Name = 曹孟德", shows[0]);
+        Assert.Contains("Role(Clone)#4/Label_Ranking = 排名: 125", shows[0]);
+        Assert.Contains(Rival + "Label_fight = 战斗力:", shows[0]);
+        Assert.Contains("Item(Clone)/Label_Name = lv.40  董仲颖", shows[1]);
+        Assert.Contains("Record/Panel/Grid/r2003/Label_Tip0 = 孙仲谋 在 ", shows[1]);
+        Assert.Contains("r2004/Label_Tip0 = 袁本初 在 ", shows[1]);
+        // Revenge (B9): RecorItemView hides every row's Button_Again and nothing shows it.
+        Assert.DoesNotContain("Button_Again", shows[1]);
+    }
+
+    [Fact]
+    public void BuyingAttemptsAddsFiveThenTheDearerSecondBuyLacksDiamonds()
+    {
+        string[] shows = Play(Buy, "show", Confirm, "show", Buy, Confirm, "show");
+        Assert.Contains("MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]5[-] 次数", shows[0]);
+        Assert.Contains("Chance/Label_Time = [32CD32]5[-] / 5", shows[1]);
+        Assert.Contains("Label_tips = 购买成功, 次数+5", shows[1]);
+        Assert.Contains("Label_tips = 元宝不足", shows[2]);
+        Assert.Contains("Chance/Label_Time = [32CD32]5[-] / 5", shows[2]);
+    }
+
+    [Fact]
+    public void ChallengeNeedsAttemptsThenOpensTheFormation()
+    {
+        string[] shows = Play("click " + Rival + "Button_Challenge", "show", Confirm, Buy, Confirm, "click " + Rival + "Button_Challenge", "show");
+        Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
+        Assert.DoesNotContain("Embattle", shows[0]);
+        Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[1]);
+    }
+}
