@@ -17,10 +17,12 @@ public class ArenaTests
     [Fact]
     public void ScreenShowsRankAttemptsRivalsTopTenAndRecords()
     {
-        // The record overlay comes up open on the blank prefab: it is closed, then opened from its button.
+        // The record and detail overlays come up open on the blank prefab: they are closed, then opened.
         string[] shows = Play(
             "show",
             "click " + Main + "MyRoleInfo/Btns/Button_Ranking",
+            "click " + Arena + "RoleDetail/Button_Close",
+            "click " + Main + "Challenge/Role(Clone)#2/Icon",
             "click " + Arena + "Record/Button_Close",
             "click " + Main + "MyRoleInfo/Btns/Button_Record",
             "show");
@@ -30,6 +32,9 @@ public class ArenaTests
         Assert.Contains("Role(Clone)#4/Label_Ranking = 排名: 125", shows[0]);
         Assert.Contains(Rival + "Label_fight = 战斗力:", shows[0]);
         Assert.Contains("Item(Clone)/Label_Name = lv.40  董仲颖", shows[1]);
+        Assert.Contains("RoleDetail/Name/Label_Name = 孙仲谋", shows[1]);
+        Assert.Contains("RoleDetail/Label_Ranking = 排名:110", shows[1]);
+        Assert.Contains("RoleDetail/Roles/Item(Clone)/Detials/Item1/Name = 张飞", shows[1]);
         Assert.Contains("Record/Panel/Grid/r2003/Label_Tip0 = 孙仲谋 在 ", shows[1]);
         Assert.Contains("r2004/Label_Tip0 = 袁本初 在 ", shows[1]);
         // Revenge (B9): RecorItemView hides every row's Button_Again and nothing shows it.
