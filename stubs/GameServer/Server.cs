@@ -147,7 +147,8 @@ namespace GameServer
                 case ExchangeMethod.BuyShopItem:
                     // The reply for the item bought: data/BuyShopItem.<BuyShopItemType>.json, else the plain file.
                     BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
-                    return Envelope(method, ToBytes(Read(method, buy.BuyShopItemType)));
+                    string bought = Path.Combine(dataFolder, method + "." + buy.BuyShopItemType + ".json");
+                    return Envelope(method, ToBytes(File.Exists(bought) ? JsonConvert.DeserializeObject(File.ReadAllText(bought), Replies[method], jsonSettings) : Read(method)));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
@@ -173,16 +174,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reply in data/&lt;Method&gt;.&lt;key&gt;.json (a reply chosen by what was asked), else in
-        /// data/&lt;Method&gt;.json, as the type that Cmds1 expects, or null.
+        /// The reply in data/&lt;Method&gt;.json as the type that Cmds1 expects, or null.
         /// </summary>
-        private static object Read(ExchangeMethod method, string key = null)
+        private static object Read(ExchangeMethod method)
         {
-            string file = Path.Combine(dataFolder, method + "." + key + ".json");
-            if (key == null || !File.Exists(file))
-            {
-                file = Path.Combine(dataFolder, method + ".json");
-            }
+            string file = Path.Combine(dataFolder, method + ".json");
             if (!File.Exists(file))
             {
                 return null;
