@@ -177,6 +177,11 @@ namespace GameServer
                     stage.Chapter = int.Parse(asked[0]);
                     stage.Stage = int.Parse(asked[1]);
                     return Envelope(method, ToBytes(stage));
+                case ExchangeMethod.BuyShopItem:
+                    // The reply for the item bought: data/BuyShopItem.<BuyShopItemType>.json, else the plain file.
+                    BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
+                    string bought = Path.Combine(dataFolder, method + "." + buy.BuyShopItemType + ".json");
+                    return Envelope(method, ToBytes(File.Exists(bought) ? JsonConvert.DeserializeObject(File.ReadAllText(bought), Replies[method], jsonSettings) : Read(method)));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
