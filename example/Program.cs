@@ -49,6 +49,8 @@ public static class GameHost
     public static void Start()
     {
         UnityHost.SetScenes(Scenes.Table);
+        UnityHost.SetWiring(Scenes.Wiring);
+        UnityHost.SetContents(Scenes.Contents);
         uiRoot = new GameObject("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();

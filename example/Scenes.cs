@@ -13,6 +13,36 @@ public static class Scenes
         { SceneControl.SCENE_FIGHT, () => { } },
     };
 
+    /// <summary>The GameObject fields of the prefabs' scripts, as the Inspector wires them (run before Awake).</summary>
+    public static readonly Dictionary<Type, Action<MonoBehaviour>> Wiring = new Dictionary<Type, Action<MonoBehaviour>>
+    {
+        { typeof(LoginAwardMamager), script => WireLoginAward((LoginAwardMamager)script) },
+    };
+
+    /// <summary>Prefab objects (by name) whose widgets the Inspector sets otherwise than a new one: the "already taken" marks start hidden.</summary>
+    public static readonly Dictionary<string, Action<GameObject>> Contents = new Dictionary<string, Action<GameObject>>
+    {
+        { "Sprite_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
+        { "sp_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
+    };
+
+    /// <summary>The sign-in panel's tips box and its claim button.</summary>
+    static void WireLoginAward(LoginAwardMamager manager)
+    {
+        Transform tips = manager.transform.Find("SignInShowTips");
+        manager.showtips = tips.gameObject;
+        manager.frame = tips.Find("Frame").gameObject;
+        manager.btnQd = tips.Find("Button").gameObject;
+        manager.showtipsLogo = Child(manager.showtips, "Logo").AddComponent<UISprite>();
+        manager.showtipsLabel1 = Child(manager.showtips, "Label1").AddComponent<UILabel>();
+        manager.showtipsLabel2 = Child(manager.showtips, "Label2").AddComponent<UILabel>();
+        manager.showtipsLabel3 = Child(manager.showtips, "Label3").AddComponent<UILabel>();
+        manager.showtipsAmount = Child(manager.showtips, "Amount").AddComponent<UILabel>();
+        manager.showtipsTimes = Child(manager.showtips, "Times").AddComponent<UILabel>();
+        manager.ShowtipsUiLabel3 = Child(manager.showtips, "State").AddComponent<UILabel>();
+        manager.showtips.SetActive(false);
+    }
+
     /// <summary>The hub map: MainSceneManager with its thirteen buildings (Btn0..Btn12, each with its news Sprite).</summary>
     static void BuildMain()
     {

@@ -110,8 +110,14 @@ namespace UnityEngine
         /// gets that component on a child named after the field. Fields of the game's own types and
         /// GameObject fields are left alone, since the game also keeps its state in such fields.
         /// </summary>
+        internal static Dictionary<Type, Action<MonoBehaviour>> wiring;
+
         internal static void Wiring(MonoBehaviour mb)
         {
+            if (wiring != null && wiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> wire))
+            {
+                wire(mb);
+            }
             for (Type t = mb.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -229,14 +229,24 @@ namespace UnityEngine
         /// The child at that path, inactive ones included. Scenes and prefabs are not here, so the
         /// objects of a path that is not there yet are made empty.
         /// </summary>
+        internal static Dictionary<string, System.Action<GameObject>> contents;
+
         public Transform Find(string name)
         {
             Transform t = this;
             foreach (string part in name.Split('/'))
             {
-                if (part.Length > 0)
+                if (part.Length > 0 && t.Child(part) == null)
                 {
-                    t = t.Child(part) ?? new GameObject(part, t, false).transform;
+                    t = new GameObject(part, t, false).transform;
+                    if (contents != null && contents.TryGetValue(part, out System.Action<GameObject> set))
+                    {
+                        set(t.go);
+                    }
+                }
+                else if (part.Length > 0)
+                {
+                    t = t.Child(part);
                 }
             }
             return t;

@@ -14,6 +14,18 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
+        /// <summary>Script type -> the Inspector wiring that its scene or prefab holds (run before its Awake).</summary>
+        public static void SetWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
+        {
+            Cloner.wiring = wiring;
+        }
+
+        /// <summary>Object name -> what a prefab's object of that name holds (run when a find creates it).</summary>
+        public static void SetContents(Dictionary<string, Action<GameObject>> contents)
+        {
+            Transform.contents = contents;
+        }
+
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
