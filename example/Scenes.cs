@@ -19,11 +19,12 @@ public static class Scenes
         { typeof(LoginAwardMamager), script => WireLoginAward((LoginAwardMamager)script) },
     };
 
-    /// <summary>Prefab objects (by name) whose widgets the Inspector sets otherwise than a new one: the "already taken" marks start hidden.</summary>
+    /// <summary>Prefab objects (by name) that the Inspector sets otherwise than a new one: "already taken" marks and pop-up boxes start hidden.</summary>
     public static readonly Dictionary<string, Action<GameObject>> Contents = new Dictionary<string, Action<GameObject>>
     {
         { "Sprite_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
         { "sp_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
+        { "SaleMode", go => go.SetActive(false) },
     };
 
     /// <summary>The sign-in panel's tips box and its claim button.</summary>
