@@ -77,6 +77,17 @@ public static class GameHost
         {
             case "click":
             case "type":
+                if (parts.Length > 1 && parts[1].StartsWith("GUI/"))
+                {
+                    // A button's text may hold spaces: the rest of a click line is its path.
+                    string control = parts[0] == "click" ? line.Substring(parts[0].Length).Trim() : parts[1];
+                    if (!UnityHost.UseGUI(control, parts[0] == "type" ? (parts.Length > 2 ? parts[2] : string.Empty) : null))
+                    {
+                        output.WriteLine("not found: " + control);
+                    }
+                    UnityHost.Run(StepSeconds);
+                    break;
+                }
                 GameObject target = Find(parts.Length > 1 ? parts[1] : string.Empty, output);
                 if (target == null)
                 {
@@ -121,6 +132,10 @@ public static class GameHost
             {
                 output.WriteLine("click " + item.Key);
             }
+        }
+        foreach (string control in UnityHost.GUIControls)
+        {
+            output.WriteLine("click " + control);
         }
         output.WriteLine("--");
         output.Flush();

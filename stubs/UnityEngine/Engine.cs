@@ -48,6 +48,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             Send("LateUpdate");
+            GUI.Draw();
             beforeEndOfFrame = false;
             RunCoroutines(true);
             RunDestroys();
@@ -60,7 +61,7 @@ namespace UnityEngine
             return !mb.destroyed && mb.go != null && mb.go.activeInHierarchy;
         }
 
-        private static void Send(string message)
+        internal static void Send(string message)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {

@@ -1,14 +1,36 @@
 // Stand-in for the rest of UnityEngine that src/ names (Unity is not here): GUI, Android calls, attributes.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Immediate-mode GUI draws nothing here and is never clicked.</summary>
+    /// <summary>
+    /// Immediate-mode GUI draws nothing here. The controls that a frame's OnGUI asks for are kept
+    /// by name (GUI/&lt;button text&gt;, GUI/TextField), so that the host can list them and use one:
+    /// a used button returns true, a used text field returns the typed text, in the next OnGUI.
+    /// </summary>
     public static class GUI
     {
-        public static bool Button(Rect position, string text) { return false; }
+        internal static List<string> drawn = new List<string>();
+        internal static readonly Dictionary<string, string> used = new Dictionary<string, string>();
+        private static List<string> drawing = new List<string>();
+
+        internal static void Draw()
+        {
+            drawing = new List<string>();
+            Engine.Send("OnGUI");
+            drawn = drawing;
+        }
+
+        private static bool Use(string path, out string text)
+        {
+            drawing.Add(path);
+            return used.Remove(path, out text);
+        }
+
+        public static bool Button(Rect position, string text) { return Use("GUI/" + text, out _); }
         public static void Label(Rect position, string text) { }
-        public static string TextField(Rect position, string text) { return text; }
+        public static string TextField(Rect position, string text) { return Use("GUI/TextField", out string typed) ? typed : text; }
         public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
     }
 

@@ -26,6 +26,23 @@ namespace UnityEngine
             Transform.contents = contents;
         }
 
+        /// <summary>The immediate-mode GUI controls that the last frame's OnGUI drew: GUI/&lt;button text&gt;, GUI/TextField.</summary>
+        public static IList<string> GUIControls
+        {
+            get { return GUI.drawn; }
+        }
+
+        /// <summary>Clicks a drawn GUI button (text null) or types the text into a drawn text field, in the next OnGUI; false when not drawn.</summary>
+        public static bool UseGUI(string path, string text)
+        {
+            if (!GUI.drawn.Contains(path))
+            {
+                return false;
+            }
+            GUI.used[path] = text;
+            return true;
+        }
+
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {

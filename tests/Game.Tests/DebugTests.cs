@@ -1,0 +1,69 @@
+using System.Linq;
+using Xunit;
+
+public class DebugTests
+{
+    const string Menu = "Camera/BottomRightAnchor/MainMenu/";
+    const string Guide = "label " + Menu + "NewGuide(Clone)/Sprite/Label = 升级奖励已送达，点击任务领取";
+
+    static string[] Play(params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(lines).ToArray()).Split("\n--\n");
+    }
+
+    [Fact]
+    public void DebugConsoleHidesItsButtonsSendsGmAndLogsOut()
+    {
+        string[] shows = Play(
+            "click GUI/Debug OFF",
+            "show",
+            "click GUI/Debug ON",
+            "click GUI/Send GM",
+            "show",
+            "type GUI/TextField 元宝(1000)",
+            "click GUI/Send GM",
+            "show",
+            "click GUI/LoginOut",
+            "show");
+        Assert.Contains("click GUI/Debug ON", shows[0]);
+        Assert.DoesNotContain("click GUI/Send GM", shows[0]);
+        Assert.Contains("click GUI/Send GM", shows[1]);
+        Assert.Contains("click GUI/跳过新手", shows[1]);
+        Assert.Contains("Data/Gold/Label = 1280", shows[1]);
+        Assert.Contains("Data/Gold/Label = 2280", shows[2]);
+        Assert.Contains("Toggle/Label/Level = Lv16", shows[2]);
+        Assert.Contains("LoginStart/Btn/GameEnter", shows[3]);
+        Assert.DoesNotContain("MainUI", shows[3]);
+    }
+
+    [Fact]
+    public void LevelUpGuidePointsAtTasksUntilTheyOpen()
+    {
+        string[] shows = Play(
+            "type GUI/TextField 元宝(1000)",
+            "click GUI/Send GM",
+            "click " + Menu + "X_panel/MoveRoot/DiZuo/Menu/Item3",
+            "show",
+            "click " + Menu + "X_panel/MoveRoot/DiZuo/Menu/Item1",
+            "show");
+        Assert.Contains(Guide, shows[0]);
+        Assert.DoesNotContain("Friend", shows[0]);
+        Assert.DoesNotContain("NewGuide(Clone)", shows[1]);
+        Assert.Contains("Camera/CenterAnchor/Task", shows[1]);
+    }
+
+    [Fact]
+    public void SkipTutorialRemovesTheGuide()
+    {
+        string[] shows = Play(
+            "type GUI/TextField 元宝(1000)",
+            "click GUI/Send GM",
+            "show",
+            "click GUI/跳过新手",
+            "click " + Menu + "X_panel/MoveRoot/DiZuo/Menu/Item3",
+            "show");
+        Assert.Contains(Guide, shows[0]);
+        Assert.DoesNotContain("NewGuide(Clone)", shows[1]);
+        Assert.Contains("Camera/CenterAnchor/Friend", shows[1]);
+    }
+}
