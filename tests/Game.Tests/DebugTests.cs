@@ -12,7 +12,7 @@ public class DebugTests
     }
 
     [Fact]
-    public void DebugConsoleHidesItsButtonsSendsGmAndLogsOut()
+    public void DebugConsoleHidesItsButtonsSendsGmSkipsTheOpeningAndLogsOut()
     {
         string[] shows = Play(
             "click GUI/Debug OFF",
@@ -23,6 +23,8 @@ public class DebugTests
             "type GUI/TextField 元宝(1000)",
             "click GUI/Send GM",
             "show",
+            "click GUI/跳过开场战斗",
+            "show",
             "click GUI/LoginOut",
             "show");
         Assert.Contains("click GUI/Debug ON", shows[0]);
@@ -32,8 +34,9 @@ public class DebugTests
         Assert.Contains("Data/Gold/Label = 1280", shows[1]);
         Assert.Contains("Data/Gold/Label = 2280", shows[2]);
         Assert.Contains("Toggle/Label/Level = Lv16", shows[2]);
-        Assert.Contains("LoginStart/Btn/GameEnter", shows[3]);
-        Assert.DoesNotContain("MainUI", shows[3]);
+        Assert.Contains("Tab/Select/Detial/Label1 = 赵云", shows[3]);
+        Assert.Contains("LoginStart/Btn/GameEnter", shows[4]);
+        Assert.DoesNotContain("MainUI", shows[4]);
     }
 
     [Fact]
