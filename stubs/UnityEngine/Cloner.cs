@@ -104,14 +104,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Script type -> the host's Inspector wiring of its GameObject fields.</summary>
+        internal static Dictionary<Type, Action<MonoBehaviour>> wiring;
+
         /// <summary>
         /// The Inspector wiring that scenes and prefabs would hold (they are not here): a script's
         /// serialized field of a stand-in component type (a widget, a collider ...) that is still null
         /// gets that component on a child named after the field. Fields of the game's own types and
         /// GameObject fields are left alone, since the game also keeps its state in such fields.
         /// </summary>
-        internal static Dictionary<Type, Action<MonoBehaviour>> wiring;
-
         internal static void Wiring(MonoBehaviour mb)
         {
             if (wiring != null && wiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> wire))

@@ -225,28 +225,30 @@ namespace UnityEngine
             return children.ToArray().GetEnumerator();
         }
 
-        /// <summary>
-        /// The child at that path, inactive ones included. Scenes and prefabs are not here, so the
-        /// objects of a path that is not there yet are made empty.
-        /// </summary>
+        /// <summary>Object name -> what a prefab's object of that name holds (set by the host).</summary>
         internal static Dictionary<string, System.Action<GameObject>> contents;
 
+        /// <summary>
+        /// The child at that path, inactive ones included. Scenes and prefabs are not here, so the
+        /// objects of a path that is not there yet are made empty, or as the host's contents say.
+        /// </summary>
         public Transform Find(string name)
         {
             Transform t = this;
             foreach (string part in name.Split('/'))
             {
-                if (part.Length > 0 && t.Child(part) == null)
+                if (part.Length > 0)
                 {
-                    t = new GameObject(part, t, false).transform;
-                    if (contents != null && contents.TryGetValue(part, out System.Action<GameObject> set))
+                    Transform child = t.Child(part);
+                    if (child == null)
                     {
-                        set(t.go);
+                        child = new GameObject(part, t, false).transform;
+                        if (contents != null && contents.TryGetValue(part, out System.Action<GameObject> set))
+                        {
+                            set(child.go);
+                        }
                     }
-                }
-                else if (part.Length > 0)
-                {
-                    t = t.Child(part);
+                    t = child;
                 }
             }
             return t;
