@@ -28,6 +28,10 @@ namespace GameServer
         private static string dataFolder;
         private static string dataVersion;
         private static readonly HashSet<string> activatedAccounts = new HashSet<string>();
+        private static readonly HashSet<ExchangeMethod> AccountMethods = new HashSet<ExchangeMethod>
+        {
+            ExchangeMethod.LoginByDevice, ExchangeMethod.UseLoginActivationCode, ExchangeMethod.GetRoleInfo, ExchangeMethod.HandleErrorLog,
+        };
         private static readonly RuntimeTypeModel model = StoredValueModel();
         private static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings { ContractResolver = new StoredValueResolver() };
 
@@ -132,6 +136,12 @@ namespace GameServer
         {
             ExchangeData data = (ExchangeData)model.Deserialize(new MemoryStream(request), null, typeof(ExchangeData));
             ExchangeMethod method = data.header.method;
+            if (string.IsNullOrEmpty(data.header.roleId) && !AccountMethods.Contains(method))
+            {
+                // A role's request before a role is logged in (the debug console at the login or
+                // activation screen): the activation check stays in force.
+                return Envelope(ExchangeMethod.Error, ToBytes("账号未登录"));
+            }
             switch (method)
             {
                 case ExchangeMethod.UseLoginActivationCode:

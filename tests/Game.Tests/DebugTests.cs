@@ -69,4 +69,13 @@ public class DebugTests
         Assert.DoesNotContain("NewGuide(Clone)", shows[1]);
         Assert.Contains("Camera/CenterAnchor/Friend", shows[1]);
     }
+
+    [Fact]
+    public void DebugConsoleDoesNotPassTheActivationCheck()
+    {
+        string output = GameRun.Play(null, GameRun.LogIn("tester").Concat(new[] { "click GUI/跳过开场战斗", "show" }).ToArray());
+        Assert.Contains("label Camera/CenterAnchor/MsgBox/Content = 账号未登录", output);
+        Assert.Contains("ActivationCode/Btn/ActivationCodBtn", output);
+        Assert.DoesNotContain("Tab/Select/Detial/Enter", output);
+    }
 }
