@@ -6,12 +6,39 @@ using UnityEngine;
 
 public static class Prefabs
 {
+    /// <summary>The fields and lists of the prefabs' scripts, as the Inspector wires them (run before Awake).</summary>
     public static readonly Dictionary<Type, Action<MonoBehaviour>> Wiring = new Dictionary<Type, Action<MonoBehaviour>>
     {
+        { typeof(LoginAwardMamager), script => WireLoginAward((LoginAwardMamager)script) },
         { typeof(BattlePassReward), WirePassReward },
         { typeof(SaoDangManger), WireSweepResults },
         { typeof(SaoDangItem), WireSweepRow },
     };
+
+    /// <summary>Prefab objects (by name) that the Inspector sets otherwise than a new one: "already taken" marks and pop-up boxes start hidden.</summary>
+    public static readonly Dictionary<string, Action<GameObject>> Contents = new Dictionary<string, Action<GameObject>>
+    {
+        { "Sprite_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
+        { "sp_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
+        { "SaleMode", go => go.SetActive(false) },
+    };
+
+    /// <summary>The sign-in panel's tips box and its claim button.</summary>
+    static void WireLoginAward(LoginAwardMamager manager)
+    {
+        Transform tips = manager.transform.Find("SignInShowTips");
+        manager.showtips = tips.gameObject;
+        manager.frame = tips.Find("Frame").gameObject;
+        manager.btnQd = tips.Find("Button").gameObject;
+        manager.showtipsLogo = tips.Find("Logo").GetComponent<UISprite>();
+        manager.showtipsLabel1 = tips.Find("Label1").GetComponent<UILabel>();
+        manager.showtipsLabel2 = tips.Find("Label2").GetComponent<UILabel>();
+        manager.showtipsLabel3 = tips.Find("Label3").GetComponent<UILabel>();
+        manager.showtipsAmount = tips.Find("Amount").GetComponent<UILabel>();
+        manager.showtipsTimes = tips.Find("Times").GetComponent<UILabel>();
+        manager.ShowtipsUiLabel3 = tips.Find("State").GetComponent<UILabel>();
+        manager.showtips.SetActive(false);
+    }
 
     /// <summary>Puts the panels, hidden, where UITool.FindUIGameObject looks for them first.</summary>
     public static void Build(GameObject uiRoot)

@@ -104,16 +104,22 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The Inspector wiring that scenes and prefabs would hold (they are not here): a script's
-        /// serialized field of a stand-in component type (a widget, a collider ...) that is still null
-        /// gets that component on a child named after the field. Fields of the game's own types and
-        /// GameObject fields are left alone, since the game also keeps its state in such fields.
-        /// </summary>
-        internal static Dictionary<Type, Action<MonoBehaviour>> prefabWiring;
+        /// <summary>Script type -> the host's Inspector wiring of its GameObject fields and lists.</summary>
+        internal static Dictionary<Type, Action<MonoBehaviour>> wiring;
 
+        /// <summary>
+        /// The Inspector wiring that scenes and prefabs would hold (they are not here): the host's
+        /// wiring for the script's type, then a serialized field of a stand-in component type (a
+        /// widget, a collider ...) that is still null gets that component on a child named after the
+        /// field. Other fields of the game's own types and GameObject fields are left alone, since the
+        /// game also keeps its state in such fields.
+        /// </summary>
         internal static void Wiring(MonoBehaviour mb)
         {
+            if (wiring != null && wiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> wire))
+            {
+                wire(mb);
+            }
             for (Type t = mb.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -126,10 +132,6 @@ namespace UnityEngine
                         f.SetValue(mb, type == typeof(Transform) ? child : child.gameObject.GetComponent(type) ?? child.gameObject.AddComponent(type));
                     }
                 }
-            }
-            if (prefabWiring != null && prefabWiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> lists))
-            {
-                lists(mb);
             }
         }
 

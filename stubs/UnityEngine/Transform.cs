@@ -225,9 +225,12 @@ namespace UnityEngine
             return children.ToArray().GetEnumerator();
         }
 
+        /// <summary>Object name -> what a prefab's object of that name holds (set by the host).</summary>
+        internal static Dictionary<string, System.Action<GameObject>> contents;
+
         /// <summary>
         /// The child at that path, inactive ones included. Scenes and prefabs are not here, so the
-        /// objects of a path that is not there yet are made empty.
+        /// objects of a path that is not there yet are made empty, or as the host's contents say.
         /// </summary>
         public Transform Find(string name)
         {
@@ -236,7 +239,16 @@ namespace UnityEngine
             {
                 if (part.Length > 0)
                 {
-                    t = t.Child(part) ?? new GameObject(part, t, false).transform;
+                    Transform child = t.Child(part);
+                    if (child == null)
+                    {
+                        child = new GameObject(part, t, false).transform;
+                        if (contents != null && contents.TryGetValue(part, out System.Action<GameObject> set))
+                        {
+                            set(child.go);
+                        }
+                    }
+                    t = child;
                 }
             }
             return t;

@@ -14,10 +14,33 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
-        /// <summary>Script type -> fills the lists that its prefab's Inspector holds (run with the other wiring, before Awake).</summary>
-        public static void SetPrefabWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
+        /// <summary>Script type -> the Inspector wiring that its scene or prefab holds (run before its Awake).</summary>
+        public static void SetWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
         {
-            Cloner.prefabWiring = wiring;
+            Cloner.wiring = wiring;
+        }
+
+        /// <summary>Object name -> what a prefab's object of that name holds (run when a find creates it).</summary>
+        public static void SetContents(Dictionary<string, Action<GameObject>> contents)
+        {
+            Transform.contents = contents;
+        }
+
+        /// <summary>The immediate-mode GUI controls that the last frame's OnGUI drew: GUI/&lt;button text&gt;, GUI/TextField.</summary>
+        public static IList<string> GUIControls
+        {
+            get { return GUI.drawn; }
+        }
+
+        /// <summary>Clicks a drawn GUI button (text null) or types the text into a drawn text field, in the next OnGUI; false when not drawn.</summary>
+        public static bool UseGUI(string path, string text)
+        {
+            if (!GUI.drawn.Contains(path))
+            {
+                return false;
+            }
+            GUI.used[path] = text;
+            return true;
         }
 
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
