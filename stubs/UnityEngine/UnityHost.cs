@@ -14,6 +14,15 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
+        /// <summary>
+        /// The Inspector wiring of a script that the host places in a scene before it wakes: its
+        /// null fields of a stand-in component type get that component on a child named after the field.
+        /// </summary>
+        public static void Wire(MonoBehaviour script)
+        {
+            Cloner.Wiring(script);
+        }
+
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
