@@ -42,4 +42,47 @@ public class ShopTests
         Assert.Contains("SpecialCard/Tab/Tab3/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name = 诸葛亮", shows[0]);
         Assert.Contains("SpecialCard/Tab/Tab3/Panel/ItemRoot/Item(Clone)#2/Detials/Item1/Name = 赵云", shows[0]);
     }
+
+    [Fact]
+    public void StorePropsBuyCoinsAndRefuseStaminaWhenFull()
+    {
+        const string Items = "click Camera/CenterAnchor/Store/Tab/Prop/ClipView/Panel/ItemRoot/";
+        string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Prop", Items + "Item(Clone)#2/Btn_Buy", "show",
+            Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show");
+        Assert.Contains("Item(Clone)#2/Label/Name = 购买体力", shows[0]);
+        Assert.Contains("Label_tips = 体力已满", shows[0]);
+        Assert.Contains("MsgBox/Content = 确定花费 [ff0000]20 [-]元宝购买 [00ff00]10000[-] 金币", shows[1]);
+        Assert.Contains("Label_tips = 购买成功, 金币+10000", shows[2]);
+        Assert.Contains("MainUI/Data/Coin/Label = 78000", shows[2]);
+    }
+
+    [Fact]
+    public void RechargeListsOffersAndTheUnpaidChargeIsRefused()
+    {
+        string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Recharge", "show",
+            "click Camera/CenterAnchor/Store/Tab/Recharge/ClipView/Panel/ItemRoot/Item(Clone)#2/BuyBtn", "show");
+        Assert.Contains("Item(Clone)#2/GoldAmount = 300", shows[0]);
+        Assert.Contains("Item(Clone)/Money = 6", shows[0]);
+        Assert.Contains("MsgBox/Content = 未收到付款，充值未完成", shows[1]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[1]);
+    }
+
+    [Fact]
+    public void BuyGoldAddsCoinsWithItsCrit()
+    {
+        string[] shows = Play("click Camera/CenterAnchor/MainUI/Data/Coin", "show", "click Camera/CenterAnchor/BuyGold/Sprite/Button", "show");
+        Assert.Contains("BuyGold/Sprite/availableCoins = (今日可用[82e855]0[-][82e855]/10[-])", shows[0]);
+        Assert.Contains("BuyGold/Sprite/Label_Fornow = 10000", shows[0]);
+        Assert.Contains("BuyGold/Sprite/availableCoins = (今日可用[82e855]1[-][82e855]/10[-])", shows[1]);
+        Assert.Contains("Item(Clone)/Label_Gold3 = 20000暴击X2", shows[1]);
+        Assert.Contains("MainUI/Data/Coin/Label = 78000", shows[1]);
+    }
+
+    [Fact]
+    public void VipScreenSaysRechargeIsNotOpen()
+    {
+        string[] shows = Play("click Camera/CenterAnchor/MainUI/Data/Gold", "show");
+        Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 充值功能未开放", shows[0]);
+        Assert.DoesNotContain("Vip", shows[0].Replace("Label/Vip", ""));
+    }
 }
