@@ -85,4 +85,39 @@ public class ShopTests
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 充值功能未开放", shows[0]);
         Assert.DoesNotContain("Vip", shows[0].Replace("Label/Vip", ""));
     }
+
+    const string Shop = "Camera/CenterAnchor/NewShop/Shopmanager/";
+
+    [Fact]
+    public void GoldExchangeShopBuysRefusesAndRefreshes()
+    {
+        string[] shows = Play("click MainScene/Btn4", "show",
+            "click " + Shop + "Tab/GoldShop/Main_main/Good0/GoodSprite", "show", "click " + Shop + "Tab/GoldShop/BuyTips/Bnt", "show",
+            "click " + Shop + "Tab/GoldShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/GoldShop/BuyTips/Bnt", "show",
+            "click " + Shop + "Tab/GoldShop/Flashstuff/Flash_Btn", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show");
+        Assert.Contains("GoldShop/Main_main/Good1/GoodName = 张飞碎片", shows[0]);
+        Assert.Contains("GoldShop/Main_main/Good2/GoodCost = 1000", shows[0]);
+        Assert.Contains("GoldShop/BuyTips/Des = 关羽碎片，可合成关羽", shows[1]);
+        Assert.Contains("GoldShop/Gold_icon/Shengdian_lab = 1230", shows[2]);
+        Assert.Contains("Label_tips = 购买成功", shows[2]);
+        Assert.Contains("Label_tips = 元宝不够", shows[3]);
+        Assert.Contains("GoldShop/Main_main/Good0/GoodName = 张飞碎片", shows[4]);
+    }
+
+    [Fact]
+    public void LilianWinAndFriendShopsBuyRefuseAndRefresh()
+    {
+        string[] shows = Play("click MainScene/Btn4", "click " + Shop + "Titles/LilianShop", "show",
+            "click " + Shop + "Tab/LilianShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/LilianShop/BuyTips/Bnt",
+            "click " + Shop + "Tab/LilianShop/Flashstuff/Flash_Btn", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show",
+            "click " + Shop + "Titles/WinShop", "click " + Shop + "Tab/WinShop/Main_main/Good0/GoodSprite", "click " + Shop + "Tab/WinShop/BuyTips/Bnt", "show",
+            "click " + Shop + "Titles/FriendShop", "click " + Shop + "Tab/FriendShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/FriendShop/BuyTips/Bnt", "show");
+        Assert.Contains("LilianShop/Main_main/Good5/GoodCost = 90", shows[0]);
+        Assert.Contains("LilianShop/Main_main/Good0/GoodName = 张飞碎片", shows[1]);
+        Assert.Contains("Label_tips = 历练币不足", shows[1]);
+        Assert.Contains("WinShop/Gold_icon/Shengdian_lab = 30", shows[2]);
+        Assert.Contains("Label_tips = 购买成功", shows[2]);
+        Assert.Contains("FriendShop/Main_main/Good1/GoodCost = 1000", shows[3]);
+        Assert.Contains("Label_tips = 友情点不足", shows[3]);
+    }
 }

@@ -1,0 +1,38 @@
+// The panels that the start scene holds under CenterAnchor (UITool.FindUIGameObject looks there first), as the Inspector wires them.
+using UnityEngine;
+
+public static class Panels
+{
+    /// <summary>
+    /// The exchange shops: each tab holds its goods (GoodItem, Main_main/Good0..) under its
+    /// GoodManager, whose buy button Bnt sits in the tab's hidden tip box BuyTips.
+    /// </summary>
+    public static void BuildNewShop(GameObject shop)
+    {
+        shop.SetActive(false);
+        string[] tabs = { "GoldShop", "LilianShop", "WinShop", "FriendShop" };
+        int[] slots = { 15, 6, 18, 18 };
+        for (int t = 0; t < tabs.Length; t++)
+        {
+            Transform tab = shop.transform.Find("Shopmanager/Tab/" + tabs[t]);
+            GameObject tips = tab.Find("BuyTips").gameObject;
+            tips.SetActive(false);
+            GoodManager manager = tab.gameObject.AddComponent<GoodManager>();
+            manager.Bnt = tips.transform.Find("Bnt").GetComponent<UIButton>();
+            manager.MoneyAmountLabel = tab.Find(tabs[t] == "FriendShop" ? "Gold_icon/Fiend_lab" : "Gold_icon/Shengdian_lab").GetComponent<UILabel>();
+            UnityHost.Wire(manager);
+            for (int i = 0; i < slots[t]; i++)
+            {
+                Transform good = tab.Find("Main_main/Good" + i);
+                GoodItem item = good.gameObject.AddComponent<GoodItem>();
+                item.GoodSprite = good.Find("GoodSprite").gameObject;
+                item.BuyTipsShow = tips;
+                item.Mask = tips.transform.Find("Mask").gameObject;
+                item.BuyGoodName = tips.transform.Find("Name").GetComponent<UILabel>();
+                item.BuyGoodDes = tips.transform.Find("Des").GetComponent<UILabel>();
+                item.BuyLabel = tips.transform.Find("Price").GetComponent<UILabel>();
+                UnityHost.Wire(item);
+            }
+        }
+    }
+}
