@@ -3,6 +3,19 @@ using UnityEngine;
 
 public static class Panels
 {
+    /// <summary>The recruit tab's free-draw timers (StoreGetCardTime) on the diamond and famous cards' time and cost labels.</summary>
+    public static void BuildStore(GameObject store)
+    {
+        store.SetActive(false);
+        Transform tab = store.transform.Find("Tab/GetCard");
+        StoreGetCardTime time = tab.gameObject.AddComponent<StoreGetCardTime>();
+        time.TimeLabel = tab.Find("Tab2/CardTexture/RefTime1").GetComponent<UILabel>();
+        time.MengjiangCostLabel = tab.Find("Tab2/CardTexture/Cost").GetComponent<UILabel>();
+        time.FamousTimeLabel = tab.Find("Tab3/CardTexture/Sprite/RefTime2").GetComponent<UILabel>();
+        time.FamousCostLabel = tab.Find("Tab3/CardTexture/Sprite/Cost").GetComponent<UILabel>();
+        time.SeFamousLabel = tab.Find("Mask/CardBuy/Tab1/BG1/Amount").GetComponent<UILabel>();
+    }
+
     /// <summary>
     /// The exchange shops: each tab holds its goods (GoodItem, Main_main/Good0..) under its
     /// GoodManager, whose buy button Bnt sits in the tab's hidden tip box BuyTips.

@@ -54,6 +54,7 @@ public static class GameHost
         uiRoot.AddComponent<AudioSource>();
         uiRoot.transform.Find("Camera").gameObject.AddComponent<UICamera>();
         Effects.Build(uiRoot.transform.Find("Main").gameObject);
+        Panels.BuildStore(uiRoot.transform.Find("Camera/CenterAnchor/Store").gameObject);
         Panels.BuildNewShop(uiRoot.transform.Find("Camera/CenterAnchor/NewShop").gameObject);
 
         GameObject start = new GameObject("GameStart");

@@ -28,6 +28,7 @@ public class ShopTests
         string[] shows = Play("click MainScene/Btn1", "click " + Card + "Tab3/Button", "show",
             "click " + Card + "Mask/CardBuy/Tab2/Button", "wait 5", "show", "click Main/LianChou/CardGrid/Button1", "show");
         Assert.Contains("label " + Card + "Mask/CardBuy/Tab2/BG2/Amount = 1000", shows[0]);
+        Assert.Contains("label " + Card + "Mask/CardBuy/Tab1/BG1/Amount = 免费", shows[0]);
         Assert.Contains("TenCard(Clone)#10/CardMsLoad(Clone)/SpecialDes = 虎将(高级)", shows[1]);
         Assert.Contains("click Main/LianChou/CardGrid/Button2", shows[1]);
         Assert.Contains("MainUI/Data/Gold/Label = 980", shows[1]);
