@@ -3,11 +3,16 @@ using UnityEngine;
 
 public static class Panels
 {
-    /// <summary>The recruit tab's free-draw timers (StoreGetCardTime) on the diamond and famous cards' time and cost labels.</summary>
+    /// <summary>
+    /// The recruit tab: the pick box (Mask) and the showcase (SpecialCard) start hidden, and the
+    /// free-draw timers (StoreGetCardTime) write on the diamond and famous cards' time and cost labels.
+    /// </summary>
     public static void BuildStore(GameObject store)
     {
         store.SetActive(false);
         Transform tab = store.transform.Find("Tab/GetCard");
+        tab.Find("Mask").gameObject.SetActive(false);
+        tab.Find("SpecialCard").gameObject.SetActive(false);
         StoreGetCardTime time = tab.gameObject.AddComponent<StoreGetCardTime>();
         time.TimeLabel = tab.Find("Tab2/CardTexture/RefTime1").GetComponent<UILabel>();
         time.MengjiangCostLabel = tab.Find("Tab2/CardTexture/Cost").GetComponent<UILabel>();
