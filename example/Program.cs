@@ -68,6 +68,7 @@ public static class GameHost
             uiRoot.transform.Find("Camera/CenterAnchor/" + view).gameObject.SetActive(false);
         }
         Prefabs.Build(uiRoot);
+        Effects.Build(uiRoot.transform.Find("Main").gameObject);
 
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);

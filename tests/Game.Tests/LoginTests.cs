@@ -20,7 +20,7 @@ public class LoginTests
             "type " + Tab + "ActivationCode/Input_Description ABC123",
             "click " + Tab + "ActivationCode/Btn/ActivationCodBtn",
             "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Tab + "LoginStart/Btn/Server/Label = 一区", shows[0]);
         Assert.Contains("click " + Tab + "ActivationCode/Btn/ActivationCodBtn", shows[1]);
         Assert.Contains("= 请输入激活码", shows[1]);
@@ -46,7 +46,7 @@ public class LoginTests
             "type " + Tab + "RegisterName/Name/Input 诸葛孔明先生", "click " + Tab + "RegisterName/Btn/Login", "show",
             "type " + Tab + "RegisterName/Name/Input 张 角", "click " + Tab + "RegisterName/Btn/Login", "show",
         }).ToArray());
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 名字长度不能超过4", shows[0]);
         Assert.Contains("label " + Tab + "Select/Detial/Label1 = 关羽", shows[1]);
         Assert.Contains("click " + Tab + "Select/Detial/Enter", shows[1]);

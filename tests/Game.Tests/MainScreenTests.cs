@@ -32,7 +32,7 @@ public class MainScreenTests
     {
         string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item0", "show",
             "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Center + "BagSelect/Title = 援助武将", shows[0]);
         Assert.Contains("label " + Center + "TipsMsg/Label_tips = 赵云已设置为援助武将", shows[1]);
         Assert.Contains("label " + Center + "PlayerInfo/Toggle/Level = Lv.15", shows[1]);
@@ -44,7 +44,7 @@ public class MainScreenTests
         string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item2", "show",
             "click " + Center + "System/Setting/Music/Btn_Reset", "click " + Center + "System/Setting/Notice/Toggle_OFF",
             "click " + Center + "System/Btn_Close", "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("click " + Center + "System/Setting/Sound/Btn_Reset", shows[0]);
         Assert.DoesNotContain("System/", shows[1]);
         Assert.DoesNotContain("Exception", output);
@@ -54,7 +54,7 @@ public class MainScreenTests
     public void HubBuildingsOpenTheirScreensOrSayNotOpen()
     {
         string output = Play("click MainScene/Btn2", "show", "click " + Center + "Mail/Btn_Close", "click MainScene/Btn8", "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("click " + Center + "Mail/Btn_Close", shows[0]);
         Assert.Contains("label " + Center + "MsgBox/Content = 该系统暂未开放", shows[1]);
     }
@@ -64,7 +64,7 @@ public class MainScreenTests
     {
         string output = Play("click " + Menu + "Item0", "show", "click " + Center + "Charactar/Btn_Close",
             "click " + Menu + "Item1", "show", "click " + Center + "Task/Btn_Close", "click " + Menu + "Item3", "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("click " + Center + "Charactar/Btn_Close", shows[0]);
         Assert.Contains("click " + Center + "Task/Btn_Close", shows[1]);
         Assert.Contains("click " + Center + "Friend/Btn_Close", shows[2]);
@@ -76,7 +76,7 @@ public class MainScreenTests
         string output = Play("click " + Center + "MainUI/Btns_Right/SignIn", "show", "click " + Center + "LoginAward/Btn_Close",
             "click " + Center + "MainUI/Data/Coin", "show", "click " + Center + "BuyGold/Btn_Close",
             "click " + Center + "MainUI/Btns_Right/Recharge", "show");
-        string[] shows = output.Split("--\n");
+        string[] shows = output.Split("\n--\n");
         Assert.Contains("click " + Center + "LoginAward/Btn_Close", shows[0]);
         Assert.Contains("click " + Center + "BuyGold/Btn_Close", shows[1]);
         Assert.Contains("label " + Center + "TipsMsg/Label_tips = 充值功能未开放", shows[2]);
