@@ -15,7 +15,6 @@ public class CardTests
     {
         string[] start = { "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0" };
         string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(start).Concat(lines).ToArray());
-        System.IO.File.WriteAllText("/tmp/i12dbg.txt", output);
         Assert.DoesNotContain("Exception:", output);
         return output.Split("\n--\n");
     }
