@@ -1,0 +1,60 @@
+using System.Linq;
+using Xunit;
+
+public class NoteLingTests
+{
+    const string Menu = "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/";
+    const string Upgrade = "Camera/CenterAnchor/NoteLing/Tab/Upgrade/";
+    const string ComeCopy = "Camera/CenterAnchor/NoteLing/Tab/ComeCopy/Sprite/SpriteBg/Spritebg/";
+    const string Tips = "label Camera/CenterAnchor/TipsMsg/Label_tips = ";
+
+    static string[] Play(params string[] lines)
+    {
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(lines).ToArray()).Split("\n--\n");
+    }
+
+    [Fact]
+    public void StoneBagShowsStones()
+    {
+        const string Item = "Camera/CenterAnchor/Charactar/Tab/Zhuling/ClipView/Panel/ItemRoot/Item(Clone)";
+        string[] shows = Play(Menu + "Item0", "click Camera/CenterAnchor/Charactar/TabBtns/Zhuling", "show");
+        Assert.Contains("label " + Item + "/Name = 1级", shows[0]);
+        Assert.Contains("label " + Item + "/Count = 8", shows[0]);
+        Assert.Contains("label " + Item + "#2/Name = 2级", shows[0]);
+        Assert.DoesNotContain("Exception:", shows[0]);
+    }
+
+    [Fact]
+    public void InfusesCardWithStonesUntilTheyRunOutOrTheRankIsTop()
+    {
+        string[] shows = Play(Menu + "Item4", "show", "click " + Upgrade + "Detail/Button_NoteLing", "show",
+            "click " + Upgrade + "Detail/Button_NoteLing", "show", "click " + Upgrade + "ModeSelect/Btn0",
+            "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)#4",
+            "click " + Upgrade + "Detail/Button_NoteLing", "show");
+        Assert.Contains("label " + Upgrade + "Card/Main/Name = 关羽", shows[0]);
+        Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 8/5", shows[0]);
+        Assert.Contains("label " + Upgrade + "Detail/CurrLevel/HP = 生命：[FF6347]1920[-][82e855]→1992[-]", shows[0]);
+        Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 3/10", shows[1]);
+        Assert.Contains("label " + Upgrade + "Detail/CurrLevel/HP = 生命：[FF6347]1992[-][82e855]→2064[-]", shows[1]);
+        Assert.Contains("label " + Upgrade + "Detail/Gold = 3", shows[1]);
+        Assert.Contains(Tips + "灵石不足，无法注灵", shows[2]);
+        Assert.Contains("label " + Upgrade + "Card/Main/Name = 诸葛亮", shows[3]);
+        Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_Name = Max", shows[3]);
+        Assert.Contains(Tips + "已到最高阶，无法注灵", shows[3]);
+        Assert.DoesNotContain("Exception:", string.Join("", shows));
+    }
+
+    [Fact]
+    public void StoneSourcesLeadToShopOrSayTheRankIsTop()
+    {
+        string[] shows = Play(Menu + "Item4", "click " + Upgrade + "Detail/Button", "show", "click " + ComeCopy + "Item3/itemButton3", "show",
+            "click Camera/CenterAnchor/NewShop/Shopmanager/Close_btn", "click " + Upgrade + "ModeSelect/Btn0",
+            "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)#4",
+            "click " + Upgrade + "Detail/Button", "show");
+        Assert.Contains("label " + ComeCopy + "Label_Progress = 1级灵石", shows[0]);
+        Assert.Contains("click " + ComeCopy + "Item3/itemButton3", shows[0]);
+        Assert.Contains("click Camera/CenterAnchor/NewShop/Shopmanager/Titles/GoldShop", shows[1]);
+        Assert.DoesNotContain("click " + ComeCopy, shows[1]);
+        Assert.Contains(Tips + "已到最高阶，无需获取材料", shows[2]);
+    }
+}
