@@ -85,6 +85,21 @@ public class CardTests
     }
 
     [Fact]
+    public void EvolvesCardWithItsDouble()
+    {
+        string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/Evolve", "click " + Forge + "Evolve/Btn_Confirm", "show",
+            "click Camera/CenterAnchor/Forge/Btn_Close", "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#4",
+            "click " + Hero + "Btn/Evolve", "show", "click " + Forge + "Evolve/Btn_Confirm", "show");
+        Assert.Contains(Tips + "缺少进化的材料卡", shows[0]);
+        Assert.Contains("label " + Forge + "Evolve/Card/Material/Detials/Item1/Name = 张飞", shows[1]);
+        Assert.Contains("label " + Forge + "Evolve/Detail/NextLevel/HP/Label = 生命：2600", shows[1]);
+        Assert.Contains("label " + Forge + "Evolve/Detail/Coin/Label = 5000", shows[1]);
+        Assert.Contains("label Main/JinHua/LefttCard/Leadship = 6", shows[2]);
+        Assert.Contains("label Main/JinHua/NewCardMan/Leadship = 8", shows[2]);
+        Assert.DoesNotContain("Forge/Tab/Evolve", shows[2]);
+    }
+
+    [Fact]
     public void UpgradesCardSkillWithCoins()
     {
         string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/UpgradeSkill", "show",
