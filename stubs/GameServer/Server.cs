@@ -144,6 +144,11 @@ namespace GameServer
                 case ExchangeMethod.MakeNick:
                     // The chosen nick: the first of [nick, sex].
                     return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.BuyShopItem:
+                    // The reply for the item bought: data/BuyShopItem.<BuyShopItemType>.json, else the plain file.
+                    BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
+                    string bought = Path.Combine(dataFolder, method + "." + buy.BuyShopItemType + ".json");
+                    return Envelope(method, ToBytes(File.Exists(bought) ? JsonConvert.DeserializeObject(File.ReadAllText(bought), Replies[method], jsonSettings) : Read(method)));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
