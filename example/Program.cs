@@ -53,10 +53,10 @@ public static class GameHost
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
         uiRoot.transform.Find("Camera").gameObject.AddComponent<UICamera>();
-        EvolveEffect.Build(uiRoot.transform.Find("Main").gameObject);
 
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);
+        EvolveEffect.Build(uiRoot.transform.Find("Main").gameObject);
         start.AddComponent<AudioSource>();
         GameStart gameStart = start.AddComponent<GameStart>();
         gameStart.loginPrefab = (GameObject)Resources.Load("UI/Login");
