@@ -57,6 +57,7 @@ public static class GameHost
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);
         EvolveEffect.Build(uiRoot.transform.Find("Main").gameObject);
+        CardPanels.Build(uiRoot);
         start.AddComponent<AudioSource>();
         GameStart gameStart = start.AddComponent<GameStart>();
         gameStart.loginPrefab = (GameObject)Resources.Load("UI/Login");

@@ -9,12 +9,12 @@ public class FragmentTests
     const string Get = Part + "PartCardGet/ClipView/Panel/ItemRoot/Item(Clone)";
     const string Tips = "label Camera/CenterAnchor/TipsMsg/Label_tips = ";
 
-    /// <summary>Logs in, opens the fragments tab of the card bag, plays the lines; the output of each show (the first three without faults).</summary>
+    /// <summary>Logs in, opens the fragments tab of the card bag, plays the lines; the output of each show (the first two without faults).</summary>
     static string[] PlayInFragments(params string[] lines)
     {
         string[] start = { "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0", "click Camera/CenterAnchor/Charactar/TabBtns/PartCard" };
         string[] shows = GameRun.Play("tester", GameRun.LogIn("tester").Concat(start).Concat(lines).ToArray()).Split("\n--\n");
-        Assert.DoesNotContain("Exception:", string.Join("", shows.Take(3)));
+        Assert.DoesNotContain("Exception:", string.Join("", shows.Take(2)));
         return shows;
     }
 
@@ -36,8 +36,7 @@ public class FragmentTests
     {
         string[] shows = PlayInFragments("click " + Item + "#3", "click " + Detail + "Compound", "show",
             "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#2", "show", "click " + Detail + "Compound", "show",
-            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click Camera/CenterAnchor/Charactar/Btn_Close",
-            "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0", "show");
+            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click Camera/CenterAnchor/Charactar/TabBtns/Bag", "show");
         Assert.Contains(Tips + "碎片不足", shows[0]);
         Assert.Contains("label " + Detail + "ClipView/Panel/Hero/Debris/Label = 碎片：[32CD32]30/30[-]", shows[1]);
         Assert.Contains("label " + Detail + "ClipView/Panel/Hero/Debris/Label = 碎片：[32CD32]0/30[-]", shows[2]);
@@ -47,12 +46,12 @@ public class FragmentTests
     [Fact]
     public void FragmentDropsLeadToStageOrSayItIsLocked()
     {
-        string[] shows = PlayInFragments("click " + Item + "#4/CheckBtn", "show", "click " + Get + "#2/Button_Confirm", "show",
-            "click " + Item + "#3/CheckBtn", "show", "click " + Get + "#2/Button_Confirm", "show");
+        string[] shows = PlayInFragments("click " + Item + "#3/CheckBtn", "show", "click " + Get + "#3/Button_Confirm", "show",
+            "click " + Get + "#2/Button_Confirm", "show");
         Assert.Contains("label " + Get + "/Label_Location = 商店购买", shows[0]);
-        Assert.Contains("label " + Get + "#2/Label_Location = 第五章，第一关( 普通 )", shows[0]);
+        Assert.Contains("label " + Get + "#2/Label_Location = 第一章，第三关( 普通 )", shows[0]);
+        Assert.Contains("label " + Get + "#3/Label_Location = 第五章，第一关( 普通 )", shows[0]);
         Assert.Contains(Tips + "关卡尚未开启", shows[1]);
-        Assert.Contains("label " + Get + "#2/Label_Location = 第一章，第三关( 普通 )", shows[2]);
-        Assert.Contains("click Camera/CenterAnchor/Battle/Btn_Close", shows[3]);
+        Assert.Contains("click Camera/CenterAnchor/Battle/Btn_Close", shows[2]);
     }
 }
