@@ -47,14 +47,14 @@ public class NoteLingTests
     [Fact]
     public void StoneSourcesLeadToShopOrSayTheRankIsTop()
     {
-        string[] shows = Play(Menu + "Item4", "click " + Upgrade + "Detail/Button", "show", "click " + ComeCopy + "Item3/itemButton3", "show",
-            "click Camera/CenterAnchor/NewShop/Shopmanager/Close_btn", "click " + Upgrade + "ModeSelect/Btn0",
-            "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)#4",
-            "click " + Upgrade + "Detail/Button", "show");
-        Assert.Contains("label " + ComeCopy + "Label_Progress = 1级灵石", shows[0]);
-        Assert.Contains("click " + ComeCopy + "Item3/itemButton3", shows[0]);
-        Assert.Contains("click Camera/CenterAnchor/NewShop/Shopmanager/Titles/GoldShop", shows[1]);
-        Assert.DoesNotContain("click " + ComeCopy, shows[1]);
-        Assert.Contains(Tips + "已到最高阶，无需获取材料", shows[2]);
+        const string Picker = "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)";
+        string[] shows = Play(Menu + "Item4", "click " + Upgrade + "ModeSelect/Btn0", Picker + "#4", "click " + Upgrade + "Detail/Button", "show",
+            "click " + Upgrade + "ModeSelect/Btn0", Picker, "click " + Upgrade + "Detail/Button", "show", "click " + ComeCopy + "Item3/itemButton3", "show");
+        Assert.Contains(Tips + "已到最高阶，无需获取材料", shows[0]);
+        Assert.Contains("label " + Upgrade + "Card/Main/Name = 关羽", shows[1]);
+        Assert.Contains("label " + ComeCopy + "Label_Progress = 1级灵石", shows[1]);
+        Assert.Contains("click " + ComeCopy + "Item3/itemButton3", shows[1]);
+        Assert.Contains("click Camera/CenterAnchor/NewShop/Shopmanager/Titles/GoldShop", shows[2]);
+        Assert.DoesNotContain("click " + ComeCopy, shows[2]);
     }
 }
