@@ -1,16 +1,17 @@
-// The recruit effects that the start scene holds under Main (UITool.FindUIEffect looks there first), as the Inspector wires them.
+// The recruit and evolve effects that the start scene holds under Main (UITool.FindUIEffect looks there first), as the Inspector wires them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 public static class Effects
 {
-    /// <summary>Main, with the single draw (Chouka) and the ten draw (LianChou with its CardGrid), both hidden.</summary>
+    /// <summary>Main, with the single draw (Chouka), the ten draw (LianChou with its CardGrid) and the evolve effect (JinHua), all hidden.</summary>
     public static void Build(GameObject main)
     {
         GameObject face = CardFace();
         BuildChouka(Hidden(main, "Chouka"), face);
         BuildLianChou(Hidden(main, "LianChou"), face);
+        BuildJinHua(main);
     }
 
     /// <summary>Card back fades, turns, and the face turns in; Btn1 draws again, Btn2 closes.</summary>
@@ -74,6 +75,42 @@ public static class Effects
         GameObject child = Child(parent, name);
         child.SetActive(false);
         return child;
+    }
+
+    /// <summary>JinHua, hidden: the two merging cards, the new card and its cover, the circles, the ground, the flash and the cameras.</summary>
+    static void BuildJinHua(GameObject main)
+    {
+        GameObject go = Child(main, "JinHua");
+        EvolveManager manager = go.AddComponent<EvolveManager>();
+        manager.JinHua = go;
+        manager.RightCard = Card(go, "RightCard", manager);
+        manager.LefttCard = Card(go, "LefttCard", manager);
+        manager.RightCard.Compeleter = true;
+        manager.NewCardCover = Card(go, "NewCardCover", manager);
+        manager.NewCardMan = Card(go, "NewCardMan", manager).gameObject;
+        manager.HighLineFaZhen = Child(go, "HighLineFaZhen");
+        manager.Ground = Child(go, "Ground");
+        manager.FaZhen = Child(go, "FaZhen");
+        manager.FlashEffect = Child(go, "FlashEffect");
+        manager.Camera = Child(go, "Camera");
+        manager.CameraFX = Child(go, "CameraFX");
+        manager.CameraFX.AddComponent<Camera>();
+        manager.CameraNewCard = Child(go, "CameraNewCard");
+        go.SetActive(false);
+    }
+
+    /// <summary>A card of the effect: its face (CardMsLoad with five stars and the name in sprites) and its moves (EvolveCard).</summary>
+    static EvolveCard Card(GameObject parent, string name, EvolveManager manager)
+    {
+        GameObject go = Child(parent, name);
+        CardMsLoad face = go.AddComponent<CardMsLoad>();
+        face.Stars = Enumerable.Range(0, 5).Select(i => Child(go, "Star" + i)).ToList();
+        face.Names = Enumerable.Range(0, 4).Select(i => Child(go, "Name" + i).AddComponent<UISprite>()).ToList();
+        face.StarOff = Child(go, "StarOff");
+        face.Suipian = Child(go, "Suipian");
+        EvolveCard card = go.AddComponent<EvolveCard>();
+        card.EvloEvolveManager = manager;
+        return card;
     }
 
     static GameObject Child(GameObject parent, string name)

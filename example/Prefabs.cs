@@ -59,6 +59,18 @@ public static class Prefabs
         Rows(guild, "Tab/GuildList/GuildList/ClipView");
         Rows(guild, "Tab/Myguild/Member/ClipView");
         Rows(guild, "Tab/Myguild/EnrollCheck/ClipView");
+        // The card bag: its three tabs in one group with the bag tab on, and the fragment drop list with four rows in view.
+        Transform charactar = center.Find("Charactar");
+        charactar.gameObject.SetActive(false);
+        foreach (string tab in new[] { "TabBtns/Bag", "TabBtns/PartCard", "TabBtns/Zhuling" })
+        {
+            charactar.Find(tab).GetComponent<UIToggle>().group = 12;
+        }
+        charactar.Find("TabBtns/Bag").GetComponent<UIToggle>().value = true;
+        Transform drops = charactar.Find("Tab/PartCard/PartCardGet/ClipView");
+        drops.Find("Panel").GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 600f, 400f);
+        drops.Find("Panel").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+        ((BoxCollider)drops.Find("Item").gameObject.collider).size = new Vector3(600f, 100f, 0f);
         BuildStore(center.Find("Store").gameObject);
         BuildNewShop(center.Find("NewShop").gameObject);
     }
