@@ -49,6 +49,7 @@ public static class GameHost
     public static void Start()
     {
         UnityHost.SetScenes(Scenes.Table);
+        UnityHost.SetPrefabs(Scenes.Prefabs);
         uiRoot = new GameObject("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
@@ -105,10 +106,10 @@ public static class GameHost
         return true;
     }
 
-    /// <summary>Each active label's path and text, and each active clickable path, under UI_Root.</summary>
+    /// <summary>Each active label's path and text, and each active clickable path, under UI_Root and a scene's own UI root.</summary>
     public static void Show(TextWriter output)
     {
-        foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty))
+        foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty).Concat(SceneUi().SelectMany(root => Walk(root.transform, root.name + "/"))))
         {
             UILabel label = (UILabel)item.Value.GetComponent(typeof(UILabel));
             if (label != null && !string.IsNullOrEmpty(label.text))
@@ -122,6 +123,12 @@ public static class GameHost
         }
         output.WriteLine("--");
         output.Flush();
+    }
+
+    /// <summary>The active UI roots (UIRoot) that a scene holds besides UI_Root, such as the Fight scene's FightUI.</summary>
+    static IEnumerable<GameObject> SceneUi()
+    {
+        return UnityHost.Roots.Where(root => root != uiRoot && root.activeSelf && root.GetComponent(typeof(UIRoot)) != null);
     }
 
     /// <summary>Active objects under the parent with their paths; a repeated name gets #n (n from 2).</summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -10,8 +11,24 @@ public static class Scenes
     {
         { SceneControl.SCENE_LOAD, () => { } },
         { SceneControl.SCENE_MAIN, BuildMain },
-        { SceneControl.SCENE_FIGHT, () => { } },
+        { SceneControl.SCENE_FIGHT, BuildFight },
     };
+
+    /// <summary>The prefabs whose components the game's code expects on them, by Resources folder.</summary>
+    public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
+    {
+        { "Heros", Hero },
+    };
+
+    /// <summary>A hero (Heros/ID/ID): its battle parts on the root, the Spine model on the Model child.</summary>
+    static void Hero(GameObject hero)
+    {
+        foreach (Type part in new[] { typeof(RoleData), typeof(DataManager), typeof(AttackEffectCreator), typeof(SkillManager), typeof(TargetSelect), typeof(HeroAiManager), typeof(BoxCollider), typeof(HeroManager) })
+        {
+            hero.AddComponent(part);
+        }
+        Part<SkeletonAnimation>(hero, "Model").gameObject.AddComponent<ModelManager>();
+    }
 
     /// <summary>The hub map: MainSceneManager with its thirteen buildings (Btn0..Btn12, each with its news Sprite).</summary>
     static void BuildMain()
@@ -27,6 +44,167 @@ public static class Scenes
         manager.Effect = Child(scene, "Effect");
         manager.Map = Child(scene, "Map").GetComponent<DragRotationObject>();
         scene.SetActive(true);
+    }
+
+    /// <summary>
+    /// The battle: _GameManager (GameManager, SkillBiSha), GameSetup with the skill parts and pools,
+    /// TeamMainManager with the player's and three enemy teams of six seats, the camera, the drop
+    /// parent (tag Team) and the fight UI (its own UIRoot): skill buttons, HUD, plots and results.
+    /// </summary>
+    static void BuildFight()
+    {
+        GameObject manager = Root("_GameManager", typeof(GameManager), typeof(SkillBiSha), typeof(SelectTool));
+        GameObject setup = Root("GameSetup", typeof(GameSetup), typeof(SkillLeaderData), typeof(SkillFuJiangData), typeof(SkillLianXie), typeof(SkillItem),
+            typeof(MyPoolManager), typeof(SetShowGame), typeof(DropSystem));
+        setup.GetComponent<DropSystem>().PreDropCard = (GameObject)Resources.Load("DropCard");
+        GameObject teams = Root("TeamMainManager", typeof(TeamMainManager));
+        TeamManager[] team = new[] { "PlayerTeam", "EnemyTeam1", "EnemyTeam2", "EnemyTeam3" }.Select((name, i) => Team(teams, name, i)).ToArray();
+        team[0].tag = "Player";
+        TeamMainManager main = teams.GetComponent<TeamMainManager>();
+        main.PlayerTeamManager = team[0];
+        main.EnemyTeamsManagers = team.Skip(1).ToArray();
+        main.EnemyTeamManager1 = team[1];
+        main.EnemyTeamManager2 = team[2];
+        main.EnemyTeamManager3 = team[3];
+        GameSetup gameSetup = setup.GetComponent<GameSetup>();
+        gameSetup.PlayerTeam = team[0];
+        gameSetup.EnemyTeam1 = team[1];
+        gameSetup.EnemyTeam2 = team[2];
+        gameSetup.EnemyTeam3 = team[3];
+        GameObject camera = Root("Main Camera", typeof(Camera), typeof(MainCameraManager));
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 0, -50);
+        camera.GetComponent<MainCameraManager>().MiddlePos = 31;
+        camera.GetComponent<MainCameraManager>().EndPos = 62;
+        GameObject drops = Root("Team");
+        drops.tag = "Team";
+
+        GameObject ui = Root("FightUI", typeof(UIRoot));
+        GameObject skills = Part<UiSkillManager>(ui, "UiSkillManager").gameObject;
+        skills.GetComponent<UiSkillManager>().Seats = Parts<UISeat>(skills, "Seat", 6);
+        GameObject com = Part<PlotManagerCom>(ui, "PlotManagerCom").gameObject;
+        com.GetComponent<PlotManagerCom>().Clock = Part<TimeCount>(com, "Clock");
+        com.GetComponent<PlotManagerCom>().Recover = Part<Recover>(com, "Recover");
+        com.GetComponent<PlotManagerCom>().FightSignal = Part<FightSignal>(com, "FightSignal");
+        Part<PlotManagerNormal>(ui, "PlotManagerNormal");
+        Part<PlotManagerInfinite>(ui, "PlotManagerInfinite");
+        Part<PlotManagerBoss>(ui, "PlotManagerBoss").gameObject.AddComponent<PlotManagerBossCd>();
+        Part<GuideMananger>(ui, "GuideMananger");
+        Part<RunDialogManager>(ui, "RunDialogManager");
+        Part<SystemTap>(ui, "SystemTap");
+        Part<FightResultManager>(ui, "FightResultManager");
+        EffectImageManager effects = Part<EffectImageManager>(ui, "EffectImageManager");
+        effects.ImageEfIcon = Part<UIPanel>(effects.gameObject, "Icon").gameObject.AddComponent<ImageEfIcon>();
+        Part<UIPanel>(effects.gameObject, "Word").gameObject.AddComponent<ImageEfWord>();
+        newBattleWin win = Part<newBattleWin>(ui, "newBattleWin");
+        win.WinGameObject = Child(win.gameObject, "Win");
+        win.GetItems = Children(win.WinGameObject, "Item", 6);
+        win.BoxColliders = win.GetItems.Select(item => item.AddComponent<BoxCollider>()).ToArray();
+        win.ItemSprites = win.GetItems.Select(item => Part<UISprite>(item, "Sprite")).ToArray();
+        win.ItemSuiSprites = win.GetItems.Select(item => Part<UISprite>(item, "Sui")).ToArray();
+        win.ItemSoul = win.GetItems.Select(item => Part<UISprite>(item, "Soul")).ToArray();
+        win.ItemCounts = win.GetItems.Select(item => Part<UILabel>(item, "Count")).ToArray();
+        win.Starts = Children(win.WinGameObject, "Star", 3);
+        win.Treasures = Children(win.gameObject, "Treasure", 3);
+        Color[] qualities = { Color.white, Color.green, Color.blue, Color.magenta, Color.yellow, Color.red };
+        Array.ForEach(win.Treasures, treasure => treasure.AddComponent<Treasure>().MyColors = qualities);
+        foreach (GameObject item in win.GetItems)
+        {
+            newBattleWinItem drop = item.AddComponent<newBattleWinItem>();
+            drop.MyColors = qualities;
+            drop.CardMsLoad = Part<CardMsLoad>(item, "Card");
+        }
+        win.FailGameObject = Child(win.gameObject, "Fail");
+        win.Items = Children(win.FailGameObject, "Item", 4);
+
+        GameObject[] roots = { manager, setup, teams, camera, drops, ui };
+        List<MonoBehaviour> parts = roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true)).ToList();
+        parts.ForEach(part => Wire(part, parts, part.transform.root == ui.transform || part.transform.root == camera.transform));
+        foreach (TeamManager each in team)
+        {
+            each.SetupSeatNum();
+            each.SetSeat();
+            each.SetGetSeatManager();
+        }
+        foreach (GameObject root in roots)
+        {
+            root.SetActive(true);
+        }
+        // Shown by the game when used: the skill buttons of the heroes there are, the revive panel.
+        foreach (UISeat seat in skills.GetComponent<UiSkillManager>().Seats)
+        {
+            seat.gameObject.SetActive(false);
+        }
+        com.GetComponent<PlotManagerCom>().Recover.gameObject.SetActive(false);
+    }
+
+    /// <summary>A team of the battle: TeamManager with its TalentSkillManager, and six seats (child order is seat order; enemies face left).</summary>
+    static TeamManager Team(GameObject parent, string name, int index)
+    {
+        TeamManager team = Part<TeamManager>(parent, name);
+        team.gameObject.AddComponent<TalentSkillManager>();
+        float side = index == 0 ? -1 : 1;
+        team.transform.position = new Vector3(index == 0 ? -12 : 12 + 31 * (index - 1), 0, 0);
+        team.Wait1 = team.transform.position.x;
+        team.Wait2 = team.Wait1 + 31;
+        team.Wait3 = team.Wait1 + 62;
+        SeatManager[] seats = Parts<SeatManager>(team.gameObject, "Seat", 6);
+        for (int i = 0; i < 6; i++)
+        {
+            seats[i].transform.localPosition = new Vector3(side * 3 * (i % 3), 0, i < 3 ? 1 : -1);
+        }
+        return team;
+    }
+
+    /// <summary>
+    /// The Inspector's references between the scene's parts: a null field of a game component type
+    /// takes that component on its own object, else the scene's only one; a null GameObject field
+    /// of the UI and the camera takes a child named after it.
+    /// </summary>
+    static void Wire(MonoBehaviour part, List<MonoBehaviour> parts, bool children)
+    {
+        foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if ((!field.IsPublic && !field.IsDefined(typeof(SerializeField))) || (UnityEngine.Object)(field.GetValue(part) as UnityEngine.Object) != null)
+            {
+                continue;
+            }
+            if (field.FieldType == typeof(GameObject) && children)
+            {
+                field.SetValue(part, part.transform.Find(field.Name).gameObject);
+            }
+            else if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType))
+            {
+                List<MonoBehaviour> found = parts.Where(field.FieldType.IsInstanceOfType).ToList();
+                MonoBehaviour own = found.FirstOrDefault(each => each.gameObject == part.gameObject);
+                if (own != null || found.Count == 1)
+                {
+                    field.SetValue(part, own ?? found[0]);
+                }
+            }
+        }
+    }
+
+    /// <summary>A scene root, inactive until the scene is wired, with its components.</summary>
+    static GameObject Root(string name, params Type[] components)
+    {
+        GameObject root = new GameObject(name);
+        root.SetActive(false);
+        foreach (Type component in components)
+        {
+            root.AddComponent(component);
+        }
+        return root;
+    }
+
+    static T Part<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    static T[] Parts<T>(GameObject parent, string name, int count) where T : Component
+    {
+        return Children(parent, name, count).Select(child => child.AddComponent<T>()).ToArray();
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -12,6 +12,7 @@ namespace UnityEngine
         // The Resources folders that hold textures (the callers read them as Texture); the rest hold prefabs.
         private static readonly HashSet<string> textureFolders = new HashSet<string> { "Card", "CardTest", "ShowCard", "FightHeroIcon", "UITexture" };
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        internal static Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
 
         public static Object Load(string path)
         {
@@ -48,6 +49,10 @@ namespace UnityEngine
                 return new AudioClip { name = name };
             }
             var prefab = new GameObject(name, null, true);
+            if (prefabs.TryGetValue(path.Split('/')[0], out Action<GameObject> make))
+            {
+                make(prefab);
+            }
             return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) ?? prefab.AddComponent(type) : prefab;
         }
 

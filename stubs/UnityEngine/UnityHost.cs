@@ -14,6 +14,15 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
+        /// <summary>
+        /// Resources folder (the path's first part) -> puts on a loaded prefab of that folder the
+        /// components and children that the prefab holds (prefabs are not here).
+        /// </summary>
+        public static void SetPrefabs(Dictionary<string, Action<GameObject>> prefabs)
+        {
+            Resources.prefabs = prefabs;
+        }
+
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
