@@ -50,6 +50,7 @@ public static class GameHost
     {
         UnityHost.SetScenes(Scenes.Table);
         UnityHost.SetPrefabs(Scenes.Prefabs);
+        UnityHost.SetWiring(Scenes.Wiring);
         uiRoot = new GameObject("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();

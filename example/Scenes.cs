@@ -18,7 +18,42 @@ public static class Scenes
     public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
     {
         { "Heros", Hero },
+        { "CardItem", card => card.AddComponent<CardItem>() },
     };
+
+    /// <summary>The Inspector wiring of the game's scripts on the screens that the game finds by name.</summary>
+    public static readonly Dictionary<Type, Action<MonoBehaviour>> Wiring = new Dictionary<Type, Action<MonoBehaviour>>
+    {
+        { typeof(UiEmbattle), embattle => Embattle((UiEmbattle)embattle) },
+        { typeof(CardItem), card => Wire(card, null, true) },
+        { typeof(CardMsLoad), card => { Wire(card, null, true); ((CardMsLoad)card).Stars = Children(card.gameObject, "Star", 5).ToList(); } },
+    };
+
+    /// <summary>The formation screen: its two rows, triggers and guides, and the card and blood bar prefabs it pools.</summary>
+    static void Embattle(UiEmbattle embattle)
+    {
+        GameObject screen = embattle.gameObject;
+        embattle.Row1 = Child(screen, "Row1").GetComponent<MyUiGrid>();
+        embattle.Row2 = Child(screen, "Row2").GetComponent<MyUiGrid>();
+        embattle.Row1.Row = 1;
+        embattle.Row2.Row = 2;
+        embattle.Row1.GridOhter = embattle.Row2;
+        embattle.Row2.GridOhter = embattle.Row1;
+        embattle.PreCardItem = (GameObject)Resources.Load("CardItem");
+        embattle.PreBloodBar = (GameObject)Resources.Load("UiBloodBar");
+        embattle.Guide_StepList = Children(screen, "GuideStep", 5);
+        embattle.SeatsEffect = Children(screen, "SeatEffect", 7).ToList();
+        embattle.AttackModeSeatList = Parts<UISprite>(screen, "Seat", 7).ToList();
+        embattle.CardMsLoad = Child(screen, "CardMsLoad").GetComponent<CardMsLoad>();
+        embattle.EmbatPlotWarning = Child(screen, "EmbatPlotWarning").GetComponent<EmbatPlotWarning>();
+        embattle.HintManager = Child(screen, "HintManager").GetComponent<HintManager>();
+        embattle.BChangeMode = Child(screen, "BChangeMode").GetComponent<MyUiButton>();
+        embattle.BDetails = Child(screen, "BDetails").GetComponent<MyUiButton>();
+        embattle.CurrentCard = embattle.AidHero = embattle.DragObj = embattle.HitOb = screen;
+        Wire(embattle, null, true);
+        // Set by the screen itself: the chosen card, the helper's card, the dragged one.
+        embattle.CurrentCard = embattle.AidHero = embattle.DragObj = embattle.HitOb = null;
+    }
 
     /// <summary>A hero (Heros/ID/ID): its battle parts on the root, the Spine model on the Model child.</summary>
     static void Hero(GameObject hero)
@@ -173,7 +208,7 @@ public static class Scenes
             {
                 field.SetValue(part, part.transform.Find(field.Name).gameObject);
             }
-            else if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType))
+            else if (parts != null && typeof(MonoBehaviour).IsAssignableFrom(field.FieldType))
             {
                 List<MonoBehaviour> found = parts.Where(field.FieldType.IsInstanceOfType).ToList();
                 MonoBehaviour own = found.FirstOrDefault(each => each.gameObject == part.gameObject);
@@ -199,19 +234,17 @@ public static class Scenes
 
     static T Part<T>(GameObject parent, string name) where T : Component
     {
-        return Child(parent, name).AddComponent<T>();
+        return Child(parent, name).GetComponent<T>();
     }
 
     static T[] Parts<T>(GameObject parent, string name, int count) where T : Component
     {
-        return Children(parent, name, count).Select(child => child.AddComponent<T>()).ToArray();
+        return Children(parent, name, count).Select(child => child.GetComponent<T>()).ToArray();
     }
 
     static GameObject Child(GameObject parent, string name)
     {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
+        return parent.transform.Find(name).gameObject;
     }
 
     static GameObject[] Children(GameObject parent, string name, int count)

@@ -49,7 +49,7 @@ namespace UnityEngine
                 return new AudioClip { name = name };
             }
             var prefab = new GameObject(name, null, true);
-            if (prefabs.TryGetValue(path.Split('/')[0], out Action<GameObject> make))
+            if (prefabs.TryGetValue(path, out Action<GameObject> make) || prefabs.TryGetValue(path.Split('/')[0], out make))
             {
                 make(prefab);
             }

@@ -8,6 +8,8 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
+        internal static Dictionary<Type, Action<MonoBehaviour>> wiring = new Dictionary<Type, Action<MonoBehaviour>>();
+
         /// <summary>
         /// Copies the tree as a new scene root named "(Clone)". Components get the values that Unity would
         /// serialize (public and [SerializeField] fields; every field of the stand-ins' own types, which
@@ -112,6 +114,10 @@ namespace UnityEngine
         /// </summary>
         internal static void Wiring(MonoBehaviour mb)
         {
+            if (wiring.TryGetValue(mb.GetType(), out Action<MonoBehaviour> wire))
+            {
+                wire(mb);
+            }
             for (Type t = mb.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -15,12 +15,21 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Resources folder (the path's first part) -> puts on a loaded prefab of that folder the
-        /// components and children that the prefab holds (prefabs are not here).
+        /// Resources path, or folder (the path's first part) -> puts on a loaded prefab the
+        /// components and children that it holds (prefabs are not here).
         /// </summary>
         public static void SetPrefabs(Dictionary<string, Action<GameObject>> prefabs)
         {
             Resources.prefabs = prefabs;
+        }
+
+        /// <summary>
+        /// Script type -> fills the Inspector wiring of that script on its object (the scenes and
+        /// prefabs that hold it are not here), just before its Awake.
+        /// </summary>
+        public static void SetWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
+        {
+            Cloner.wiring = wiring;
         }
 
         /// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, level load.</summary>

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class BattleTests
+{
+    const string P = "Camera/CenterAnchor/";
+    const string Win = "FightUI/newBattleWin/";
+
+    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper), the account's saved team cleared first.</summary>
+    static string[] ToFormation(string account, params string[] then)
+    {
+        string folder = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(folder, "Game.sln")))
+        {
+            folder = Path.GetDirectoryName(folder);
+        }
+        File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_" + account + ".txt"));
+        return GameRun.LogIn(account).Concat(new[]
+        {
+            "click MainScene/Btn0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel",
+        }).Concat(then).ToArray();
+    }
+
+    [Fact]
+    public void StageFightWonByArrangedTeamShowsRewardsThenMap()
+    {
+        string output = GameRun.Play("b1win", ToFormation("b1win",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "show",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 60",
+            "show",
+            "click " + Win + "ExitBotton",
+            "wait 5",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("label " + P + "Embattle/LabelLeadshipCurrent = 14", shows[0]);
+        Assert.Contains("label " + Win + "CoinNum = 1000", shows[1]);
+        Assert.Contains("label " + Win + "ExpNum = 120", shows[1]);
+        Assert.Contains("label " + Win + "Win/Item1/Count = 2", shows[1]);
+        Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
+
+    [Fact]
+    public void StageFightLostAloneShowsFailPanel()
+    {
+        string output = GameRun.Play("b1loss", ToFormation("b1loss",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 60",
+            "show"));
+        Assert.Contains("label " + Win + "FightValue = 857", output);
+        Assert.Contains("click " + Win + "Fail/Item0", output);
+        Assert.DoesNotContain("request method: Win ", output);
+    }
+}
