@@ -89,6 +89,7 @@ public static class Scenes
     static void BuildFight()
     {
         GameObject manager = Root("_GameManager", typeof(GameManager), typeof(SkillBiSha), typeof(SelectTool));
+        manager.GetComponent<GameManager>().SkillCamera = Child(manager, "SkillCamera");
         GameObject setup = Root("GameSetup", typeof(GameSetup), typeof(SkillLeaderData), typeof(SkillFuJiangData), typeof(SkillLianXie), typeof(SkillItem),
             typeof(MyPoolManager), typeof(SetShowGame), typeof(DropSystem));
         setup.GetComponent<DropSystem>().PreDropCard = (GameObject)Resources.Load("DropCard");
@@ -126,7 +127,10 @@ public static class Scenes
         Part<PlotManagerBoss>(ui, "PlotManagerBoss").gameObject.AddComponent<PlotManagerBossCd>();
         Part<GuideMananger>(ui, "GuideMananger");
         Part<RunDialogManager>(ui, "RunDialogManager");
-        Part<SystemTap>(ui, "SystemTap");
+        SystemTap tap = Part<SystemTap>(ui, "SystemTap");
+        Button(Child(com, "PauseButton"), tap.Go);
+        Button(Child(tap.gameObject, "Window/Close"), tap.Close);
+        Button(Child(tap.gameObject, "Window/Exit"), tap.Exit);
         Part<FightResultManager>(ui, "FightResultManager");
         EffectImageManager effects = Part<EffectImageManager>(ui, "EffectImageManager");
         effects.ImageEfIcon = Part<UIPanel>(effects.gameObject, "Icon").gameObject.AddComponent<ImageEfIcon>();
@@ -171,6 +175,13 @@ public static class Scenes
             seat.gameObject.SetActive(false);
         }
         com.GetComponent<PlotManagerCom>().Recover.gameObject.SetActive(false);
+        tap.Window.SetActive(false);
+    }
+
+    /// <summary>A button whose Inspector onClick calls the method.</summary>
+    static void Button(GameObject button, EventDelegate.Callback call)
+    {
+        button.GetComponent<UIButton>().onClick.Add(new EventDelegate(call));
     }
 
     /// <summary>A team of the battle: TeamManager with its TalentSkillManager, and six seats (child order is seat order; enemies face left).</summary>

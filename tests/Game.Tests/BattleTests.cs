@@ -58,4 +58,27 @@ public class BattleTests
         Assert.Contains("click " + Win + "Fail/Item0", output);
         Assert.DoesNotContain("request method: Win ", output);
     }
+
+    [Fact]
+    public void PauseMenuResumesAndLeavesTheFight()
+    {
+        string output = GameRun.Play("b2", ToFormation("b2",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 8",
+            "click FightUI/PlotManagerCom/AutoBtn",
+            "click FightUI/PlotManagerCom/PauseButton",
+            "show",
+            "click FightUI/SystemTap/Window/Close",
+            "show",
+            "click FightUI/PlotManagerCom/PauseButton",
+            "click FightUI/SystemTap/Window/Exit",
+            "wait 5",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("click FightUI/SystemTap/Window/Exit", shows[0]);
+        Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:5", shows[0]);
+        Assert.DoesNotContain("Window/Exit", shows[1]);
+        Assert.DoesNotContain("FightUI", shows[2]);
+        Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
 }
