@@ -8,7 +8,7 @@ public class BattleTests
     const string P = "Camera/CenterAnchor/";
     const string Win = "FightUI/newBattleWin/";
 
-    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper), the account's saved team cleared first.</summary>
+    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper, unless the lines pick one), the account's saved team cleared first.</summary>
     static string[] ToFormation(string account, params string[] then)
     {
         string folder = AppContext.BaseDirectory;
@@ -22,8 +22,7 @@ public class BattleTests
             "click MainScene/Btn0",
             "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
             "click " + P + "MapMessage/Detial/Tips4/Enter",
-            "click " + P + "AidSelect/Btn_Cancel",
-        }).Concat(then).ToArray();
+        }).Concat(then.Length > 0 && then[0].StartsWith("click " + P + "AidSelect") ? then : then.Prepend("click " + P + "AidSelect/Btn_Cancel")).ToArray();
     }
 
     [Fact]
@@ -80,5 +79,21 @@ public class BattleTests
         Assert.DoesNotContain("Window/Exit", shows[1]);
         Assert.DoesNotContain("FightUI", shows[2]);
         Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
+
+    [Fact]
+    public void HelperChosenFromListThenFormation()
+    {
+        string output = GameRun.Play("t1", ToFormation("t1",
+            "click " + P + "AidSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "show",
+            "click " + P + "AidSelect/Btn_Confirm",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("Item(Clone)/Label_Name = 孔明", shows[0]);
+        Assert.Contains("Item(Clone)/Label_Guild = 好友", shows[0]);
+        Assert.Contains("Item(Clone)/Icon/Detials/Item1/Name = 诸葛亮", shows[0]);
+        Assert.DoesNotContain("AidSelect", shows[1]);
+        Assert.Contains("click " + P + "Embattle/Trigger_Commit", shows[1]);
     }
 }
