@@ -8,8 +8,8 @@ public class BattleTests
     const string P = "Camera/CenterAnchor/";
     const string Win = "FightUI/newBattleWin/";
 
-    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper, unless the lines pick one), the account's saved team cleared first.</summary>
-    static string[] ToFormation(string account, params string[] then)
+    /// <summary>Logs in with the account's saved team cleared, then the lines.</summary>
+    static string[] Fresh(string account, params string[] then)
     {
         string folder = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(folder, "Game.sln")))
@@ -17,12 +17,18 @@ public class BattleTests
             folder = Path.GetDirectoryName(folder);
         }
         File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_" + account + ".txt"));
-        return GameRun.LogIn(account).Concat(new[]
+        return GameRun.LogIn(account).Concat(then).ToArray();
+    }
+
+    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper, unless the lines pick one).</summary>
+    static string[] ToFormation(string account, params string[] then)
+    {
+        return Fresh(account, new[]
         {
             "click MainScene/Btn0",
             "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
             "click " + P + "MapMessage/Detial/Tips4/Enter",
-        }).Concat(then.Length > 0 && then[0].StartsWith("click " + P + "AidSelect") ? then : then.Prepend("click " + P + "AidSelect/Btn_Cancel")).ToArray();
+        }.Concat(then.Length > 0 && then[0].StartsWith("click " + P + "AidSelect") ? then : then.Prepend("click " + P + "AidSelect/Btn_Cancel")).ToArray());
     }
 
     [Fact]
@@ -95,5 +101,22 @@ public class BattleTests
         Assert.Contains("Item(Clone)/Icon/Detials/Item1/Name = 诸葛亮", shows[0]);
         Assert.DoesNotContain("AidSelect", shows[1]);
         Assert.Contains("click " + P + "Embattle/Trigger_Commit", shows[1]);
+    }
+
+    [Fact]
+    public void ArenaDefenceTeamSetOnFormationShowsOnArena()
+    {
+        string output = GameRun.Play("t3", Fresh("t3",
+            "click MainScene/Btn3",
+            "click " + P + "Challenge/Center/MainView/Defend/Button_SetCards",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit",
+            "show"));
+        string defend = "label " + P + "Challenge/Center/MainView/Defend/Cards/DefendCardPrefab";
+        Assert.Contains(defend + "0/Label = 关羽", output);
+        Assert.Contains(defend + "1/Label = 赵云", output);
+        Assert.Contains("MyRoleInfo/Fight/Label_Ranking = 2065", output);
+        Assert.DoesNotContain("LoadLevel: Fight", output);
     }
 }
