@@ -119,4 +119,12 @@ public class BattleTests
         Assert.Contains("MyRoleInfo/Fight/Label_Ranking = 2065", output);
         Assert.DoesNotContain("LoadLevel: Fight", output);
     }
+
+    [Fact]
+    public void FiefDefenceTeamIsUnreachableAsTheMapSaysSystemNotOpen()
+    {
+        string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click MainScene/Btn9", "show" }).ToArray());
+        Assert.Contains("label " + P + "MsgBox/Content = 该系统暂未开放", output);
+        Assert.DoesNotContain("Embattle", output);
+    }
 }
