@@ -8,6 +8,8 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
+        internal static Dictionary<Type, Action<MonoBehaviour>> wiring = new Dictionary<Type, Action<MonoBehaviour>>();
+
         /// <summary>
         /// Copies the tree as a new scene root named "(Clone)". Components get the values that Unity would
         /// serialize (public and [SerializeField] fields; every field of the stand-ins' own types, which
@@ -103,9 +105,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        /// <summary>Script type -> the host's Inspector wiring of its GameObject fields and lists.</summary>
-        internal static Dictionary<Type, Action<MonoBehaviour>> wiring;
 
         /// <summary>
         /// The Inspector wiring that scenes and prefabs would hold (they are not here): the host's

@@ -14,7 +14,19 @@ namespace UnityEngine
             Engine.scenes = scenes;
         }
 
-        /// <summary>Script type -> the Inspector wiring that its scene or prefab holds (run before its Awake).</summary>
+        /// <summary>
+        /// Resources path, or folder (the path's first part) -> puts on a loaded prefab the
+        /// components and children that it holds (prefabs are not here).
+        /// </summary>
+        public static void SetPrefabs(Dictionary<string, Action<GameObject>> prefabs)
+        {
+            Resources.prefabs = prefabs;
+        }
+
+        /// <summary>
+        /// Script type -> fills the Inspector wiring of that script on its object (the scenes and
+        /// prefabs that hold it are not here), just before its Awake.
+        /// </summary>
         public static void SetWiring(Dictionary<Type, Action<MonoBehaviour>> wiring)
         {
             Cloner.wiring = wiring;

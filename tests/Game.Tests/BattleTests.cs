@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class BattleTests
+{
+    const string P = "Camera/CenterAnchor/";
+    const string Win = "FightUI/newBattleWin/";
+
+    /// <summary>Logs in with the account's saved team cleared, then the lines.</summary>
+    static string[] Fresh(string account, params string[] then)
+    {
+        string folder = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(folder, "Game.sln")))
+        {
+            folder = Path.GetDirectoryName(folder);
+        }
+        File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_" + account + ".txt"));
+        return GameRun.LogIn(account).Concat(then).ToArray();
+    }
+
+    /// <summary>From the main screen to the formation screen of stage 1-1 (no helper, unless the lines pick one).</summary>
+    static string[] ToFormation(string account, params string[] then)
+    {
+        return Fresh(account, new[]
+        {
+            "click MainScene/Btn0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+        }.Concat(then.Length > 0 && then[0].StartsWith("click " + P + "AidSelect") ? then : then.Prepend("click " + P + "AidSelect/Btn_Cancel")).ToArray());
+    }
+
+    [Fact]
+    public void StageFightWonByArrangedTeamShowsRewardsThenMap()
+    {
+        string output = GameRun.Play("b1win", ToFormation("b1win",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "show",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 60",
+            "show",
+            "click " + Win + "ExitBotton",
+            "wait 5",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("label " + P + "Embattle/LabelLeadshipCurrent = 14", shows[0]);
+        Assert.Contains("label " + Win + "CoinNum = 1000", shows[1]);
+        Assert.Contains("label " + Win + "ExpNum = 120", shows[1]);
+        Assert.Contains("label " + Win + "Win/Item1/Count = 2", shows[1]);
+        Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
+
+    [Fact]
+    public void StageFightLostAloneShowsFailPanel()
+    {
+        string output = GameRun.Play("b1loss", ToFormation("b1loss",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 60",
+            "show"));
+        Assert.Contains("label " + Win + "FightValue = 857", output);
+        Assert.Contains("click " + Win + "Fail/Item0", output);
+        Assert.DoesNotContain("request method: Win ", output);
+    }
+
+    [Fact]
+    public void PauseMenuResumesAndLeavesTheFight()
+    {
+        string output = GameRun.Play("b2", ToFormation("b2",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 8",
+            "click FightUI/PlotManagerCom/AutoBtn",
+            "click FightUI/PlotManagerCom/PauseButton",
+            "show",
+            "click FightUI/SystemTap/Window/Close",
+            "show",
+            "click FightUI/PlotManagerCom/PauseButton",
+            "click FightUI/SystemTap/Window/Exit",
+            "wait 5",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("click FightUI/SystemTap/Window/Exit", shows[0]);
+        Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:5", shows[0]);
+        Assert.DoesNotContain("Window/Exit", shows[1]);
+        Assert.DoesNotContain("FightUI", shows[2]);
+        Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
+
+    [Fact]
+    public void HelperChosenFromListThenFormation()
+    {
+        string output = GameRun.Play("t1", ToFormation("t1",
+            "click " + P + "AidSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "show",
+            "click " + P + "AidSelect/Btn_Confirm",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("Item(Clone)/Label_Name = 孔明", shows[0]);
+        Assert.Contains("Item(Clone)/Label_Guild = 好友", shows[0]);
+        Assert.Contains("Item(Clone)/Icon/Detials/Item1/Name = 诸葛亮", shows[0]);
+        Assert.DoesNotContain("AidSelect", shows[1]);
+        Assert.Contains("click " + P + "Embattle/Trigger_Commit", shows[1]);
+    }
+
+    [Fact]
+    public void ArenaDefenceTeamSetOnFormationShowsOnArena()
+    {
+        string output = GameRun.Play("t3", Fresh("t3",
+            "click MainScene/Btn3",
+            "click " + P + "Challenge/Center/MainView/Defend/Button_SetCards",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit",
+            "show"));
+        string defend = "label " + P + "Challenge/Center/MainView/Defend/Cards/DefendCardPrefab";
+        Assert.Contains(defend + "0/Label = 关羽", output);
+        Assert.Contains(defend + "1/Label = 赵云", output);
+        Assert.Contains("MyRoleInfo/Fight/Label_Ranking = 2065", output);
+        Assert.DoesNotContain("LoadLevel: Fight", output);
+    }
+
+    [Fact]
+    public void FiefDefenceTeamIsUnreachableAsTheMapSaysSystemNotOpen()
+    {
+        string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click MainScene/Btn9", "show" }).ToArray());
+        Assert.Contains("label " + P + "MsgBox/Content = 该系统暂未开放", output);
+        Assert.DoesNotContain("Embattle", output);
+    }
+}
