@@ -49,6 +49,28 @@ public static class Scenes
         embattle.HintManager = Child(screen, "HintManager").GetComponent<HintManager>();
         embattle.BChangeMode = Child(screen, "BChangeMode").GetComponent<MyUiButton>();
         embattle.BDetails = Child(screen, "BDetails").GetComponent<MyUiButton>();
+        GameObject teams = Child(screen, "ChooseTeam");
+        teams.SetActive(false);
+        ChooseTeamManager choose = teams.GetComponent<ChooseTeamManager>();
+        choose.UiEmbattle = embattle;
+        choose.TeamFrame = Child(screen, "TeamFrame");
+        choose.TeamFrame.GetComponent<TeamFrame>().ChooseTeamManager = choose;
+        choose.TeamFrame.SetActive(false);
+        choose.TeamSelect = Child(screen, "TeamSelect");
+        Button(choose.TeamSelect, choose.Sort);
+        choose.Tip = Child(screen, "TeamTip");
+        choose.UILabel = Part<UILabel>(screen, "TeamLabel");
+        choose.Selecteds = Children(screen, "TeamSelected", 5).ToList();
+        for (int i = 1; i <= 5; i++)
+        {
+            ChooseTeam team = Part<ChooseTeam>(choose.gameObject, "Team" + i);
+            team.TeamNum = i;
+            team.UiEmbattle = embattle;
+            team.ChooseTeamManager = choose;
+            Button(team.gameObject, team.Select);
+            team.gameObject.SetActive(false);
+        }
+        teams.SetActive(true);
         embattle.CurrentCard = embattle.AidHero = embattle.DragObj = embattle.HitOb = screen;
         Wire(embattle, null, true);
         // Set by the screen itself: the chosen card, the helper's card, the dragged one.

@@ -127,4 +127,19 @@ public class BattleTests
         Assert.Contains("label " + P + "MsgBox/Content = 该系统暂未开放", output);
         Assert.DoesNotContain("Embattle", output);
     }
+
+    [Fact]
+    public void TeamSlotSwitchedOnFormation()
+    {
+        string output = GameRun.Play("t5", ToFormation("t5",
+            "click " + P + "Embattle/TeamSelect",
+            "show",
+            "click " + P + "Embattle/ChooseTeam/Team2",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("click " + P + "Embattle/ChooseTeam/Team5", shows[0]);
+        Assert.DoesNotContain("click " + P + "Embattle/TeamSelect", shows[0]);
+        Assert.Contains("label " + P + "Embattle/TeamLabel = 第2军团", shows[1]);
+        Assert.DoesNotContain("ChooseTeam/Team", shows[1]);
+    }
 }
