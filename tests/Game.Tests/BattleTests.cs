@@ -142,4 +142,28 @@ public class BattleTests
         Assert.Contains("label " + P + "Embattle/TeamLabel = 第2军团", shows[1]);
         Assert.DoesNotContain("ChooseTeam/Team", shows[1]);
     }
+
+    [Fact]
+    public void TowerFightClimbsFiveFloorsToRewards()
+    {
+        string output = GameRun.Play("b4", Fresh("b4",
+            "click MainScene/Btn6",
+            "click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn",
+            "click " + P + "AidSelect/Btn_Cancel",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 90",
+            "show",
+            "click " + Win + "ExitBotton",
+            "wait 5",
+            "show"));
+        string[] shows = output.Split("\n--\n");
+        Assert.Equal(5, shows[0].Split("request method: Win ").Length - 1);
+        Assert.Contains("label FightUI/PlotManagerCom/TreasureNum = 10", shows[0]);
+        Assert.Contains("label " + Win + "CoinNum = 500", shows[0]);
+        Assert.Contains("label " + Win + "ExpNum = 100", shows[0]);
+        Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn", shows[1]);
+        Assert.DoesNotContain("FightUI", shows[1]);
+    }
 }
