@@ -166,4 +166,23 @@ public class BattleTests
         Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn", shows[1]);
         Assert.DoesNotContain("FightUI", shows[1]);
     }
+
+    [Fact]
+    public void LimitedDungeonFightWonShowsItsRewards()
+    {
+        string output = GameRun.Play("b3", Fresh("b3",
+            "click MainScene/Btn10",
+            "click " + P + "Dup/Tab/NewLimitDup/Panel/item1/Btn",
+            "click " + P + "Dup/Tab/LimitDupLvChoice/Panel/item1/Button",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 90",
+            "show"));
+        Assert.Contains("request method: Win ", output);
+        Assert.Contains("label " + Win + "CoinNum = 600", output);
+        Assert.Contains("label " + Win + "ExpNum = 50", output);
+    }
 }
