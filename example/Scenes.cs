@@ -26,8 +26,15 @@ public static class Scenes
     {
         { typeof(UiEmbattle), embattle => Embattle((UiEmbattle)embattle) },
         { typeof(CardItem), card => Wire(card, null, true) },
-        { typeof(CardMsLoad), card => { Wire(card, null, true); ((CardMsLoad)card).Stars = Children(card.gameObject, "Star", 5).ToList(); } },
+        { typeof(CardMsLoad), card => CardInfo((CardMsLoad)card) },
     };
+
+    /// <summary>A card's details panel: its labels and sprites, and five stars.</summary>
+    static void CardInfo(CardMsLoad card)
+    {
+        Wire(card, null, true);
+        card.Stars = Children(card.gameObject, "Star", 5).ToList();
+    }
 
     /// <summary>The formation screen: its two rows, triggers and guides, and the card and blood bar prefabs it pools.</summary>
     static void Embattle(UiEmbattle embattle)
