@@ -53,6 +53,7 @@ public static class GameHost
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
         uiRoot.transform.Find("Camera").gameObject.AddComponent<UICamera>();
+        Panels.Build(uiRoot);
 
         GameObject start = new GameObject("GameStart");
         start.SetActive(false);
