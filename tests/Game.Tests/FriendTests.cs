@@ -9,7 +9,8 @@ public class FriendTests
 
     static string[] Play(params string[] lines)
     {
-        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { Open, "wait 2" }).Concat(lines).ToArray()).Split("\n--\n");
+        string[] start = { "click Camera/CenterAnchor/Notice/Btns/Close", Open, "wait 2" };
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(start).Concat(lines).ToArray()).Split("\n--\n");
     }
 
     [Fact]

@@ -8,24 +8,25 @@ public class MailTests
 
     static string[] Play(params string[] lines)
     {
-        return GameRun.Play("tester", GameRun.LogIn("tester").Append("click MainScene/Btn2").Concat(lines).ToArray()).Split("\n--\n");
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click " + Notice + "Btns/Close", "click MainScene/Btn2" }).Concat(lines).ToArray()).Split("\n--\n");
     }
 
     [Fact]
     public void ReadsTheMailboxUnreadFirst()
     {
         string[] shows = Play("show");
-        Assert.Contains(Item + "/Detail/Label = 好友来信", shows[0]);
-        Assert.Contains(Item + "#2/Detail/Label = 开服奖励", shows[0]);
-        Assert.Contains(Item + "#2/State/Label = 未读", shows[0]);
-        Assert.Contains(Item + "#3/Detail/Label = 维护公告", shows[0]);
-        Assert.Contains(Item + "#3/State/Label = 已读", shows[0]);
+        Assert.Contains(Item + "/Detail/Label = 开服公告", shows[0]);
+        Assert.Contains(Item + "#3/Detail/Label = 好友来信", shows[0]);
+        Assert.Contains(Item + "#4/Detail/Label = 开服奖励", shows[0]);
+        Assert.Contains(Item + "#4/State/Label = 未读", shows[0]);
+        Assert.Contains(Item + "#5/Detail/Label = 更新说明", shows[0]);
+        Assert.Contains(Item + "#5/State/Label = 已读", shows[0]);
     }
 
     [Fact]
     public void OpensAMailAndTakesItsAttachment()
     {
-        string[] shows = Play("click " + Item + "#2", "show", "click " + Notice + "Btns/GetReward", "wait 2", "show", "click MainScene/Btn2", "show");
+        string[] shows = Play("click " + Item + "#4", "show", "click " + Notice + "Btns/GetReward", "wait 2", "show", "click MainScene/Btn2", "show");
         Assert.Contains(Notice + "ClipPanel/Label_Content = 感谢主公参与开服，奉上薄礼。", shows[0]);
         Assert.Contains(Notice + "Rewards/Good_0/Label_Count = 金币x5000", shows[0]);
         Assert.Contains(Notice + "Btns/GetReward/Label = 领取", shows[0]);
@@ -33,7 +34,7 @@ public class MailTests
         Assert.Contains("MainUI/Data/Coin/Label = 63000", shows[1]);
         Assert.Contains("MainUI/Data/Gold/Label = 1330", shows[1]);
         Assert.Contains(Notice + "Btns/GetReward/Label = 关闭", shows[1]);
-        Assert.Contains(Item + "#3/Detail/Label = 开服奖励", shows[2]);
-        Assert.Contains(Item + "#3/State/Label = 已读", shows[2]);
+        Assert.Contains(Item + "#5/Detail/Label = 开服奖励", shows[2]);
+        Assert.Contains(Item + "#5/State/Label = 已读", shows[2]);
     }
 }

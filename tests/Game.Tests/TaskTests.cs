@@ -8,8 +8,8 @@ public class TaskTests
 
     static string[] Play(params string[] lines)
     {
-        string open = "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1";
-        return GameRun.Play("tester", GameRun.LogIn("tester").Append(open).Concat(lines).ToArray()).Split("\n--\n");
+        string[] start = { "click Camera/CenterAnchor/Notice/Btns/Close", "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1" };
+        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(start).Concat(lines).ToArray()).Split("\n--\n");
     }
 
     [Fact]
