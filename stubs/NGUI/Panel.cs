@@ -43,17 +43,15 @@ public class UIPanel : UIRect
 
     /// <summary>
     /// A new array each time: bottom-left, top-left, top-right, bottom-right of the clip window.
-    /// A panel that sets no clip region clips nothing: its window is the screen, as in NGUI.
     /// </summary>
     public Vector3[] worldCorners
     {
         get
         {
-            bool clipped = baseClipRegion.z != 0f || baseClipRegion.w != 0f;
             float x = mClipOffset.x + baseClipRegion.x;
             float y = mClipOffset.y + baseClipRegion.y;
-            float hw = (clipped ? baseClipRegion.z : Screen.width) * 0.5f;
-            float hh = (clipped ? baseClipRegion.w : Screen.height) * 0.5f;
+            float hw = baseClipRegion.z * 0.5f;
+            float hh = baseClipRegion.w * 0.5f;
             Transform t = transform;
             return new Vector3[]
             {
