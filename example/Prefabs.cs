@@ -71,6 +71,24 @@ public static class Prefabs
         drops.Find("Panel").GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 600f, 400f);
         drops.Find("Panel").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
         ((BoxCollider)drops.Find("Item").gameObject.collider).size = new Vector3(600f, 100f, 0f);
+        // The friend tabs in one group; the friend, task and mail lists with their rows in view; the
+        // notice panel's bag box, which shows only when the bag is full, hidden.
+        Transform friend = Panel(center, "Friend");
+        foreach (string tab in new[] { "TabBtns/Friend", "TabBtns/Stranger", "TabBtns/FriendReq", "TabBtns/FriendFind" })
+        {
+            friend.Find(tab).GetComponent<UIToggle>().group = 1;
+        }
+        foreach (string list in new[] { "Tab/Friend", "Tab/Stranger", "Tab/FriendReq" })
+        {
+            Rows(friend, list);
+        }
+        Transform task = Panel(center, "Task");
+        foreach (string list in new[] { "Tab/MainTask", "Tab/DayTask", "Tab/Achieve", "Tab/Designation" })
+        {
+            Rows(task, list);
+        }
+        Rows(Panel(center, "Mail"), "ClipView");
+        Panel(center, "Notice").Find("MyMsgBox").gameObject.SetActive(false);
         BuildStore(center.Find("Store").gameObject);
         BuildNewShop(center.Find("NewShop").gameObject);
     }
