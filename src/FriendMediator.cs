@@ -12,10 +12,6 @@ public class FriendMediator : BaseMediator
 {
     public const string MEDIATOR_NAME = "FriendMediator";
     FriendView view;
-    /// <summary>
-    /// These start at 0, so the limit check (0 &gt;= 0) blocks every add until an update
-    /// notification has filled in countMax.
-    /// </summary>
     int currCount = 0;
     int countMax = 0;
     public FriendMediator()
@@ -156,6 +152,7 @@ public class FriendMediator : BaseMediator
             UITool.ShowLoading(false);
             UIDataManager.Instance.friendBag = data;
             currCount = UIDataManager.Instance.friendBag.Friends.Count;
+            countMax = UIDataManager.Instance.role.RoleInfo.MaxFriend;
 
             if (callback != null)
             {

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class HelperFriendTests
+{
+    const string P = "Camera/CenterAnchor/";
+
+    /// <summary>Chapter-1 stages below 8 take no helper (UiEmbattle.Try_GetAidHero), so the limited dungeon is used.</summary>
+    [Fact]
+    public void StrangerHelperAskedToBeFriendAfterWonFight()
+    {
+        string folder = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(folder, "Game.sln")))
+        {
+            folder = Path.GetDirectoryName(folder);
+        }
+        File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_fr6.txt"));
+        string output = GameRun.Play("fr6", GameRun.LogIn("fr6").Concat(new[]
+        {
+            "click MainScene/Btn10",
+            "click " + P + "Dup/Tab/NewLimitDup/Panel/item1/Btn",
+            "click " + P + "Dup/Tab/LimitDupLvChoice/Panel/item1/Button",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "show",
+            "click " + P + "AidSelect/ClipView/Panel/ItemRoot/Item(Clone)#2",
+            "click " + P + "AidSelect/Btn_Confirm",
+            "click " + P + "Embattle/Trigger_Row2",
+            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 90",
+            "show",
+        }).ToArray());
+        string[] shows = output.Split("\n--\n");
+        Assert.Contains("Item(Clone)#2/Label_Name = 周瑜", shows[0]);
+        Assert.Contains("Item(Clone)#2/Label_Guild = 陌生", shows[0]);
+        Assert.Contains("label FightUI/newBattleWin/CoinNum = 600", shows[1]);
+        Assert.Contains("label " + P + "TipsMsg/Label_tips = 你已请求加 周瑜 为好友", shows[1]);
+        Assert.DoesNotContain("Exception:", output);
+    }
+}
