@@ -89,6 +89,8 @@ public static class Prefabs
         }
         Rows(Panel(center, "Mail"), "ClipView");
         Panel(center, "Notice").Find("MyMsgBox").gameObject.SetActive(false);
+        // The tower prize box: its view hides it only after a win, so it starts hidden.
+        Panel(center, "Dup").Find("Tab/PataReward").gameObject.SetActive(false);
         BuildStore(center.Find("Store").gameObject);
         BuildNewShop(center.Find("NewShop").gameObject);
     }

@@ -89,10 +89,10 @@ public class DupView : BasePanel
         }
 
         // Only the tower and time-limited tabs get here; they become currTab after all sub-views
-        // are hidden.
+        // are hidden. The prize view is hidden only when shown: hiding it clears a pending win.
         this.currTab = tab;
         newPataDupView.Show(false);
-        dupPrizeView.Show(false);
+        dupPrizeView.show = false;
         newLitmitDupView.Show(false);
         newLitmitDupChoiceView.Show(false);
         saodanPrize.Show(false);
