@@ -3,7 +3,9 @@ using Xunit;
 
 public class ArenaTests
 {
-    const string Arena = "Camera/CenterAnchor/Challenge/Center/";
+    const string P = "Camera/CenterAnchor/";
+    const string Arena = P + "Challenge/Center/";
+    const string Win = "FightUI/newBattleWin/";
     const string Main = Arena + "MainView/";
     const string Rival = Main + "Challenge/Role/";
     const string Buy = "click " + Main + "MyRoleInfo/Btns/Button_buychance";
@@ -53,11 +55,17 @@ public class ArenaTests
     }
 
     [Fact]
-    public void ChallengeNeedsAttemptsThenOpensTheFormation()
+    public void ChallengeNeedsAttemptsThenAWonFightRaisesTheRank()
     {
-        string[] shows = Play("click " + Rival + "Button_Challenge", "show", Confirm, Buy, Confirm, "click " + Rival + "Button_Challenge", "show");
+        string[] shows = GameRun.Play("b7", BattleTests.Fresh("b7", "click MainScene/Btn3", "click " + Rival + "Button_Challenge", "show", Confirm, Buy, Confirm,
+            "click " + Rival + "Button_Challenge", "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton4", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
         Assert.DoesNotContain("Embattle", shows[0]);
-        Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[1]);
+        Assert.Contains(Win + "CrankLabel = 128", shows[1]);
+        Assert.Contains(Win + "TrankLabel = 101", shows[1]);
+        Assert.Contains(Win + "GoldLabel = 50", shows[1]);
+        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 101", shows[2]);
+        Assert.Contains("MyRoleInfo/Chance/Label_Time = [32CD32]4[-] / 5", shows[2]);
     }
 }

@@ -9,7 +9,7 @@ public class BattleTests
     const string Win = "FightUI/newBattleWin/";
 
     /// <summary>Logs in with the account's saved team cleared, then the lines.</summary>
-    static string[] Fresh(string account, params string[] then)
+    internal static string[] Fresh(string account, params string[] then)
     {
         string folder = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(folder, "Game.sln")))
