@@ -88,6 +88,9 @@ public static class Scenes
     /// </summary>
     static void BuildFight()
     {
+        // Script execution order: the boss panel starts before GameManager, whose Start sets it up.
+        GameObject ui = Root("FightUI", typeof(UIRoot));
+        Part<PlotManagerBoss>(ui, "PlotManagerBoss").gameObject.AddComponent<PlotManagerBossCd>();
         GameObject manager = Root("_GameManager", typeof(GameManager), typeof(SkillBiSha), typeof(SelectTool));
         manager.GetComponent<GameManager>().SkillCamera = Child(manager, "SkillCamera");
         GameObject setup = Root("GameSetup", typeof(GameSetup), typeof(SkillLeaderData), typeof(SkillFuJiangData), typeof(SkillLianXie), typeof(SkillItem),
@@ -115,7 +118,6 @@ public static class Scenes
         GameObject drops = Root("Team");
         drops.tag = "Team";
 
-        GameObject ui = Root("FightUI", typeof(UIRoot));
         GameObject skills = Part<UiSkillManager>(ui, "UiSkillManager").gameObject;
         skills.GetComponent<UiSkillManager>().Seats = Parts<UISeat>(skills, "Seat", 6);
         GameObject com = Part<PlotManagerCom>(ui, "PlotManagerCom").gameObject;
@@ -124,7 +126,6 @@ public static class Scenes
         com.GetComponent<PlotManagerCom>().FightSignal = Part<FightSignal>(com, "FightSignal");
         Part<PlotManagerNormal>(ui, "PlotManagerNormal");
         Part<PlotManagerInfinite>(ui, "PlotManagerInfinite");
-        Part<PlotManagerBoss>(ui, "PlotManagerBoss").gameObject.AddComponent<PlotManagerBossCd>();
         Part<GuideMananger>(ui, "GuideMananger");
         Part<RunDialogManager>(ui, "RunDialogManager");
         SystemTap tap = Part<SystemTap>(ui, "SystemTap");

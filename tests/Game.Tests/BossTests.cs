@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 public class BossTests
@@ -7,9 +6,9 @@ public class BossTests
     const string Info = "Camera/CenterAnchor/Boss/BossDetail/BossInfo/";
 
     [Fact]
-    public void HuntListsBossesKeepsToThreeAttacksAndFightsTheOther()
+    public void HuntListsBossesKeepsToThreeAttacksAndFightsTheOtherForItsRewards()
     {
-        string[] shows = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[]
+        string[] shows = GameRun.Play("b5", BattleTests.Fresh("b5", new[]
         {
             "click Camera/CenterAnchor/MainUI/Btns_Right/Boss",
             "show",
@@ -19,8 +18,10 @@ public class BossTests
             "show",
             "click Camera/CenterAnchor/Boss/Btn_Close",
             "click " + List + "Item(Clone)/Btns/Fight",
+            "click Camera/CenterAnchor/Embattle/Trigger_Commit",
+            "wait 60",
             "show",
-        }).ToArray()).Split("\n--\n");
+        })).Split("\n--\n");
         Assert.Contains(List + "Item(Clone)/Label/Boss = Lv.30张飞", shows[0]);
         Assert.Contains(List + "Item(Clone)/Label/Finder = 卧龙", shows[0]);
         Assert.Contains(List + "Item(Clone)#2/Label/Boss = Lv.35赵云", shows[0]);
@@ -29,6 +30,9 @@ public class BossTests
         Assert.Contains("PlayerList/Panel/ItemRoot/Item(Clone)/Label/Name = 曹孟德", shows[1]);
         Assert.Contains("Label_tips = 一个强敌最大只能攻击3次", shows[2]);
         Assert.DoesNotContain("Embattle", shows[2]);
-        Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[3]);
+        // A boss fight lost still pays: the boss's coins and exp plus the reply's reward.
+        Assert.Contains("FightUI/newBattleWin/CoinNum = 10000", shows[3]);
+        Assert.Contains("FightUI/newBattleWin/ExpNum = 200", shows[3]);
+        Assert.DoesNotContain("Exception", shows[3]);
     }
 }
