@@ -21,6 +21,8 @@ public static class Prefabs
         { "Sprite_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
         { "sp_yijing", go => go.AddComponent<UISprite>().alpha = 0 },
         { "SaleMode", go => go.SetActive(false) },
+        // A lilian stage's chest: it plays its opening box (sibling MoveBox) under a hidden input mask.
+        { "Sprite0", go => go.AddComponent<BoxMoveAnimator>().Mask = Hidden(go.transform.parent.Find("Mask").gameObject) },
     };
 
     /// <summary>The sign-in panel's tips box and its claim button.</summary>
@@ -124,6 +126,12 @@ public static class Prefabs
                 UnityHost.Wire(item);
             }
         }
+    }
+
+    static GameObject Hidden(GameObject go)
+    {
+        go.SetActive(false);
+        return go;
     }
 
     static Transform Panel(Transform anchor, string name)

@@ -14,9 +14,12 @@ public class LilianTests
     }
 
     [Fact]
-    public void TrialMapShowsStagesOpensTheNextStageAndItsFight()
+    public void TrialMapShowsStagesAndAStageWonWithALevelTwentyHeroOpensTheNextAndItsChest()
     {
-        string[] shows = Play("show", "click " + Stage + "0/Sprite0", "click " + Stage + "2", "show", "click Camera/CenterAnchor/Experience/Detail/GoBtn", "show");
+        string bag = "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)";
+        string[] shows = GameRun.Play("veteran", BattleTests.Fresh("veteran", "click MainScene/Btn11", "show", "click " + Stage + "0/Sprite0", "click " + Stage + "2", "show",
+            "click Camera/CenterAnchor/Experience/Detail/GoBtn", "click Camera/CenterAnchor/Embattle/Trigger_Row2", bag + "#3", "show", bag + "#4", "show", bag,
+            "click Camera/CenterAnchor/Embattle/Trigger_Commit", "wait 60", "show", "click FightUI/newBattleWin/ExitBotton", "wait 5", "show")).Split("\n--\n");
         Assert.Contains(Level + "Reword/ExperienceCoin/value = 100", shows[0]);
         Assert.Contains(Level + "Reword/ExperienceNum/value = 3", shows[0]);
         Assert.Contains("click " + Stage + "2\n", shows[0]);
@@ -25,8 +28,14 @@ public class LilianTests
         Assert.Contains("rightInfo/NameLab = 孙仲谋", shows[1]);
         Assert.Contains("rightInfo/NumLab = 3/15", shows[1]);
         Assert.Contains("Detail/Panel/Item1/Icon/Detials/Item1/Name = 赵云", shows[1]);
-        Assert.Contains("click Camera/CenterAnchor/Experience/Detail/GoBtn", shows[1]);
-        Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[2]);
+        Assert.Contains("Label_tips = 武将等级不足20级不能选择", shows[2]);
+        Assert.Contains("Item(Clone)#4/Level = 已阵亡", shows[3]);
+        Assert.Contains("Label_tips = 已阵亡武将不能选择", shows[3]);
+        Assert.Contains("FightUI/newBattleWin/ExpNum = 50", shows[4]);
+        Assert.Contains(Level + "Reword/ExperienceCoin/value = 130", shows[5]);
+        Assert.Contains("click " + Stage + "3\n", shows[5]);
+        Assert.Contains("Experience/Reward/Rewards/Good_0/Label_Count = 历练币X30", shows[5]);
+        Assert.DoesNotContain("Exception", shows[5]);
     }
 
     [Fact]
