@@ -19,6 +19,7 @@ public static class Scenes
     {
         { "Heros", Hero },
         { "CardItem", card => card.AddComponent<CardItem>() },
+        { "DialogBox", box => box.AddComponent<DialogBox>() },
     };
 
     /// <summary>The Inspector wiring of the game's scripts on the screens that the game finds by name.</summary>
@@ -27,6 +28,7 @@ public static class Scenes
         { typeof(UiEmbattle), embattle => Embattle((UiEmbattle)embattle) },
         { typeof(CardItem), card => Wire(card, null, true) },
         { typeof(CardMsLoad), card => CardInfo((CardMsLoad)card) },
+        { typeof(DialogBox), box => OpeningDialog((DialogBox)box) },
     };
 
     /// <summary>A card's details panel: its labels and sprites, and five stars.</summary>
@@ -34,6 +36,16 @@ public static class Scenes
     {
         Wire(card, null, true);
         card.Stars = Children(card.gameObject, "Star", 5).ToList();
+    }
+
+    /// <summary>The opening fight's dialog: its tabs, pass button and dialog (both tappable), four cutscene clips and three stars.</summary>
+    static void OpeningDialog(DialogBox box)
+    {
+        Wire(box, null, true);
+        box.PassBtn.AddComponent<BoxCollider>();
+        box.Dialog.AddComponent<BoxCollider>();
+        box.SkeletonAnimations = Parts<SkeletonAnimation>(box.gameObject, "Clip", 4).ToList();
+        box.StarList = Children(box.gameObject, "Star", 3).ToList();
     }
 
     /// <summary>The formation screen: its two rows, triggers and guides, and the card and blood bar prefabs it pools.</summary>
@@ -122,6 +134,7 @@ public static class Scenes
         GameObject setup = Root("GameSetup", typeof(GameSetup), typeof(SkillLeaderData), typeof(SkillFuJiangData), typeof(SkillLianXie), typeof(SkillItem),
             typeof(MyPoolManager), typeof(SetShowGame), typeof(DropSystem));
         setup.GetComponent<DropSystem>().PreDropCard = (GameObject)Resources.Load("DropCard");
+        ShowTeams(setup.GetComponent<SetShowGame>());
         GameObject teams = Root("TeamMainManager", typeof(TeamMainManager));
         TeamManager[] team = new[] { "PlayerTeam", "EnemyTeam1", "EnemyTeam2", "EnemyTeam3" }.Select((name, i) => Team(teams, name, i)).ToArray();
         team[0].tag = "Player";
@@ -211,6 +224,27 @@ public static class Scenes
     static void Button(GameObject button, EventDelegate.Callback call)
     {
         button.GetComponent<UIButton>().onClick.Add(new EventDelegate(call));
+    }
+
+    /// <summary>The opening show fight's Inspector data: 关羽 (seat 1) against 张飞 (seat 1).</summary>
+    static void ShowTeams(SetShowGame show)
+    {
+        show.MyHeroNum = 1;
+        show.MyHeroId[0] = "1001";
+        show.MyHeroSeats[0] = 1;
+        show.MyHeroQulity[0] = 3;
+        show.MyHeroAtk[0] = 200;
+        show.MyHeroHp[0] = 2000;
+        show.MyHeroSkillCd[0] = 10;
+        show.MyEnemyHeroNum = 1;
+        show.MyEnemyId[0] = "1002";
+        show.MyEnemyName[0] = "张飞";
+        show.MyEnemySeats[0] = 1;
+        show.MyEnemyQulity[0] = 2;
+        show.MyEnemyAtk[0] = 30;
+        show.MyEnemyHp[0] = 300;
+        show.MyEnemySkillCd[0] = 10;
+        show.MyEnemyScale[0] = Vector3.one;
     }
 
     /// <summary>A team of the battle: TeamManager with its TalentSkillManager, and six seats (child order is seat order; enemies face left).</summary>
