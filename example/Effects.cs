@@ -12,6 +12,17 @@ public static class Effects
         BuildChouka(Hidden(main, "Chouka"), face);
         BuildLianChou(Hidden(main, "LianChou"), face);
         BuildJinHua(main);
+        BuildSelect(Hidden(main, "SelectCharcter"));
+    }
+
+    /// <summary>The opening's hero carousel (NewSelectCharacter), hidden: three cards and its camera.</summary>
+    static void BuildSelect(GameObject go)
+    {
+        NewSelectCharacter select = Child(go, "GameObject").AddComponent<NewSelectCharacter>();
+        select.MainGo = go;
+        select.roles = Enumerable.Range(0, 3).Select(i => Child(select.gameObject, "Card" + i)).ToList();
+        select.roles.ForEach(card => card.AddComponent<BoxCollider>());
+        select.MyCamera = Child(go, "Camera").AddComponent<Camera>().transform;
     }
 
     /// <summary>Card back fades, turns, and the face turns in; Btn1 draws again, Btn2 closes.</summary>
