@@ -26,8 +26,6 @@ public class RecorItemView : BaseView
         ShowGO.Add(mTrans.Find("Win").gameObject);
         ShowGO.Add(mTrans.Find("Button_Again").gameObject);
         AgainBtn = mTrans.Find("Button_Again").GetComponent<UIButton>();
-        // The rematch button starts hidden.
-        mTrans.Find("Button_Again").gameObject.SetActive(false);
         MUiLabel = mTrans.Find("Label_Tip0").GetComponent<UILabel>();
         WinIcon = mTrans.Find("WinIcon").GetComponent<UISprite>();
         IconUiSprite = mTrans.Find("Icon/Sprite_Icon").GetComponent<UISprite>();

@@ -107,7 +107,7 @@ public class RecordView : BaseView
         GameManager.GAMEMODE = GameManager.GameMODE.EXPERIENCE;
         CloseRecordGO();
         SceneControl.Instance.battleType = SceneControl.BattleType.Challenge;
-        Facade.Instance.SendNotification("OPEN_EMBATTLE");
+        ChallengeMediator.Instance.ChallengeBtn(role);
     }
 
     private void InstanceRecordPrefab(Dictionary<int, JjcSaveConfig> dictionary)

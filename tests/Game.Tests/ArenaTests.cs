@@ -39,8 +39,20 @@ public class ArenaTests
         Assert.Contains("RoleDetail/Roles/Item(Clone)/Detials/Item1/Name = 张飞", shows[1]);
         Assert.Contains("Record/Panel/Grid/r2003/Label_Tip0 = 孙仲谋 在 ", shows[1]);
         Assert.Contains("r2004/Label_Tip0 = 袁本初 在 ", shows[1]);
-        // Revenge (B9): RecorItemView hides every row's Button_Again and nothing shows it.
-        Assert.DoesNotContain("Button_Again", shows[1]);
+        Assert.Contains("click " + Arena + "Record/Panel/Grid/r2004/Button_Again", shows[1]);
+        Assert.DoesNotContain("r2003/Button_Again", shows[1]);
+    }
+
+    [Fact]
+    public void RevengeOnALostRecordFightsThatRival()
+    {
+        const string Again = "click " + Arena + "Record/Panel/Grid/r2004/Button_Again";
+        string[] shows = GameRun.Play("b9", BattleTests.Fresh("b9", "click MainScene/Btn3", "click " + Arena + "Record/Button_Close",
+            "click " + Main + "MyRoleInfo/Btns/Button_Record", Again, "show", Buy, Confirm, "click " + Main + "MyRoleInfo/Btns/Button_Record", Again,
+            "wait 2", "show", "click " + P + "Embattle/Trigger_Commit", "wait 60", "show")).Split("\n--\n");
+        Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
+        Assert.Contains("Embattle/TeamFightLabel = 857", shows[1]);
+        Assert.Contains(Win + "ExitButton", shows[2]);
     }
 
     [Fact]
