@@ -159,14 +159,19 @@ public class BattleTests
             "show",
             "click " + Win + "ExitBotton",
             "wait 5",
+            "show",
+            "click " + P + "Dup/Tab/PataReward/Button",
             "show"));
         string[] shows = output.Split("\n--\n");
         Assert.Equal(5, shows[0].Split("request method: Win ").Length - 1);
         Assert.Contains("label FightUI/PlotManagerCom/TreasureNum = 10", shows[0]);
         Assert.Contains("label " + Win + "CoinNum = 500", shows[0]);
         Assert.Contains("label " + Win + "ExpNum = 100", shows[0]);
-        Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn", shows[1]);
+        Assert.Contains("label " + P + "Dup/Tab/PataReward/Gos/Label_Title2 = 恭喜你通过本关，获得额外奖励", shows[1]);
+        Assert.Contains("label " + P + "Dup/Tab/PataReward/Rewards/Good_0/Label_Count = 关羽", shows[1]);
         Assert.DoesNotContain("FightUI", shows[1]);
+        Assert.DoesNotContain("PataReward", shows[2]);
+        Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn", shows[2]);
     }
 
     [Fact]
