@@ -29,6 +29,7 @@ namespace GameServer
         private static string dataVersion;
         private static readonly HashSet<string> activatedAccounts = new HashSet<string>();
         private static string currentAccount = string.Empty;
+        private static readonly Dictionary<string, long> createDates = new Dictionary<string, long>();
         private static readonly HashSet<ExchangeMethod> AccountMethods = new HashSet<ExchangeMethod>
         {
             ExchangeMethod.LoginByDevice, ExchangeMethod.UseLoginActivationCode, ExchangeMethod.GetRoleInfo, ExchangeMethod.HandleErrorLog,
@@ -48,6 +49,7 @@ namespace GameServer
             {
                 activatedAccounts.Clear();
             }
+            createDates.Clear();
             currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -192,10 +194,20 @@ namespace GameServer
                     BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
                     string bought = Path.Combine(dataFolder, method + "." + buy.BuyShopItemType + ".json");
                     return Envelope(method, ToBytes(File.Exists(bought) ? JsonConvert.DeserializeObject(File.ReadAllText(bought), Replies[method], jsonSettings) : Read(method)));
+                case ExchangeMethod.GetRoleInfo:
+                    // The role of the data file, created when its account first logged in (unless the file says when).
+                    Role role = (Role)Read(method);
+                    if (role.CreateDate == 0)
+                    {
+                        role.CreateDate = createDates.GetValueOrDefault(currentAccount);
+                    }
+                    return Envelope(method, ToBytes(role));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
                     currentAccount = account;
+                    // The role's creation time: its first login in this server run.
+                    createDates.TryAdd(account, DateTime.UtcNow.Ticks);
                     User user = (User)Read(method);
                     user.name = account;
                     lock (activatedAccounts)

@@ -51,9 +51,10 @@ public class ActivityTests
     }
 
     [Fact]
-    public void LevelPacksAndSevenDayTasksCheckLevelAndDay()
+    public void LevelPacksAndSevenDayTasksCheckLevelDayAndTask()
     {
         const string Level = Panel + "levelbg/Sprite/Spritebg/Panel/ItemRoot/Item(Clone)";
+        const string Task = Panel + "qiri/Sprite_task/Panel/ItemRoot/Item(Clone)";
         string[] shows = Play(
             Open,
             "click " + Panel + "Panel/item_level/Btn_level",
@@ -62,17 +63,26 @@ public class ActivityTests
             "click " + Level + "#2/Button",
             "show",
             "click " + Panel + "Panel/item_qiri/Btn_qiri",
+            "click " + Task + "/Button",
+            "show",
+            "click " + Task + "#2/Button",
+            "show",
             "click " + Panel + "qiri/Sprite/SpriteBtn2",
-            "click " + Panel + "qiri/Sprite_task/Panel/ItemRoot/Item(Clone)/Button",
+            "click " + Task + "/Button",
             "show");
         Assert.Contains(Level + "/Label = 等级30", shows[0]);
         Assert.Contains(Level + "#2/Reward/item2/Label = 元宝x50", shows[0]);
         Assert.Contains(Tips + "等级不够", shows[0]);
         Assert.Contains(Tips + "奖励领取成功", shows[1]);
         Assert.DoesNotContain(Level + "#2/Button", shows[1]);
-        Assert.Contains("Label_name = 活动名称：招兵买马", shows[2]);
-        Assert.Contains("ItemRoot/Item(Clone)/Reward/item1/Label = 元宝x100", shows[2]);
-        Assert.Contains(Tips + "任务已过期", shows[2]);
+        Assert.Contains("Label_time = 活动时间：角色建立后第1天", shows[2]);
+        Assert.Contains(Tips + "奖励领取成功", shows[2]);
+        Assert.Contains("Data/Coin/Label = 66000", shows[2]);
+        Assert.DoesNotContain(Task + "/Button", shows[2]);
+        Assert.Contains(Tips + "任务未完成", shows[3]);
+        Assert.Contains("Label_name = 活动名称：招兵买马", shows[4]);
+        Assert.Contains(Task + "/Reward/item1/Label = 元宝x100", shows[4]);
+        Assert.Contains(Tips + "未到领取时间", shows[4]);
     }
 
     [Fact]
