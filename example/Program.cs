@@ -137,7 +137,10 @@ public static class GameHost
         return true;
     }
 
-    /// <summary>Each active label's path and text, and each active clickable path, under UI_Root and a scene's own UI root.</summary>
+    /// <summary>
+    /// Each active label's path and text, and each active clickable path, under UI_Root and a scene's own UI root;
+    /// then each active object right under another scene root (the hub map's hints, such as MainScene/NewGuide0).
+    /// </summary>
     public static void Show(TextWriter output)
     {
         foreach (KeyValuePair<string, GameObject> item in Walk(uiRoot.transform, string.Empty).Concat(SceneUi().SelectMany(root => Walk(root.transform, root.name + "/"))))
@@ -150,6 +153,13 @@ public static class GameHost
             if (UICamera.IsClickable(item.Value))
             {
                 output.WriteLine("click " + item.Key);
+            }
+        }
+        foreach (GameObject root in UnityHost.Roots.Where(root => root.activeSelf && root.GetComponent(typeof(UIRoot)) == null))
+        {
+            foreach (KeyValuePair<string, GameObject> item in Walk(root.transform, root.name + "/").Where(item => item.Value.transform.parent == root.transform))
+            {
+                output.WriteLine("object " + item.Key);
             }
         }
         foreach (string control in UnityHost.GUIControls)

@@ -117,6 +117,8 @@ public static class Scenes
         manager.GuidelistLabels = new[] { manager.GuideList[0].GetComponent<UILabel>() };
         manager.Sprites = Children(scene, "Btn", 13).Select(button => Child(button, "Sprite").GetComponent<UISprite>()).ToArray();
         manager.newGuideList = Children(scene, "NewGuide", 6);
+        // The feature-unlock hints are off in the scene until the game turns one on.
+        Array.ForEach(manager.newGuideList, hint => hint.SetActive(false));
         manager.Effect = Child(scene, "Effect");
         manager.Map = Child(scene, "Map").GetComponent<DragRotationObject>();
         scene.SetActive(true);

@@ -71,6 +71,22 @@ public class DebugTests
     }
 
     [Fact]
+    public void UnlockedArenaIsHintedOnTheMapUntilEntered()
+    {
+        // Account unlocked: its arena (LimitDic Jjc) has just opened; the arena opens on SetLimitOpen's reply.
+        string[] shows = GameRun.Play("unlocked", GameRun.LogIn("unlocked").Concat(new[]
+        {
+            "show", "click MainScene/Btn3", "show", "click Camera/CenterAnchor/Challenge/Btn_Close", "show",
+        }).ToArray()).Split("\n--\n");
+        Assert.Contains("object MainScene/NewGuide0", shows[0]);
+        Assert.DoesNotContain("object MainScene/NewGuide1", shows[0]);
+        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 128", shows[1]);
+        Assert.DoesNotContain("NewGuide0", shows[1]);
+        Assert.DoesNotContain("NewGuide0", shows[2]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[2]);
+    }
+
+    [Fact]
     public void DebugConsoleDoesNotPassTheActivationCheck()
     {
         string output = GameRun.Play(null, GameRun.LogIn("tester").Concat(new[] { "click GUI/跳过开场战斗", "show" }).ToArray());
