@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The fight's countdown clock; Time is the seconds left, shown on the clock's label. When it runs
-/// out the fight is over (GameManager.TimeOver). A clock never started stays still, whatever
-/// ContinuTimeCount asks.
+/// out the fight is over (GameManager.TimeOver). A clock never started, or started with no time (the
+/// show fight's stage has no LastTime), stays still, whatever ContinuTimeCount asks.
 /// </summary>
 public class TimeCount : MonoBehaviour
 {
@@ -23,7 +23,7 @@ public class TimeCount : MonoBehaviour
     {
         Time = seconds;
         _second = 0;
-        _running = true;
+        _running = seconds > 0;
         _paused = false;
         ShowTime();
     }

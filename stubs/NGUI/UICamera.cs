@@ -57,6 +57,7 @@ public class UICamera : MonoBehaviour
             return;
         }
         Press(go);
+        Input.Click(go.collider);
         Notify(go, "OnPress", false);
         if (currentTouch.clickNotification != ClickNotification.None)
         {

@@ -74,11 +74,13 @@ namespace UnityEngine
         Mouse2 = 325
     }
 
-    /// <summary>No touches, mouse or keys, but the keys the host presses (each for one frame).</summary>
+    /// <summary>No touches, mouse or keys, but the keys the host presses and its clicks (each for one frame).</summary>
     public static class Input
     {
         private static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         private static HashSet<KeyCode> down = new HashSet<KeyCode>();
+        private static Collider clicked;
+        internal static Collider mouseUpOn;
 
         /// <summary>The host presses a key: GetKeyDown sees it during the next frame.</summary>
         public static void PressKey(KeyCode key)
@@ -86,15 +88,24 @@ namespace UnityEngine
             pressed.Add(key);
         }
 
+        /// <summary>The host's tap is a mouse click too: the button is up over the collider during the next frame.</summary>
+        internal static void Click(Collider collider)
+        {
+            clicked = collider;
+        }
+
         internal static void BeginFrame()
         {
             down = pressed;
             pressed = new HashSet<KeyCode>();
+            mouseUpOn = clicked;
+            clicked = null;
         }
 
         internal static void EndFrame()
         {
             down.Clear();
+            mouseUpOn = null;
         }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -102,20 +113,21 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool anyKeyDown { get { return down.Count > 0; } }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUpOn != null; }
         public static bool GetMouseButton(int button) { return false; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
         public static float GetAxis(string axisName) { return 0f; }
     }
 
-    /// <summary>There are no physics shapes here: rays hit nothing.</summary>
+    /// <summary>There are no physics shapes here: a ray hits only the collider that the mouse was just released over.</summary>
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            Collider hit = Input.mouseUpOn;
+            hitInfo = hit != null ? new RaycastHit(hit.transform.position, hit) : new RaycastHit();
+            return hit != null;
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
