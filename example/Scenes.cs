@@ -38,10 +38,13 @@ public static class Scenes
         card.Stars = Children(card.gameObject, "Star", 5).ToList();
     }
 
-    /// <summary>The opening fight's dialog: its tabs, pass button and dialog (both tappable), four cutscene clips and three stars.</summary>
+    /// <summary>The opening fight's dialog: its tabs (the other speaker's portrait, name and line on tab2), pass button and dialog (both tappable), four cutscene clips and three stars.</summary>
     static void OpeningDialog(DialogBox box)
     {
         Wire(box, null, true);
+        box.NpcTexture = Part<UITexture>(box.tab2, "NpcTexture");
+        box.NpCName = Part<UILabel>(box.tab2, "NpCName");
+        box.detial2 = Part<UILabel>(box.tab2, "detial2");
         box.PassBtn.AddComponent<BoxCollider>();
         box.Dialog.AddComponent<BoxCollider>();
         box.SkeletonAnimations = Parts<SkeletonAnimation>(box.gameObject, "Clip", 4).ToList();

@@ -15,10 +15,11 @@ public class OpeningTests
             "wait 8", "show", "click " + Select + "Enter", "wait 5", "show",
         }).ToArray());
         string[] shows = output.Split("\n--\n");
-        Assert.Contains("label " + Box + "detial2 = 异界之门即将打开！出来吧，我的仆从们！", shows[0]);
-        Assert.Contains("label " + Box + "NpCName = 钢铁侠", shows[1]);
+        Assert.Contains("label " + Box + "tab2/detial2 = 异界之门即将打开！出来吧，我的仆从们！", shows[0]);
+        Assert.Contains("label " + Box + "tab2/NpCName = 钢铁侠", shows[1]);
         Assert.Contains("click FightUI/UiSkillManager/Seat0", shows[2]);
         Assert.Contains("label FightUI/PlotManagerCom/Clock = 00:00", shows[2]);
+        Assert.DoesNotContain(Box + "tab2", shows[2]);
         Assert.Contains("label " + Select + "Label1 = 关羽", shows[3]);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Detials/Item1/Name = 关羽", shows[4]);
         Assert.DoesNotContain("Exception", output);
