@@ -16,7 +16,11 @@ public class BattleTests
         {
             folder = Path.GetDirectoryName(folder);
         }
-        File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_" + account + ".txt"));
+        string team = Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_" + account + ".txt");
+        if (File.Exists(team))
+        {
+            File.Delete(team);
+        }
         return GameRun.LogIn(account).Concat(then).ToArray();
     }
 
