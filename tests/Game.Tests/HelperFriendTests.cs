@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 public class HelperFriendTests
@@ -11,13 +8,7 @@ public class HelperFriendTests
     [Fact]
     public void StrangerHelperAskedToBeFriendAfterWonFight()
     {
-        string folder = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(folder, "Game.sln")))
-        {
-            folder = Path.GetDirectoryName(folder);
-        }
-        File.Delete(Path.Combine(folder, "ResControl/Data/127.0.0.118080/BattleConfig_fr6.txt"));
-        string output = GameRun.Play("fr6", GameRun.LogIn("fr6").Concat(new[]
+        string output = GameRun.Play("fr6", BattleTests.Fresh("fr6", new[]
         {
             "click MainScene/Btn10",
             "click " + P + "Dup/Tab/NewLimitDup/Panel/item1/Btn",
@@ -31,7 +22,7 @@ public class HelperFriendTests
             "click " + P + "Embattle/Trigger_Commit",
             "wait 90",
             "show",
-        }).ToArray());
+        }));
         string[] shows = output.Split("\n--\n");
         Assert.Contains("Item(Clone)#2/Label_Name = 周瑜", shows[0]);
         Assert.Contains("Item(Clone)#2/Label_Guild = 陌生", shows[0]);
