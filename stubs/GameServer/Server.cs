@@ -50,6 +50,7 @@ namespace GameServer
                 activatedAccounts.Clear();
             }
             createDates.Clear();
+            socials.Clear();
             currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -158,30 +159,24 @@ namespace GameServer
                 case ExchangeMethod.MakeNick:
                     // The chosen nick: the first of [nick, sex].
                     return Envelope(method, ToBytes(Strings(data.body)[0]));
+                case ExchangeMethod.GetFriendList:
+                case ExchangeMethod.RemoveFriend:
+                case ExchangeMethod.AcceptInvite:
+                case ExchangeMethod.RefuseInvite:
+                case ExchangeMethod.GetSociatysByName:
                 case ExchangeMethod.AddSociatyByScId:
-                    // The application list: the guild id sent.
-                    return Envelope(method, ToBytes(Strings(data.body)));
+                case ExchangeMethod.CancelAddSociaty:
                 case ExchangeMethod.CreateSociaty:
-                {
-                    // The guild of the data file under the [name, slogan, desc, icon] sent.
-                    List<string> sent = Strings(data.body);
-                    KeyValuePair<SociatyConfig, RewardConfig> created = (KeyValuePair<SociatyConfig, RewardConfig>)Read(method);
-                    created.Key.Name = sent[0];
-                    created.Key.Slogan = sent[1];
-                    created.Key.Desc = sent[2];
-                    created.Key.IcoInfo = sent[3];
-                    return Envelope(method, ToBytes(created));
-                }
                 case ExchangeMethod.ModifySociatyInfo:
-                {
-                    // The guild of the data file with the [slogan, desc, icon] sent.
-                    List<string> sent = Strings(data.body);
-                    SociatyConfig guild = (SociatyConfig)Read(method);
-                    guild.Slogan = sent[0];
-                    guild.Desc = sent[1];
-                    guild.IcoInfo = sent[2];
-                    return Envelope(method, ToBytes(guild));
-                }
+                case ExchangeMethod.RemoveSociatyMember:
+                case ExchangeMethod.EnhanceSociatyMember:
+                case ExchangeMethod.AgreeAddSociaty:
+                case ExchangeMethod.GetAddSociatyList:
+                case ExchangeMethod.DissolveSociaty:
+                case ExchangeMethod.LeaveSociaty:
+                case ExchangeMethod.GetMySociaty:
+                    // The account's friends and guild with the change sent (Social.cs).
+                    return Envelope(method, ToBytes(SocialReply(method, Strings(data.body))));
                 case ExchangeMethod.GetStageInfo:
                     // The stage of the data file under the chapter and stage asked: [chapter, stage].
                     List<string> asked = Strings(data.body);

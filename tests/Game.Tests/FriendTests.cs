@@ -41,6 +41,27 @@ public class FriendTests
     }
 
     [Fact]
+    public void RemovesTheFriendChosen()
+    {
+        string[] shows = Play("click " + F + "Tab/Friend" + Item + "#2", "click " + F + "Tab/Friend/Btn/Delete",
+            "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "wait 2", "show");
+        Assert.Contains(F + "Tab/Friend" + Item + "/Name/Label = 孙权", shows[0]);
+        Assert.DoesNotContain("刘备", shows[0]);
+    }
+
+    [Theory]
+    [InlineData("Btn_Confirm", "3/35")]
+    [InlineData("Btn_Refuse", "2/35")]
+    public void AnswersTheRequestChosen(string button, string count)
+    {
+        string[] shows = Play("click " + F + "TabBtns/FriendReq", "click " + F + "Tab/FriendReq" + Item + "#2",
+            "click " + F + "Tab/FriendReq/" + button, "wait 1", "show");
+        Assert.Contains("label " + F + "Label_Count = " + count, shows[0]);
+        Assert.Contains(F + "Tab/FriendReq" + Item + "/Name/Label = 貂蝉", shows[0]);
+        Assert.DoesNotContain("吕布", shows[0]);
+    }
+
+    [Fact]
     public void AcceptsAndRefusesRequestsAndAsksForSomeone()
     {
         string[] shows = Play("click " + F + "TabBtns/FriendReq", "click " + F + "Tab/FriendReq/Btn_Confirm", "wait 1", "show",

@@ -21,11 +21,11 @@ public class GuildTests
         return output.Split("\n--\n");
     }
 
-    /// <summary>Creates the guild 卧龙会 from the list (name, description, three emblem steps).</summary>
+    /// <summary>Creates the guild 桃园结义 from the list (name, description, three emblem steps).</summary>
     static readonly string[] Create =
     {
         "click " + List + "GuildList/Btn_Create",
-        "type " + List + "CreateGuild/Input_Name 卧龙会",
+        "type " + List + "CreateGuild/Input_Name 桃园结义",
         "type " + List + "CreateGuild/Input_Description 同心协力，共图大业",
         "click " + List + "CreateGuild/Button",
         "click " + Icon + "Btn_Confirm",
@@ -59,6 +59,26 @@ public class GuildTests
     }
 
     [Fact]
+    public void KeepsEachApplicationAndLosesTheCancelledOne()
+    {
+        string[] shows = Play(
+            "click " + G + "TabBtns/TabBtn1",
+            "click " + Rows + "#3",
+            "click " + List + "GuildList/Btn_Join",
+            "click " + Box + "Btn_Confirm",
+            "click " + Rows + "#3",
+            "click " + List + "GuildList/Btn_Join",
+            "click " + Box + "Btn_Confirm",
+            "click " + Rows + "#2",
+            "click " + List + "GuildList/Btn_Join",
+            "show");
+        Assert.Contains(Rows + "#2/Name = 江东水师   LV.2", shows[0]);
+        Assert.Contains(Rows + "#3/Name = 虎豹骑   LV.3", shows[0]);
+        Assert.Contains(Rows + "#3/inviteLabel = (已申请)", shows[0]);
+        Assert.DoesNotContain(Rows + "#2/inviteLabel", shows[0]);
+    }
+
+    [Fact]
     public void SearchesGuildByName()
     {
         string[] shows = Play(
@@ -67,11 +87,22 @@ public class GuildTests
             "show",
             "type " + List + "SearchGuild/Input_Search 江东水师",
             "click " + List + "SearchGuild/Button",
+            "show",
+            "click " + List + "GuildList/Btn_Search",
+            "type " + List + "SearchGuild/Input_Search 白马",
+            "click " + List + "SearchGuild/Button",
+            "show",
+            "click " + List + "GuildList/Btn_Search",
+            "type " + List + "SearchGuild/Input_Search 黄巾军",
+            "click " + List + "SearchGuild/Button",
             "show");
         Assert.Contains(Tip + "请输入公会名称", shows[0]);
         Assert.Contains(Rows + "/Name = 江东水师   LV.2", shows[1]);
         Assert.DoesNotContain("虎豹骑", shows[1]);
         Assert.DoesNotContain("SearchGuild", shows[1]);
+        Assert.Contains(Rows + "/Name = 白马义从   LV.1", shows[2]);
+        Assert.DoesNotContain("江东水师", shows[2]);
+        Assert.Contains(Tip + "没有搜索到相关公会", shows[3]);
     }
 
     [Fact]
@@ -138,6 +169,7 @@ public class GuildTests
         Assert.Contains(Tip + "请输入公会描述", shows[0]);
         Assert.Contains(Mine + "GuildDesSetting/Btn_Confirm", shows[0]);
         Assert.Contains(Mine + "MyGuild/GuildInfo/Detail = 兴复汉室", shows[1]);
+        Assert.Contains(Mine + "MyGuild/GuildInfo/Name = 公会名称:桃园结义", shows[1]);
         Assert.DoesNotContain("GuildDesSetting", shows[1]);
         Assert.Contains(Icon + "Btn_Confirm/Label = 确定修改", shows[2]);
         Assert.DoesNotContain(Icon, shows[3]);
@@ -207,6 +239,28 @@ public class GuildTests
     }
 
     [Fact]
+    public void KicksAndCrownsTheMemberChosen()
+    {
+        string[] shows = Play(Create.Concat(new[]
+        {
+            "click " + Mine + "TabBtns/GuildMeber",
+            "click " + Members + "#3",
+            "click " + Mine + "Member/Btns/Tick",
+            "click " + Box + "Btn_Confirm",
+            "show",
+            "click " + Members + "#2",
+            "click " + Mine + "Member/Btns/AssignLeader",
+            "click " + Box + "Btn_Confirm",
+            "click " + Mine + "TabBtns/MyGuild",
+            "click " + Mine + "TabBtns/GuildMeber",
+            "show",
+        }).ToArray());
+        Assert.Contains(Members + "#2/Name/Label = 水镜", shows[0]);
+        Assert.DoesNotContain("Name/Label = 凤雏", shows[0]);
+        Assert.Contains(Members + "/Name/Label = 水镜", shows[1]);
+    }
+
+    [Fact]
     public void AcceptsAndRefusesApplicants()
     {
         const string Applicants = Mine + "EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)";
@@ -231,5 +285,26 @@ public class GuildTests
         Assert.Contains(Box + "Content = 确定同意【徐庶】加入公会？", shows[1]);
         Assert.DoesNotContain(Applicants + "/Name", shows[2]);
         Assert.Contains(Mine + "MyGuild/GuildInfo/Count/Label = 4 /20", shows[3]);
+    }
+
+    [Fact]
+    public void AgreesOnlyToTheApplicantAgreed()
+    {
+        string[] shows = Play(Create.Concat(new[]
+        {
+            "click " + Mine + "TabBtns/GuildMeber",
+            "click " + Mine + "Member/Btns/GuildEnroll",
+            "click " + Mine + "EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)#2",
+            "click " + Mine + "EnrollCheck/Btn_Agree",
+            "click " + Box + "Btn_Confirm",
+            "click " + Mine + "EnrollCheck/Btn_Refuse",
+            "click " + Box + "Btn_Confirm",
+            "click " + Mine + "EnrollCheck/Button_Close",
+            "click " + Mine + "TabBtns/MyGuild",
+            "click " + Mine + "TabBtns/GuildMeber",
+            "show",
+        }).ToArray());
+        Assert.Contains(Members + "#2/Name/Label = 司马徽", shows[0]);
+        Assert.DoesNotContain("Name/Label = 徐庶", shows[0]);
     }
 }
