@@ -1,4 +1,4 @@
-// Stand-in for the game's server (not here): the reply type of each command, as Cmds1 expects it.
+// Stand-in for the game's server (not here): the reply type of each command, as Cmds1 expects it, and the key of its reply.
 using System;
 using System.Collections.Generic;
 
@@ -148,6 +148,22 @@ namespace GameServer
             { ExchangeMethod.WinToEnemy, typeof(RewardConfig) },
             { ExchangeMethod.WinToLiLian, typeof(RewardConfig) },
             { ExchangeMethod.Zhuling, typeof(RewardConfig) },
+        };
+
+        /// <summary>
+        /// ExchangeMethod -> the key of the item, card or entry sent, as Cmds1 builds the request: its
+        /// reply is data/&lt;Method&gt;.&lt;key&gt;.json when there is one, else the plain file.
+        /// </summary>
+        private static readonly Dictionary<ExchangeMethod, Func<byte[], string>> Keys = new Dictionary<ExchangeMethod, Func<byte[], string>>
+        {
+            { ExchangeMethod.AcitivtyReward, body => Body<string>(body) }, // the activity
+            { ExchangeMethod.BuyAShopItem, body => Strings(body)[1] }, // the good of [currency, good, shop]
+            { ExchangeMethod.BuyShopItem, body => Body<BuyData>(body).BuyShopItemType }, // the item
+            { ExchangeMethod.EvolveCard, body => Body<UseCards1>(body).MajorCard }, // the card evolved
+            { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
+            { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body).winNum.ToString() }, // 1 won, -1 lost
+            { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
+            { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
         };
     }
 }

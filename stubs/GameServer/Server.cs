@@ -30,6 +30,7 @@ namespace GameServer
         private static readonly HashSet<string> activatedAccounts = new HashSet<string>();
         private static string currentAccount = string.Empty;
         private static readonly Dictionary<string, long> createDates = new Dictionary<string, long>();
+        private static readonly Dictionary<string, List<string>> madeNicks = new Dictionary<string, List<string>>();
         private static readonly HashSet<ExchangeMethod> AccountMethods = new HashSet<ExchangeMethod>
         {
             ExchangeMethod.LoginByDevice, ExchangeMethod.UseLoginActivationCode, ExchangeMethod.GetRoleInfo, ExchangeMethod.HandleErrorLog,
@@ -50,6 +51,7 @@ namespace GameServer
                 activatedAccounts.Clear();
             }
             createDates.Clear();
+            madeNicks.Clear();
             currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -146,6 +148,7 @@ namespace GameServer
                 // activation screen): the activation check stays in force.
                 return Envelope(ExchangeMethod.Error, ToBytes("账号未登录"));
             }
+            string key = Keys.TryGetValue(method, out Func<byte[], string> keyOf) ? keyOf(data.body) : null;
             switch (method)
             {
                 case ExchangeMethod.UseLoginActivationCode:
@@ -156,8 +159,9 @@ namespace GameServer
                     // The new step, as sent.
                     return Envelope(method, data.body);
                 case ExchangeMethod.MakeNick:
-                    // The chosen nick: the first of [nick, sex].
-                    return Envelope(method, ToBytes(Strings(data.body)[0]));
+                    // The chosen nick: the first of [nick, sex]; the account's role is under both from now on.
+                    madeNicks[currentAccount] = Strings(data.body);
+                    return Envelope(method, ToBytes(madeNicks[currentAccount][0]));
                 case ExchangeMethod.AddSociatyByScId:
                     // The application list: the guild id sent.
                     return Envelope(method, ToBytes(Strings(data.body)));
@@ -189,17 +193,33 @@ namespace GameServer
                     stage.Chapter = int.Parse(asked[0]);
                     stage.Stage = int.Parse(asked[1]);
                     return Envelope(method, ToBytes(stage));
-                case ExchangeMethod.BuyShopItem:
-                    // The reply for the item bought: data/BuyShopItem.<BuyShopItemType>.json, else the plain file.
-                    BuyData buy = (BuyData)model.Deserialize(new MemoryStream(data.body), null, typeof(BuyData));
-                    string bought = Path.Combine(dataFolder, method + "." + buy.BuyShopItemType + ".json");
-                    return Envelope(method, ToBytes(File.Exists(bought) ? JsonConvert.DeserializeObject(File.ReadAllText(bought), Replies[method], jsonSettings) : Read(method)));
+                case ExchangeMethod.GetNewCard:
+                {
+                    // A free draw's reply gives its hours and no last-draw time: the draw was taken now.
+                    RewardConfig drawn = (RewardConfig)Read(method, key);
+                    if (drawn.roleInfo.GetDiamondCardFreeHour > 0 && drawn.roleInfo.LastGetDiamondCardTick == 0)
+                    {
+                        drawn.roleInfo.LastGetDiamondCardTick = DateTime.UtcNow.Ticks;
+                    }
+                    if (drawn.roleInfo.GetProbDiamondCardFreeHour > 0 && drawn.roleInfo.LastGetProbDiamodCardTick == 0)
+                    {
+                        drawn.roleInfo.LastGetProbDiamodCardTick = DateTime.UtcNow.Ticks;
+                    }
+                    return Envelope(method, ToBytes(drawn));
+                }
                 case ExchangeMethod.GetRoleInfo:
-                    // The role of the data file, created when its account first logged in (unless the file says when).
+                case ExchangeMethod.SelectInitCard:
+                    // The role of the data file, created when its account first logged in (unless the file
+                    // says when), under the nick and sex its account chose: [nick, "0" for a woman or "1"].
                     Role role = (Role)Read(method);
                     if (role.CreateDate == 0)
                     {
                         role.CreateDate = createDates.GetValueOrDefault(currentAccount);
+                    }
+                    if (madeNicks.TryGetValue(currentAccount, out List<string> made))
+                    {
+                        role.Nick = made[0];
+                        role.Sex = made[1] == "0";
                     }
                     return Envelope(method, ToBytes(role));
                 case ExchangeMethod.LoginByDevice:
@@ -216,7 +236,7 @@ namespace GameServer
                     }
                     return Envelope(method, ToBytes(user));
             }
-            return Envelope(method, ToBytes(Read(method)));
+            return Envelope(method, ToBytes(Read(method, key)));
         }
 
         private static byte[] Envelope(ExchangeMethod method, byte[] body)
@@ -230,26 +250,34 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reply in data/&lt;account&gt;/&lt;Method&gt;.json for the account that logged in last,
-        /// else in data/&lt;Method&gt;.json, as the type that Cmds1 expects, or null.
+        /// The reply for the key sent (see Keys) in data/&lt;account&gt;/&lt;Method&gt;.&lt;key&gt;.json or
+        /// data/&lt;Method&gt;.&lt;key&gt;.json, else the plain reply in data/&lt;account&gt;/&lt;Method&gt;.json
+        /// (for the account that logged in last) or data/&lt;Method&gt;.json, as the type that Cmds1
+        /// expects, or null.
         /// </summary>
-        private static object Read(ExchangeMethod method)
+        private static object Read(ExchangeMethod method, string key = null)
         {
-            string file = Path.Combine(dataFolder, currentAccount, method + ".json");
-            if (!File.Exists(file))
+            foreach (string name in key == null ? new[] { method + ".json" } : new[] { method + "." + key + ".json", method + ".json" })
             {
-                file = Path.Combine(dataFolder, method + ".json");
+                foreach (string file in new[] { Path.Combine(dataFolder, currentAccount, name), Path.Combine(dataFolder, name) })
+                {
+                    if (File.Exists(file))
+                    {
+                        return JsonConvert.DeserializeObject(File.ReadAllText(file), Replies[method], jsonSettings);
+                    }
+                }
             }
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            return JsonConvert.DeserializeObject(File.ReadAllText(file), Replies[method], jsonSettings);
+            return null;
         }
 
         private static List<string> Strings(byte[] body)
         {
             return (List<string>)model.Deserialize(new MemoryStream(body), null, typeof(List<string>));
+        }
+
+        private static T Body<T>(byte[] body)
+        {
+            return (T)model.Deserialize(new MemoryStream(body), null, typeof(T));
         }
 
         private static byte[] ToBytes(object value)

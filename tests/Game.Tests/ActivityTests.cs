@@ -75,6 +75,8 @@ public class ActivityTests
         Assert.Contains(Tips + "等级不够", shows[0]);
         Assert.Contains(Tips + "奖励领取成功", shows[1]);
         Assert.DoesNotContain(Level + "#2/Button", shows[1]);
+        Assert.Contains("Data/Coin/Label = 78000", shows[1]);
+        Assert.Contains("Data/Gold/Label = 1330", shows[1]);
         Assert.Contains("Label_time = 活动时间：角色建立后第1天", shows[2]);
         Assert.Contains(Tips + "奖励领取成功", shows[2]);
         Assert.Contains("Data/Coin/Label = 66000", shows[2]);

@@ -49,10 +49,11 @@ public class ArenaTests
         const string Again = "click " + Arena + "Record/Panel/Grid/r2004/Button_Again";
         string[] shows = GameRun.Play("b9", BattleTests.Fresh("b9", "click MainScene/Btn3", "click " + Arena + "Record/Button_Close",
             "click " + Main + "MyRoleInfo/Btns/Button_Record", Again, "show", Buy, Confirm, "click " + Main + "MyRoleInfo/Btns/Button_Record", Again,
-            "wait 2", "show", "click " + P + "Embattle/Trigger_Commit", "wait 60", "show")).Split("\n--\n");
+            "wait 2", "show", "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton2", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
         Assert.Contains("Embattle/TeamFightLabel = 857", shows[1]);
         Assert.Contains(Win + "ExitButton", shows[2]);
+        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 128", shows[3]);
     }
 
     [Fact]

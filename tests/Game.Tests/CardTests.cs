@@ -73,14 +73,14 @@ public class CardTests
     [Fact]
     public void UpgradesCardWithMaterialCard()
     {
-        string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/Upgrade", "click " + Forge + "Upgrade/Btn_Confirm", "show",
+        string[] shows = PlayInBag("click " + Item + "#3", "click " + Hero + "Btn/Upgrade", "click " + Forge + "Upgrade/Btn_Confirm", "show",
             "click " + Forge + "Upgrade/Card/Material/Item0", "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "click Camera/CenterAnchor/BagSelect/MultiMode/Btn_Confirm", "show", "click " + Forge + "Upgrade/Btn_Confirm", "show");
         Assert.Contains(Tips + "请选择强化的材料卡", shows[0]);
-        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.15", shows[0]);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.8", shows[0]);
         Assert.Contains("label " + Forge + "Upgrade/Card/Material/Item0/Detials/Item1/Name = 张飞", shows[1]);
         Assert.Contains("label " + Forge + "Upgrade/Detail/ExpAdd/Label = + 340Exp", shows[1]);
-        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.16", shows[2]);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.9", shows[2]);
         Assert.DoesNotContain("Upgrade/Card/Material/Item0/Detials", shows[2]);
     }
 
@@ -88,11 +88,11 @@ public class CardTests
     public void EvolvesCardWithItsDouble()
     {
         string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/Evolve", "click " + Forge + "Evolve/Btn_Confirm", "show",
-            "click Camera/CenterAnchor/Forge/Btn_Close", "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#4",
+            "click Camera/CenterAnchor/Forge/Btn_Close", "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#5",
             "click " + Hero + "Btn/Evolve", "show", "click " + Forge + "Evolve/Btn_Confirm", "show");
         Assert.Contains(Tips + "缺少进化的材料卡", shows[0]);
         Assert.Contains("label " + Forge + "Evolve/Card/Material/Detials/Item1/Name = 张飞", shows[1]);
-        Assert.Contains("label " + Forge + "Evolve/Detail/NextLevel/HP/Label = 生命：2600", shows[1]);
+        Assert.Contains("label " + Forge + "Evolve/Detail/NextLevel/HP/Label = 生命：1920", shows[1]);
         Assert.Contains("label " + Forge + "Evolve/Detail/Coin/Label = 5000", shows[1]);
         Assert.Contains("label Main/JinHua/LefttCard/Leadship = 6", shows[2]);
         Assert.Contains("label Main/JinHua/NewCardMan/Leadship = 8", shows[2]);

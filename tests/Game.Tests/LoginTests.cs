@@ -57,10 +57,10 @@ public class LoginTests
     {
         string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
         {
-            "type " + Tab + "RegisterName/Name/Input 张角", "click " + Tab + "RegisterName/Btn/Login",
+            "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
             "click " + Tab + "Select/Detial/Enter", "wait 5", "show",
         }).ToArray());
-        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 张角", output);
+        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 司马懿", output);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
         Assert.DoesNotContain("Exception", output);
     }

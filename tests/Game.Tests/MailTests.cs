@@ -14,13 +14,16 @@ public class MailTests
     [Fact]
     public void ReadsTheMailboxUnreadFirst()
     {
-        string[] shows = Play("show");
+        string[] shows = Play("show", "click " + Item + "#3", "click " + Notice + "Btns/GetReward", "wait 2", "show");
         Assert.Contains(Item + "/Detail/Label = 开服公告", shows[0]);
         Assert.Contains(Item + "#3/Detail/Label = 好友来信", shows[0]);
         Assert.Contains(Item + "#4/Detail/Label = 开服奖励", shows[0]);
         Assert.Contains(Item + "#4/State/Label = 未读", shows[0]);
         Assert.Contains(Item + "#5/Detail/Label = 更新说明", shows[0]);
         Assert.Contains(Item + "#5/State/Label = 已读", shows[0]);
+        // The friend's letter has no attachment.
+        Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[1]);
+        Assert.Contains(Item + "#5/Detail/Label = 好友来信", shows[1]);
     }
 
     [Fact]

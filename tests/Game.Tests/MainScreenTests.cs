@@ -14,9 +14,11 @@ public class MainScreenTests
     [Fact]
     public void NoticesShowAfterLogin()
     {
-        string output = GameRun.Play("tester", GameRun.LogIn("tester").Append("show").ToArray());
+        string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "show", "click " + Center + "Notice/Btns/GetReward", "wait 2", "show" }).ToArray());
         Assert.Contains("label " + Center + "Notice/Title = 开服公告", output);
         Assert.Contains("label " + Center + "Notice/ClipPanel/Label_Content = 欢迎来到一区，祝您游戏愉快。", output);
+        // The notice has no attachment: reading it gives nothing.
+        Assert.Contains("label " + Center + "MainUI/Data/Coin/Label = 58000", output.Split("\n--\n")[1]);
     }
 
     [Fact]

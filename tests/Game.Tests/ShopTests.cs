@@ -14,12 +14,16 @@ public class ShopTests
     public void FriendPointDrawShowsTheCardClosesAndThenLacksPoints()
     {
         string[] shows = Play("click MainScene/Btn1", "click " + Card + "Tab1/Button", "wait 4", "show",
-            "click Main/Chouka/Btn2", "show", "click " + Card + "Tab1/Button", "show");
+            "click Main/Chouka/Btn2", "show", "click " + Card + "Tab1/Button", "show", "click " + Card + "Tab2/Button", "wait 4", "show");
         Assert.Contains("label Main/Chouka/Camera/CardMsLoad(Clone)/SpecialDes = 虎将(高级)", shows[0]);
         Assert.Contains("label " + Card + "FriPoint/FriAmount = 100", shows[0]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[0]);
         Assert.DoesNotContain("Main/Chouka", shows[1]);
         Assert.Contains("click " + Card + "Tab1/Button", shows[1]);
         Assert.Contains("Label_tips = 友情点不足", shows[2]);
+        // The free diamond draw takes no diamonds and starts its countdown.
+        Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[3]);
+        Assert.Contains("label " + Card + "Tab2/CardTexture/Cost = 280", shows[3]);
     }
 
     [Fact]
@@ -31,7 +35,7 @@ public class ShopTests
         Assert.Contains("label " + Card + "Mask/CardBuy/Tab1/BG1/Amount = 免费", shows[0]);
         Assert.Contains("TenCard(Clone)#10/CardMsLoad(Clone)/SpecialDes = 虎将(高级)", shows[1]);
         Assert.Contains("click Main/LianChou/CardGrid/Button2", shows[1]);
-        Assert.Contains("MainUI/Data/Gold/Label = 980", shows[1]);
+        Assert.Contains("MainUI/Data/Gold/Label = 280", shows[1]);
         Assert.DoesNotContain("Main/LianChou", shows[2]);
         Assert.Contains("Label_tips = 元宝不足", shows[2]);
     }
@@ -95,6 +99,7 @@ public class ShopTests
         string[] shows = Play("click MainScene/Btn4", "show",
             "click " + Shop + "Tab/GoldShop/Main_main/Good0/GoodSprite", "show", "click " + Shop + "Tab/GoldShop/BuyTips/Bnt", "show",
             "click " + Shop + "Tab/GoldShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/GoldShop/BuyTips/Bnt", "show",
+            "click " + Shop + "Tab/GoldShop/Main_main/Good2/GoodSprite", "click " + Shop + "Tab/GoldShop/BuyTips/Bnt", "show",
             "click " + Shop + "Tab/GoldShop/Flashstuff/Flash_Btn", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show");
         Assert.Contains("GoldShop/Main_main/Good1/GoodName = 张飞碎片", shows[0]);
         Assert.Contains("GoldShop/Main_main/Good2/GoodCost = 1000", shows[0]);
@@ -102,7 +107,8 @@ public class ShopTests
         Assert.Contains("GoldShop/Gold_icon/Shengdian_lab = 1230", shows[2]);
         Assert.Contains("Label_tips = 购买成功", shows[2]);
         Assert.Contains("Label_tips = 元宝不够", shows[3]);
-        Assert.Contains("GoldShop/Main_main/Good0/GoodName = 张飞碎片", shows[4]);
+        Assert.Contains("MainUI/Data/Coin/Label = 57000", shows[4]);
+        Assert.Contains("GoldShop/Main_main/Good0/GoodName = 张飞碎片", shows[5]);
     }
 
     [Fact]

@@ -110,6 +110,8 @@ public class StageTests
         Assert.Contains(Box + "Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]3[-] 次数", shows[2]);
         Assert.Contains("TipsMsg/Label_tips = 购买成功, 次数+3", shows[3]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:3", shows[3]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[3]);
+        Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[3]);
     }
 
     [Fact]
