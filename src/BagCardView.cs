@@ -63,7 +63,7 @@ public class BagCardView : BaseView
                 ResetSell();
                 if (_isSell)
                 {
-                    clipView.ResetAllItem<HeroConfig>(sellData);
+                    HeroCardSort(sortType);
                 }
                 else
                 {

@@ -23,6 +23,7 @@ public class ChooseTeam : MonoBehaviour{
         UiEmbattle.Heros_Open();
         UiEmbattle.ChooseTeamNum = TeamNum;
         PlayerPrefs.SetInt("TeamNum", TeamNum);
+        UiEmbattle.HasSetup = false;
         UiEmbattle.Setup(TeamNum);
         ChooseTeamManager.ChooseNum(TeamNum);
         ChooseTeamManager.Rest();

@@ -75,6 +75,7 @@ public class FriendInfo
         Role role = new Role();
         role.Nick=friendInfo.Nick;
         role._id =friendInfo.PlayID;
+        role.relation = friendInfo.relation;
        
         role.RoleInfo = new RoleInfo();
         role.RoleInfo.Level = friendInfo.Level;

@@ -132,6 +132,7 @@ public class NoteLingMediator : BaseMediator
                         // The server's stone list replaces the local one before the refresh, so
                         // the counts and progress match the spend.
                         UIDataManager.Instance.role.ZhuLingStone = talents.ZhuLingStoneListAfter;
+                        SendNotification(NotifyDef.UPDATE_ZHULING_BAG);
                         UIDataManager.Instance.AddRewardData(talents, true, true);
                         // Finds the card by the id saved in the view. Its local rank is raised by
                         // one to mirror the server.

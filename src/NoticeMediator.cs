@@ -110,10 +110,10 @@ public class NoticeMediator : BaseMediator
                             // leaves the mail claimable.
                             currNotice.IsRead = true;
                             view.mailDetailView.getRewardBtnLabel.text = "关闭";
-                            // In queue mode the next notice replaces currNotice here, so the GitSt
-                            // check below tests that next notice, not the one just claimed.
-                            if (type == 0) ReadNextNotice();
-                            if (string.IsNullOrEmpty(currNotice.GitSt))
+                            // In queue mode a queued notice is shown next; otherwise the claimed
+                            // notice closes the panel when it had no reward.
+                            if (type == 0 && Global.NoticeConfigList.Count > 0) ReadNextNotice();
+                            else if (string.IsNullOrEmpty(currNotice.GitSt))
                             {
                                 Close();
                             }

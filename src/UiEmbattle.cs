@@ -356,17 +356,17 @@ public partial class UiEmbattle : MonoBehaviour
     /// </summary>
     public void Setup(int teamNum)
     {
-        // Setup runs at most once per enable. OnDisable clears HasSetup.
+        // Setup runs at most once per enable. OnDisable and ChooseTeam.Select clear HasSetup.
         if (HasSetup)
             return;
         HasSetup = true;
         SelectCurrentTeam = GetStoreTeam(teamNum);
-        // An empty team for the current mode falls back to stored team 1, except in trial stages.
+        // An empty team for the current mode falls back to a copy of team 1, except in trial stages.
         if (!CheckPlayerTeamHasPerson(SelectCurrentTeam))
         {
             if (GameManager.GAMEMODE != GameManager.GameMODE.EXPERIENCE)
             {
-                SelectCurrentTeam = GetStoreTeam(1);
+                SelectCurrentTeam = GetStoreTeam(1).Select(x => new BattleConfig { seat = x.seat, hero = x.hero, subHero = x.subHero }).ToList();
             }
         }
         Clear_AllData();

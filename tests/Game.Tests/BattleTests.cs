@@ -107,21 +107,34 @@ public class BattleTests
         Assert.Contains("click " + P + "Embattle/Trigger_Commit", shows[1]);
     }
 
+    /// <summary>Sets the arena defence team (关羽 and 赵云), shows the arena, then the limited dungeon's formation (team 1).</summary>
+    static readonly string[] DefenceThenLimitFormation =
+    {
+        "click MainScene/Btn3",
+        "click " + P + "Challenge/Center/MainView/Defend/Button_SetCards",
+        "click " + P + "Embattle/Trigger_Row2",
+        "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+        "click " + P + "Embattle/Trigger_Commit",
+        "show",
+        "click " + P + "Challenge/Btn_Close",
+        "click MainScene/Btn10",
+        "click " + P + "Dup/Tab/NewLimitDup/Panel/item1/Btn",
+        "click " + P + "Dup/Tab/LimitDupLvChoice/Panel/item1/Button",
+        "click " + P + "MapMessage/Detial/Tips4/Enter",
+        "click " + P + "AidSelect/Btn_Cancel",
+        "show",
+    };
+
     [Fact]
     public void ArenaDefenceTeamSetOnFormationShowsOnArena()
     {
-        string output = GameRun.Play("t3", Fresh("t3",
-            "click MainScene/Btn3",
-            "click " + P + "Challenge/Center/MainView/Defend/Button_SetCards",
-            "click " + P + "Embattle/Trigger_Row2",
-            "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
-            "click " + P + "Embattle/Trigger_Commit",
-            "show"));
+        string[] shows = GameRun.Play("t3", Fresh("t3", DefenceThenLimitFormation)).Split("\n--\n");
         string defend = "label " + P + "Challenge/Center/MainView/Defend/Cards/DefendCardPrefab";
-        Assert.Contains(defend + "0/Label = 关羽", output);
-        Assert.Contains(defend + "1/Label = 赵云", output);
-        Assert.Contains("MyRoleInfo/Fight/Label_Ranking = 2065", output);
-        Assert.DoesNotContain("LoadLevel: Fight", output);
+        Assert.Contains(defend + "0/Label = 关羽", shows[0]);
+        Assert.Contains(defend + "1/Label = 赵云", shows[0]);
+        Assert.Contains("MyRoleInfo/Fight/Label_Ranking = 2065", shows[0]);
+        Assert.DoesNotContain("LoadLevel: Fight", shows[0]);
+        Assert.Contains("label " + P + "Embattle/TeamFightLabel = 857", shows[1]);
     }
 
     [Fact]
@@ -133,18 +146,25 @@ public class BattleTests
     }
 
     [Fact]
-    public void TeamSlotSwitchedOnFormation()
+    public void TeamSlotSwitchedOnFormationShowsAndFightsItsCards()
     {
-        string output = GameRun.Play("t5", ToFormation("t5",
+        string output = GameRun.Play("t5", Fresh("t5", DefenceThenLimitFormation.Concat(new[]
+        {
             "click " + P + "Embattle/TeamSelect",
             "show",
             "click " + P + "Embattle/ChooseTeam/Team2",
-            "show"));
+            "show",
+            "click " + P + "Embattle/Trigger_Commit",
+            "wait 90",
+            "show",
+        }).ToArray()));
         string[] shows = output.Split("\n--\n");
-        Assert.Contains("click " + P + "Embattle/ChooseTeam/Team5", shows[0]);
-        Assert.DoesNotContain("click " + P + "Embattle/TeamSelect", shows[0]);
-        Assert.Contains("label " + P + "Embattle/TeamLabel = 第2军团", shows[1]);
-        Assert.DoesNotContain("ChooseTeam/Team", shows[1]);
+        Assert.Contains("click " + P + "Embattle/ChooseTeam/Team5", shows[2]);
+        Assert.DoesNotContain("click " + P + "Embattle/TeamSelect", shows[2]);
+        Assert.Contains("label " + P + "Embattle/TeamLabel = 第2军团", shows[3]);
+        Assert.Contains("label " + P + "Embattle/TeamFightLabel = 2065", shows[3]);
+        Assert.DoesNotContain("ChooseTeam/Team", shows[3]);
+        Assert.Contains("label " + Win + "CoinNum = 600", shows[4]);
     }
 
     [Fact]

@@ -56,10 +56,11 @@ public class CardTests
     }
 
     [Fact]
-    public void DetailShowsCardLocksItAndStepsThroughBag()
+    public void DetailShowsCardLocksItAndStepsThroughBagAndTheLockedCardIsNotForSale()
     {
         string[] shows = PlayInBag("click " + Item + "#2", "show", "click " + Detail + "Collect", "show",
-            "click " + Detail + "Collect", "click " + Detail + "RightBtn", "show");
+            "click " + Detail + "Collect", "click " + Detail + "RightBtn", "show",
+            "click " + Detail + "Collect", "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Bag + "Btn_Sell", "show");
         Assert.Contains("label " + Detail + "Hero/NameLab = 赵云", shows[0]);
         Assert.Contains("label " + Detail + "Hero/Attack/Label = 攻击：470", shows[0]);
         Assert.Contains("label " + Detail + "Hero/Level = LV.15/80", shows[0]);
@@ -68,6 +69,8 @@ public class CardTests
         Assert.Contains("label " + Detail + "Collect/Label = 取消收藏", shows[1]);
         Assert.Contains("label " + Detail + "Collect/Label = 收藏", shows[2]);
         Assert.Contains("label " + Detail + "Hero/NameLab = 诸葛亮", shows[2]);
+        Assert.Contains("label " + Item + "/Detials/Item1/Name = 赵云", shows[3]);
+        Assert.Contains("label " + Item + "#2/Detials/Item1/Name = 张飞", shows[3]);
     }
 
     [Fact]

@@ -14,9 +14,10 @@ public class MainScreenTests
     [Fact]
     public void NoticesShowAfterLogin()
     {
-        string output = GameRun.Play("tester", GameRun.LogIn("tester").Append("show").ToArray());
-        Assert.Contains("label " + Center + "Notice/Title = 开服公告", output);
-        Assert.Contains("label " + Center + "Notice/ClipPanel/Label_Content = 欢迎来到一区，祝您游戏愉快。", output);
+        string[] shows = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "show", "click " + Center + "Notice/Btns/GetReward", "wait 2", "show" }).ToArray()).Split("\n--\n");
+        Assert.Contains("label " + Center + "Notice/Title = 开服公告", shows[0]);
+        Assert.Contains("label " + Center + "Notice/ClipPanel/Label_Content = 欢迎来到一区，祝您游戏愉快。", shows[0]);
+        Assert.Contains("label " + Center + "Notice/Title = 维护公告", shows[1]);
     }
 
     [Fact]

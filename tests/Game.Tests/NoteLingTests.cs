@@ -14,14 +14,17 @@ public class NoteLingTests
     }
 
     [Fact]
-    public void StoneBagShowsStones()
+    public void StoneBagShowsStonesAndTheCountLeftAfterInfusing()
     {
         const string Item = "Camera/CenterAnchor/Charactar/Tab/Zhuling/ClipView/Panel/ItemRoot/Item(Clone)";
-        string[] shows = Play(Menu + "Item0", "click Camera/CenterAnchor/Charactar/TabBtns/Zhuling", "show");
+        const string Tab = "click Camera/CenterAnchor/Charactar/TabBtns/Zhuling";
+        string[] shows = Play(Menu + "Item0", Tab, "show", "click Camera/CenterAnchor/Charactar/Btn_Close", Menu + "Item4",
+            "click " + Upgrade + "Detail/Button_NoteLing", "click Camera/CenterAnchor/NoteLing/Btn_Close", Menu + "Item0", Tab, "show");
         Assert.Contains("label " + Item + "/Name = 1级", shows[0]);
         Assert.Contains("label " + Item + "/Count = 8", shows[0]);
         Assert.Contains("label " + Item + "#2/Name = 2级", shows[0]);
-        Assert.DoesNotContain("Exception:", shows[0]);
+        Assert.Contains("label " + Item + "/Count = 3", shows[1]);
+        Assert.DoesNotContain("Exception:", string.Join("", shows));
     }
 
     [Fact]
