@@ -27,6 +27,7 @@ public class ActivityTests
         Assert.Contains(Award + "ClipView/Panel/ItemRoot/Item(Clone)#3/Card = 30体力", shows[0]);
         Assert.Contains("click " + Award + "SignInShowTips/Button", shows[0]);
         Assert.Contains(Award + "SignInShowTips/Amount = 5000金币", shows[0]);
+        Assert.Contains(Award + "SignInShowTips/Label3 = 签到成功可获得20点Vip经验", shows[0]);
         Assert.Contains(Tips + "签到成功", shows[1]);
         Assert.Contains("Data/Coin/Label = 63000", shows[1]);
         Assert.Contains(Award + "SignInShowTips/State = 已经获得奖励", shows[1]);
@@ -69,6 +70,8 @@ public class ActivityTests
             "show",
             "click " + Panel + "qiri/Sprite/SpriteBtn2",
             "click " + Task + "/Button",
+            "show",
+            "click " + Panel + "qiri/Sprite/SpriteBtn7",
             "show");
         Assert.Contains(Level + "/Label = 等级30", shows[0]);
         Assert.Contains(Level + "#2/Reward/item2/Label = 元宝x50", shows[0]);
@@ -83,6 +86,7 @@ public class ActivityTests
         Assert.Contains("Label_name = 活动名称：招兵买马", shows[4]);
         Assert.Contains(Task + "/Reward/item1/Label = 元宝x100", shows[4]);
         Assert.Contains(Tips + "未到领取时间", shows[4]);
+        Assert.Contains("Label_name = 活动名称：一统天下", shows[5]);
     }
 
     [Fact]

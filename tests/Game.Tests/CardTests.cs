@@ -103,11 +103,13 @@ public class CardTests
     public void UpgradesCardSkillWithCoins()
     {
         string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/UpgradeSkill", "show",
-            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#5", "click " + Hero + "Btn/UpgradeSkill", "show");
+            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#5", "click " + Hero + "Btn/UpgradeSkill", "show",
+            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Item + "#3", "click " + Hero + "Btn/UpgradeSkill", "show");
         Assert.Contains(Tips + "七进七出伤害提升20%", shows[0]);
         Assert.Contains("label " + Hero + "Skill/Level = 4/15", shows[0]);
         Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 56000", shows[0]);
         Assert.Contains(Tips + "技能等级不可超过武将等级", shows[1]);
+        Assert.Contains(Tips + "八阵图伤害提升18%", shows[2]);
     }
 
     [Fact]
@@ -116,7 +118,7 @@ public class CardTests
         const string Atlas = "Camera/CenterAnchor/Atlas/";
         const string AtlasItem = Atlas + "Bag/ClipView/Panel/ItemRoot/Item(Clone)";
         string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click Camera/CenterAnchor/PlayerInfo/Toggle",
-            "click Camera/CenterAnchor/PopBox/HeroMenu/Btn/Item3", "click " + Atlas + "TabBtns/btn2", "show",
+            "click Camera/CenterAnchor/PopBox/HeroMenu/Btn/Item3", "show",
             "click " + AtlasItem + "#4", "show", "click " + AtlasItem + "#3", "show" }).ToArray());
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Atlas + "Bag/count/Label = 3/4", shows[0]);

@@ -25,6 +25,9 @@ public class DebugTests
             "show",
             "click GUI/跳过开场战斗",
             "show",
+            "click " + GameRun.Login + "Select/Detial/Enter",
+            "wait 5",
+            "show",
             "click GUI/LoginOut",
             "show");
         Assert.Contains("click GUI/Debug ON", shows[0]);
@@ -35,8 +38,10 @@ public class DebugTests
         Assert.Contains("Data/Gold/Label = 2280", shows[2]);
         Assert.Contains("Toggle/Label/Level = Lv16", shows[2]);
         Assert.Contains("Tab/Select/Detial/Label1 = 赵云", shows[3]);
-        Assert.Contains("LoginStart/Btn/GameEnter", shows[4]);
-        Assert.DoesNotContain("MainUI", shows[4]);
+        Assert.Contains("PlayerInfo/Toggle/Label/Nick = 卧龙", shows[4]);
+        Assert.DoesNotContain("Select/Detial", shows[4]);
+        Assert.Contains("LoginStart/Btn/GameEnter", shows[5]);
+        Assert.DoesNotContain("MainUI", shows[5]);
     }
 
     [Fact]

@@ -58,10 +58,11 @@ public class LoginTests
         string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
         {
             "type " + Tab + "RegisterName/Name/Input 张角", "click " + Tab + "RegisterName/Btn/Login",
-            "click " + Tab + "Select/Detial/Enter", "wait 5", "show",
+            "click " + Tab + "Select/Detial/Enter", "wait 5", "show", "click Camera/CenterAnchor/MainUI/Btns_Right/Boss", "show",
         }).ToArray());
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 张角", output);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
+        Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 13级开放强敌", output);
         Assert.DoesNotContain("Exception", output);
     }
 }

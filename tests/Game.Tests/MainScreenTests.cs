@@ -47,11 +47,12 @@ public class MainScreenTests
     public void AssistCardIsSetFromTheBag()
     {
         string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item0", "show",
-            "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show");
+            "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show", "click " + Center + "PlayerInfo/Toggle", "show");
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Center + "BagSelect/Title = 援助武将", shows[0]);
         Assert.Contains("label " + Center + "TipsMsg/Label_tips = 赵云已设置为援助武将", shows[1]);
         Assert.Contains("label " + Center + "PlayerInfo/Toggle/Level = Lv.15", shows[1]);
+        Assert.Contains("label " + Center + "PopBox/HeroMenu/Label/Level = [32CD32]LV.15[-]", shows[2]);
     }
 
     [Fact]

@@ -49,12 +49,14 @@ public class ShopTests
     {
         const string Items = "click Camera/CenterAnchor/Store/Tab/Prop/ClipView/Panel/ItemRoot/";
         string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Prop", Items + "Item(Clone)#2/Btn_Buy", "show",
-            Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show");
+            Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show",
+            "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
         Assert.Contains("Item(Clone)#2/Label/Name = 购买体力", shows[0]);
         Assert.Contains("Label_tips = 体力已满", shows[0]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]20 [-]元宝购买 [00ff00]10000[-] 金币", shows[1]);
         Assert.Contains("Label_tips = 购买成功, 金币+10000", shows[2]);
-        Assert.Contains("MainUI/Data/Coin/Label = 78000", shows[2]);
+        Assert.Contains("MainUI/Data/Coin/Label = 68000", shows[2]);
+        Assert.Contains("Label_tips = 没有可扫荡的关卡", shows[3]);
     }
 
     [Fact]
@@ -69,14 +71,16 @@ public class ShopTests
     }
 
     [Fact]
-    public void BuyGoldAddsCoinsWithItsCrit()
+    public void BuyGoldAddsCoinsAndTheRoleKeepsItsHardChapter()
     {
-        string[] shows = Play("click Camera/CenterAnchor/MainUI/Data/Coin", "show", "click Camera/CenterAnchor/BuyGold/Sprite/Button", "show");
+        string[] shows = Play("click Camera/CenterAnchor/MainUI/Data/Coin", "show", "click Camera/CenterAnchor/BuyGold/Sprite/Button", "show",
+            "click Camera/CenterAnchor/BuyGold/Btn_Close", "click MainScene/Btn0", "click Camera/CenterAnchor/Battle/Level/ModeBtn/HardBtn", "show");
         Assert.Contains("BuyGold/Sprite/availableCoins = (今日可用[82e855]0[-][82e855]/10[-])", shows[0]);
         Assert.Contains("BuyGold/Sprite/Label_Fornow = 10000", shows[0]);
         Assert.Contains("BuyGold/Sprite/availableCoins = (今日可用[82e855]1[-][82e855]/10[-])", shows[1]);
-        Assert.Contains("Item(Clone)/Label_Gold3 = 20000暴击X2", shows[1]);
-        Assert.Contains("MainUI/Data/Coin/Label = 78000", shows[1]);
+        Assert.Contains("Item(Clone)/Label_Gold3 = 10000", shows[1]);
+        Assert.Contains("MainUI/Data/Coin/Label = 68000", shows[1]);
+        Assert.Contains("Battle/Level/ModeBtn/Reword/StarAmount = 1/9", shows[2]);
     }
 
     [Fact]

@@ -119,12 +119,15 @@ public class StageTests
             "click " + Tower + "Panel/item2/Btn",
             "show",
             "click " + Tower + "Panel/item3/Bg",
+            "show",
+            "click " + Tower + "Panel/item10/Bg",
             "show");
         Assert.Contains(Tower + "DropItems/Sprite1/Label = 4000", shows[0]);
         Assert.Contains("click " + Tower + "Panel/item2/Btn", shows[0]);
         Assert.Contains(Tip + "挑战次数不足", shows[1]);
         Assert.Contains(Tower + "DropItems/Sprite1/Label = 6500", shows[2]);
         Assert.Contains(Tip + "请先通关前置关卡", shows[2]);
+        Assert.Contains(Tower + "DropItems/Sprite1/Label = 24000", shows[3]);
     }
 
     [Fact]
@@ -176,5 +179,14 @@ public class StageTests
         Assert.Contains(Choice + "LeftNum/valueLab = 3次", shows[2]);
         Assert.Contains(Tip + "该难度达到20级开放", shows[2]);
         Assert.Contains("click Camera/CenterAnchor/AidSelect/Btn_Cancel", shows[3]);
+    }
+
+    [Fact]
+    public void BerserkDungeonOpensItsStageOnWeekdays()
+    {
+        string[] shows = PlayFrom("MainScene/Btn10", "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item1/Button", "show");
+        bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
+        Assert.Contains(weekday ? "click " + Stage + "Detial/Tips4/Enter" : Tip + "开放时间未到", shows[0]);
+        Assert.DoesNotContain("Exception", shows[0]);
     }
 }

@@ -50,6 +50,7 @@ public class TalentTests
             "show",
             "click " + Sale + "Button_buy",
             "show");
+        Assert.Contains(Bible + "/Detials/Item1/Name = 武力天赋珠", shows[0]);
         Assert.Contains(Bible + "#3/Detials/Item1/Name = 锋锐天赋珠", shows[0]);
         Assert.Contains(Bible + "#4/Detials/Item2/Label = 天赋点：6", shows[0]);
         Assert.Contains(Tips + "兑换失败，天赋点不足", shows[0]);
