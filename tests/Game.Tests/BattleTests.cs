@@ -175,7 +175,7 @@ public class BattleTests
         Assert.Contains("label " + P + "Dup/Tab/PataReward/Rewards/Good_0/Label_Count = 关羽", shows[1]);
         Assert.DoesNotContain("FightUI", shows[1]);
         Assert.DoesNotContain("PataReward", shows[2]);
-        Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item1/Btn", shows[2]);
+        Assert.Contains("click " + P + "Dup/Tab/NewPataDup/Panel/item2/Btn", shows[2]);
     }
 
     [Fact]
