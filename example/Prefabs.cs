@@ -93,6 +93,14 @@ public static class Prefabs
         Panel(center, "Notice").Find("MyMsgBox").gameObject.SetActive(false);
         // The tower prize box: its view hides it only after a win, so it starts hidden.
         Panel(center, "Dup").Find("Tab/PataReward").gameObject.SetActive(false);
+        // The overlays that the arena, lilian and note ling screens open on demand start hidden.
+        Overlays(Panel(center, "Challenge"), "Center/Rule", "Center/Ranking", "Center/Record", "Center/RoleDetail");
+        Overlays(Panel(center, "Experience"), "Rule", "Reward");
+        Overlays(Panel(center, "NoteLing"), "Tab/ComeCopy", "Tab/BackSprite");
+        // The formation screen and its card bag carry the tags that the map's preload and the cards' drag look up.
+        Transform embattle = Panel(center, "Embattle");
+        embattle.gameObject.tag = "UiEmbattal";
+        embattle.Find("Bag").gameObject.tag = "Bag";
         BuildStore(center.Find("Store").gameObject);
         BuildNewShop(center.Find("NewShop").gameObject);
     }
@@ -159,6 +167,14 @@ public static class Prefabs
         Transform panel = anchor.Find(name);
         panel.gameObject.SetActive(false);
         return panel;
+    }
+
+    static void Overlays(Transform panel, params string[] paths)
+    {
+        foreach (string path in paths)
+        {
+            panel.Find(path).gameObject.SetActive(false);
+        }
     }
 
     static void Hint(Transform panel, string path, string text)

@@ -3,15 +3,29 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+/// <summary>
+/// As NGUI serializes it: a callback into a MonoBehaviour is kept as its target and method name, so
+/// that a copy (Instantiate) calls the copy's target; a callback into anything else is kept only
+/// by this object, and a copy gets none.
+/// </summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    private Callback mCallback;
+    [SerializeField] private MonoBehaviour mTarget;
+    [SerializeField] private string mMethodName;
+    [System.NonSerialized] private Callback mCallback;
+
+    private EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
         mCallback = call;
+        mTarget = call.Target as MonoBehaviour;
+        mMethodName = mTarget != null ? call.Method.Name : null;
     }
 
     /// <summary>
@@ -19,15 +33,26 @@ public class EventDelegate
     /// </summary>
     public EventDelegate(MonoBehaviour target, string methodName)
     {
-        MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, method);
+        mTarget = target;
+        mMethodName = methodName;
+    }
+
+    private Callback Get()
+    {
+        if (mCallback == null && mTarget != null)
+        {
+            MethodInfo method = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, method);
+        }
+        return mCallback;
     }
 
     public void Execute()
     {
-        if (mCallback != null)
+        Callback call = Get();
+        if (call != null)
         {
-            mCallback();
+            call();
         }
     }
 
@@ -38,7 +63,7 @@ public class EventDelegate
     {
         foreach (EventDelegate del in list)
         {
-            if (del.mCallback == callback)
+            if (del.Get() == callback)
             {
                 return del;
             }

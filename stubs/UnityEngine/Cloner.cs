@@ -155,21 +155,40 @@ namespace UnityEngine
             return listType || ownType || type == typeof(Gradient) ? Activator.CreateInstance(type) : null;
         }
 
+        private static bool Serialized(Type type)
+        {
+            return type.IsClass && !type.IsArray && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type)
+                && !(type.Namespace ?? "").StartsWith("System");
+        }
+
         private static object CopyValue(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o)
             {
                 return map.TryGetValue(o, out Object mapped) ? mapped : o;
             }
+            if (value != null && Serialized(value.GetType()))
+            {
+                // A [Serializable] class is copied by its serialized fields; [NonSerialized] ones start blank.
+                object made = Activator.CreateInstance(value.GetType(), true);
+                for (Type t = value.GetType(); t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                        {
+                            f.SetValue(made, CopyValue(f.GetValue(value), map));
+                        }
+                    }
+                }
+                return made;
+            }
             if (value is Array array)
             {
                 var copy = (Array)array.Clone();
                 for (int i = 0; i < copy.Length; i++)
                 {
-                    if (copy.GetValue(i) is Object element)
-                    {
-                        copy.SetValue(CopyValue(element, map), i);
-                    }
+                    copy.SetValue(CopyValue(copy.GetValue(i), map), i);
                 }
                 return copy;
             }
@@ -178,7 +197,7 @@ namespace UnityEngine
                 var copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object element in list)
                 {
-                    copy.Add(element is Object ? CopyValue(element, map) : element);
+                    copy.Add(CopyValue(element, map));
                 }
                 return copy;
             }

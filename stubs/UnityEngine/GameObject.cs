@@ -317,16 +317,11 @@ namespace UnityEngine
             return parts.Length == 1 ? made : made.transform.Find(parts[1]).gameObject;
         }
 
+        /// <summary>An active object that carries the tag, else null (the host gives the tags that prefabs carry).</summary>
         public static GameObject FindWithTag(string tag)
         {
             GameObject[] all = FindGameObjectsWithTag(tag);
-            if (all.Length > 0)
-            {
-                return all[0];
-            }
-            var made = new GameObject(tag);
-            made.tag = tag;
-            return made;
+            return all.Length > 0 ? all[0] : null;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

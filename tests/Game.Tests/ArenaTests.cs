@@ -19,15 +19,14 @@ public class ArenaTests
     [Fact]
     public void ScreenShowsRankAttemptsRivalsTopTenAndRecords()
     {
-        // The record and detail overlays come up open on the blank prefab: they are closed, then opened.
         string[] shows = Play(
             "show",
             "click " + Main + "MyRoleInfo/Btns/Button_Ranking",
-            "click " + Arena + "RoleDetail/Button_Close",
             "click " + Main + "Challenge/Role(Clone)#2/Icon",
-            "click " + Arena + "Record/Button_Close",
             "click " + Main + "MyRoleInfo/Btns/Button_Record",
             "show");
+        // The Rule, Ranking, Record and RoleDetail overlays start hidden.
+        Assert.DoesNotContain(Arena + "R", shows[0]);
         Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 128", shows[0]);
         Assert.Contains("MyRoleInfo/Chance/Label_Time = [ff0000]0[-] / 5", shows[0]);
         Assert.Contains(Rival + "Label_Name = 曹孟德", shows[0]);
@@ -47,7 +46,7 @@ public class ArenaTests
     public void RevengeOnALostRecordFightsThatRival()
     {
         const string Again = "click " + Arena + "Record/Panel/Grid/r2004/Button_Again";
-        string[] shows = GameRun.Play("b9", BattleTests.Fresh("b9", "click MainScene/Btn3", "click " + Arena + "Record/Button_Close",
+        string[] shows = GameRun.Play("b9", BattleTests.Fresh("b9", "click MainScene/Btn3",
             "click " + Main + "MyRoleInfo/Btns/Button_Record", Again, "show", Buy, Confirm, "click " + Main + "MyRoleInfo/Btns/Button_Record", Again,
             "wait 2", "show", "click " + P + "Embattle/Trigger_Commit", "wait 60", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
@@ -69,10 +68,13 @@ public class ArenaTests
     [Fact]
     public void ChallengeNeedsAttemptsThenAWonFightRaisesTheRank()
     {
-        string[] shows = GameRun.Play("b7", BattleTests.Fresh("b7", "click MainScene/Btn3", "click " + Rival + "Button_Challenge", "show", Confirm, Buy, Confirm,
+        string[] shows = GameRun.Play("b7", BattleTests.Fresh("b7", "click MainScene/Btn3", "click " + Main + "Challenge/Role(Clone)#2/Button_Challenge", "show", Confirm, Buy, Confirm,
             "click " + Rival + "Button_Challenge", "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton4", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
+        // A copied row's button acts for its own rival only.
+        Assert.Contains("melvifen r2003", shows[0]);
+        Assert.DoesNotContain("r2001", shows[0]);
         Assert.DoesNotContain("Embattle", shows[0]);
         Assert.Contains(Win + "CrankLabel = 128", shows[1]);
         Assert.Contains(Win + "TrankLabel = 101", shows[1]);

@@ -47,13 +47,22 @@ public class BattleTests
             "show",
             "click " + Win + "ExitBotton",
             "wait 5",
-            "show"));
+            "show",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel",
+            "show",
+            "click " + P + "Embattle/Trigger_Commit"));
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + P + "Embattle/LabelLeadshipCurrent = 14", shows[0]);
         Assert.Contains("label " + Win + "CoinNum = 1000", shows[1]);
         Assert.Contains("label " + Win + "ExpNum = 120", shows[1]);
         Assert.Contains("label " + Win + "Win/Item1/Count = 2", shows[1]);
         Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+        // The same stage's formation again: the saved team, and its commit starts the fight.
+        Assert.Contains("label " + P + "Embattle/TeamFightLabel = 2065", shows[3]);
+        Assert.DoesNotContain("object UiEmbattal", shows[3]);
+        Assert.Contains("LoadLevel: Fight", shows[4]);
     }
 
     [Fact]

@@ -40,6 +40,14 @@ public class DebugTests
     }
 
     [Fact]
+    public void LogOutAfterTheMapAndTheArenaShowsTheLogin()
+    {
+        string[] shows = Play("click MainScene/Btn0", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn3", "click GUI/LoginOut", "show");
+        Assert.Contains("LoginStart/Btn/GameEnter", shows[0]);
+        Assert.DoesNotContain("Exception", shows[0]);
+    }
+
+    [Fact]
     public void LevelUpGuidePointsAtTasksUntilTheyOpen()
     {
         string[] shows = Play(

@@ -21,6 +21,8 @@ public class LilianTests
             "click Camera/CenterAnchor/Experience/Detail/GoBtn", "click Camera/CenterAnchor/Embattle/Trigger_Row2", bag + "#3", "show", bag + "#4", "show", bag,
             "click Camera/CenterAnchor/Embattle/Trigger_Commit", "wait 60", "show", "click FightUI/newBattleWin/ExitBotton", "wait 5", "show")).Split("\n--\n");
         Assert.Contains(Level + "Reword/ExperienceCoin/value = 100", shows[0]);
+        Assert.DoesNotContain("Experience/Rule/", shows[0]);
+        Assert.DoesNotContain("Experience/Reward/", shows[0]);
         Assert.Contains(Level + "Reword/ExperienceNum/value = 3", shows[0]);
         Assert.Contains("click " + Stage + "2\n", shows[0]);
         Assert.DoesNotContain("click " + Stage + "3\n", shows[0]);

@@ -32,6 +32,8 @@ public class NoteLingTests
             "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)#4",
             "click " + Upgrade + "Detail/Button_NoteLing", "show");
         Assert.Contains("label " + Upgrade + "Card/Main/Name = 关羽", shows[0]);
+        Assert.DoesNotContain("NoteLing/Tab/ComeCopy", shows[0]);
+        Assert.DoesNotContain("NoteLing/Tab/BackSprite", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 8/5", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/CurrLevel/HP = 生命：[FF6347]1920[-][82e855]→1992[-]", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 3/10", shows[1]);
