@@ -93,6 +93,8 @@ public static class Prefabs
         Panel(center, "Notice").Find("MyMsgBox").gameObject.SetActive(false);
         // The tower prize box: its view hides it only after a win, so it starts hidden.
         Panel(center, "Dup").Find("Tab/PataReward").gameObject.SetActive(false);
+        // The talent screen's three tabs in one group.
+        Tabs(Panel(center, "Valent"), 13, "TabBtns/Talent", "TabBtns/Bible", "TabBtns/Bag");
         // The overlays that the arena, lilian and note ling screens open on demand start hidden.
         Overlays(Panel(center, "Challenge"), "Center/Rule", "Center/Ranking", "Center/Record", "Center/RoleDetail");
         Overlays(Panel(center, "Experience"), "Rule", "Reward");
@@ -115,6 +117,9 @@ public static class Prefabs
         Transform tab = store.transform.Find("Tab/GetCard");
         tab.Find("Mask").gameObject.SetActive(false);
         tab.Find("SpecialCard").gameObject.SetActive(false);
+        // The showcase's three tabs in one group; the props list, a full-height window, with its rows in view.
+        Tabs(tab.Find("SpecialCard"), 14, "TabBtns/Tab1", "TabBtns/Tab2", "TabBtns/Tab3");
+        Rows(store.transform, "Tab/Prop/ClipView", 700f);
         StoreGetCardTime time = tab.gameObject.AddComponent<StoreGetCardTime>();
         time.TimeLabel = tab.Find("Tab2/CardTexture/RefTime1").GetComponent<UILabel>();
         time.MengjiangCostLabel = tab.Find("Tab2/CardTexture/Cost").GetComponent<UILabel>();
@@ -191,10 +196,10 @@ public static class Prefabs
         panel.Find(toggles[0]).GetComponent<UIToggle>().value = true;
     }
 
-    /// <summary>A ClipView's clip window, direction and row size, from which it counts the rows it lays out.</summary>
-    static void Rows(Transform panel, string clipView)
+    /// <summary>A ClipView's clip window (a taller one keeps the same top edge), direction and row size, from which it counts the rows it lays out.</summary>
+    static void Rows(Transform panel, string clipView, float height = 400f)
     {
-        panel.Find(clipView + "/Panel").GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 760f, 400f);
+        panel.Find(clipView + "/Panel").GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 200f - height / 2, 760f, height);
         panel.Find(clipView + "/Panel").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
         ((BoxCollider)panel.Find(clipView + "/Item").gameObject.collider).size = new Vector3(760f, 100f, 0f);
     }

@@ -39,9 +39,13 @@ public class ShopTests
     [Fact]
     public void ShowcaseListsFamousHeroesByTab()
     {
-        string[] shows = Play("click MainScene/Btn1", "click " + Card + "SpBtn", "click " + Card + "SpecialCard/TabBtns/Tab3", "show");
+        string[] shows = Play("click MainScene/Btn1", "click " + Card + "SpBtn", "click " + Card + "SpecialCard/TabBtns/Tab3", "show",
+            "click " + Card + "SpecialCard/TabBtns/Tab2", "click " + Card + "SpecialCard/TabBtns/Tab3", "show");
         Assert.Contains("SpecialCard/Tab/Tab3/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name = 诸葛亮", shows[0]);
         Assert.Contains("SpecialCard/Tab/Tab3/Panel/ItemRoot/Item(Clone)#2/Detials/Item1/Name = 赵云", shows[0]);
+        // One tap takes the showcase back to a tab already visited.
+        Assert.Contains("SpecialCard/Tab/Tab3/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name = 诸葛亮", shows[1]);
+        Assert.DoesNotContain("SpecialCard/Tab/Tab2", shows[1]);
     }
 
     [Fact]
@@ -49,12 +53,13 @@ public class ShopTests
     {
         const string Items = "click Camera/CenterAnchor/Store/Tab/Prop/ClipView/Panel/ItemRoot/";
         string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Prop", Items + "Item(Clone)#2/Btn_Buy", "show",
-            Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show");
+            Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show", Items + "Item(Clone)#6/Btn_Buy", "show");
         Assert.Contains("Item(Clone)#2/Label/Name = 购买体力", shows[0]);
         Assert.Contains("Label_tips = 体力已满", shows[0]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]20 [-]元宝购买 [00ff00]10000[-] 金币", shows[1]);
         Assert.Contains("Label_tips = 购买成功, 金币+10000", shows[2]);
         Assert.Contains("MainUI/Data/Coin/Label = 78000", shows[2]);
+        Assert.Contains("MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]5[-] 背包", shows[3]);
     }
 
     [Fact]

@@ -49,6 +49,8 @@ public class TalentTests
             "click " + Sale + "Button_Max",
             "show",
             "click " + Sale + "Button_buy",
+            "show",
+            "click " + Valent + "TabBtns/Bible",
             "show");
         Assert.Contains(Bible + "#3/Detials/Item1/Name = 锋锐天赋珠", shows[0]);
         Assert.Contains(Bible + "#4/Detials/Item2/Label = 天赋点：6", shows[0]);
@@ -60,5 +62,7 @@ public class TalentTests
         Assert.Contains(Valent + "Tab/PointLeft/Label = 9", shows[2]);
         Assert.DoesNotContain("Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)", shows[2]);
         Assert.DoesNotContain(Sale, shows[2]);
+        // One tap takes the screen back to a tab already visited.
+        Assert.Contains(Bible + "#3/Detials/Item1/Name = 锋锐天赋珠", shows[3]);
     }
 }
