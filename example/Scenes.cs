@@ -171,6 +171,9 @@ public static class Scenes
         com.GetComponent<PlotManagerCom>().Clock = Part<TimeCount>(com, "Clock");
         com.GetComponent<PlotManagerCom>().Recover = Part<Recover>(com, "Recover");
         com.GetComponent<PlotManagerCom>().FightSignal = Part<FightSignal>(com, "FightSignal");
+        // The speed slider, whose change handler is SetTimeScale.
+        com.GetComponent<PlotManagerCom>().SpeedControl = Part<UISlider>(com, "SpeedControl");
+        com.GetComponent<PlotManagerCom>().SpeedControl.onChange.Add(new EventDelegate(com.GetComponent<PlotManagerCom>(), "SetTimeScale"));
         Part<PlotManagerNormal>(ui, "PlotManagerNormal");
         Part<PlotManagerInfinite>(ui, "PlotManagerInfinite");
         Part<GuideMananger>(ui, "GuideMananger");

@@ -92,10 +92,24 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Taps the input on go, then types text into it in place of what it held.
+    /// Taps the input on go, then types text into it in place of what it held; a slider's thumb is
+    /// dragged to the value that the text gives (0 to 1).
     /// </summary>
     public static void Type(GameObject go, string text)
     {
+        UISlider slider = (UISlider)go.GetComponent(typeof(UISlider));
+        if (slider != null)
+        {
+            try
+            {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogException(e, slider);
+            }
+            return;
+        }
         Tap(go);
         go.GetComponent<UIInput>().Type(text);
     }

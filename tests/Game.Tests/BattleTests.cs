@@ -82,6 +82,7 @@ public class BattleTests
     {
         string output = GameRun.Play("b2", ToFormation("b2",
             "click " + P + "Embattle/Trigger_Commit",
+            "type FightUI/PlotManagerCom/SpeedControl 0.5",
             "wait 8",
             "click FightUI/PlotManagerCom/AutoBtn",
             "click FightUI/PlotManagerCom/PauseButton",
@@ -94,7 +95,8 @@ public class BattleTests
             "show"));
         string[] shows = output.Split("\n--\n");
         Assert.Contains("click FightUI/SystemTap/Window/Exit", shows[0]);
-        Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:5", shows[0]);
+        // The role's second speed is open: 10 s of play at 1.75 times run the clock down by 17 s (01:5x at the first speed).
+        Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:4", shows[0]);
         Assert.DoesNotContain("Window/Exit", shows[1]);
         Assert.DoesNotContain("FightUI", shows[2]);
         Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
