@@ -13,7 +13,9 @@ namespace UnityEngine
         /// <summary>
         /// Copies the tree as a new scene root named "(Clone)". Components get the values that Unity would
         /// serialize (public and [SerializeField] fields; every field of the stand-ins' own types, which
-        /// keep their state in plain fields); references into the copied tree point into the copy.
+        /// keep their state in plain fields); references into the copied tree point into the copy. A value of a
+        /// [Serializable] class is copied by its serialized fields (so an NGUI EventDelegate keeps only a
+        /// MonoBehaviour target, which points into the copy).
         /// Awake/OnEnable run once the whole copy is there.
         /// </summary>
         internal static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map)
