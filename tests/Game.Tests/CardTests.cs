@@ -122,12 +122,15 @@ public class CardTests
         const string AtlasItem = Atlas + "Bag/ClipView/Panel/ItemRoot/Item(Clone)";
         string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[] { "click Camera/CenterAnchor/PlayerInfo/Toggle",
             "click Camera/CenterAnchor/PopBox/HeroMenu/Btn/Item3", "show",
-            "click " + AtlasItem + "#4", "show", "click " + AtlasItem + "#3", "show" }).ToArray());
+            "click " + AtlasItem + "#4", "show", "click " + AtlasItem + "#3", "show",
+            "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close", "click " + Atlas + "TabBtns/btn2", "click " + Atlas + "TabBtns/btn1", "show" }).ToArray());
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Atlas + "Bag/count/Label = 3/4", shows[0]);
         Assert.Contains("label " + AtlasItem + "/Detials/Item1/Name = 关羽", shows[0]);
         Assert.Contains("label " + AtlasItem + "#4/Label2 = 敬请期待", shows[0]);
         Assert.Contains(Tips + "尚未投放，敬请期待", shows[1]);
         Assert.Contains("label Camera/CenterAnchor/CardDetail/Tab/BagCard/Hero/NameLab = 赵云", shows[2]);
+        // Back on the first country's tab after another: its cards again.
+        Assert.Contains("label " + Atlas + "Bag/count/Label = 3/4", shows[3]);
     }
 }
