@@ -103,6 +103,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void LockedFightSpeedSaysWhenItOpens()
+    {
+        // Account rookie: a level-8 role; the third speed opens at level 10, so the slider stays at the second (1.75 times).
+        string output = GameRun.Play("rookie", ToFormation("rookie",
+            "click " + P + "Embattle/Trigger_Commit",
+            "type FightUI/PlotManagerCom/SpeedControl 1",
+            "wait 8",
+            "show"));
+        Assert.Contains("label " + P + "TipsMsg/Label_tips = 10级开放三倍速", output);
+        Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:4", output);
+    }
+
+    [Fact]
     public void HelperChosenFromListThenFormation()
     {
         string output = GameRun.Play("t1", ToFormation("t1",
