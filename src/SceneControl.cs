@@ -148,8 +148,8 @@ public class SceneControl : MonoBehaviour
             LoginMediator.Instance.Destory();
 
             ProgressBar.Instance.Update(0.94f);
-            Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
             UIDataManager.Instance.InitBag();
+            Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
             NewGuildManager.Instance.InitData();
             LoadUILevel();
         });

@@ -47,9 +47,13 @@ public class DebugTests
     [Fact]
     public void LogOutAfterTheMapAndTheArenaShowsTheLogin()
     {
-        string[] shows = Play("click MainScene/Btn0", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn3", "click GUI/LoginOut", "show");
+        string[] shows = Play(new[] { "click MainScene/Btn0", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn3", "click GUI/LoginOut", "show" }
+            .Concat(GameRun.LogIn("tester")).Append("show").ToArray());
         Assert.Contains("LoginStart/Btn/GameEnter", shows[0]);
         Assert.DoesNotContain("Exception", shows[0]);
+        // Logging in again reaches the main screen, with the arena's defence team rebuilt from the new role.
+        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 卧龙", shows[1]);
+        Assert.DoesNotContain("Exception", shows[1]);
     }
 
     [Fact]
