@@ -161,7 +161,7 @@ namespace GameServer
             { ExchangeMethod.BuyShopItem, body => Body<BuyData>(body).BuyShopItemType }, // the item
             { ExchangeMethod.EvolveCard, body => Body<UseCards1>(body).MajorCard }, // the card evolved
             { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
-            { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body).winNum.ToString() }, // 1 won, -1 lost
+            { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
         };

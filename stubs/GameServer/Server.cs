@@ -31,6 +31,7 @@ namespace GameServer
         private static string currentAccount = string.Empty;
         private static readonly Dictionary<string, long> createDates = new Dictionary<string, long>();
         private static readonly Dictionary<string, List<string>> madeNicks = new Dictionary<string, List<string>>();
+        private static readonly Dictionary<string, long> freeDraws = new Dictionary<string, long>();
         private static readonly HashSet<ExchangeMethod> AccountMethods = new HashSet<ExchangeMethod>
         {
             ExchangeMethod.LoginByDevice, ExchangeMethod.UseLoginActivationCode, ExchangeMethod.GetRoleInfo, ExchangeMethod.HandleErrorLog,
@@ -53,6 +54,7 @@ namespace GameServer
             createDates.Clear();
             socials.Clear();
             madeNicks.Clear();
+            freeDraws.Clear();
             currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -190,16 +192,18 @@ namespace GameServer
                     return Envelope(method, ToBytes(stage));
                 case ExchangeMethod.GetNewCard:
                 {
-                    // A free draw's reply gives its hours and no last-draw time: the draw was taken now.
-                    RewardConfig drawn = (RewardConfig)Read(method, key);
-                    if (drawn.roleInfo.GetDiamondCardFreeHour > 0 && drawn.roleInfo.LastGetDiamondCardTick == 0)
+                    // The diamond and famous draws are free once (their reply gives the free hours): the
+                    // account's later draws of the type in this server run pay, data/GetNewCard.<type>.Paid.json.
+                    // Each free draw was taken at its request, and its countdown runs from then.
+                    string draw = currentAccount + "/" + key;
+                    RewardConfig drawn = (RewardConfig)Read(method, freeDraws.ContainsKey(draw) ? key + ".Paid" : key);
+                    if (key == GetNewCardType.Diamond.ToString() && drawn.roleInfo.GetDiamondCardFreeHour > 0
+                        || key == GetNewCardType.ProbDiamond.ToString() && drawn.roleInfo.GetProbDiamondCardFreeHour > 0)
                     {
-                        drawn.roleInfo.LastGetDiamondCardTick = DateTime.UtcNow.Ticks;
+                        freeDraws.TryAdd(draw, DateTime.UtcNow.Ticks);
                     }
-                    if (drawn.roleInfo.GetProbDiamondCardFreeHour > 0 && drawn.roleInfo.LastGetProbDiamodCardTick == 0)
-                    {
-                        drawn.roleInfo.LastGetProbDiamodCardTick = DateTime.UtcNow.Ticks;
-                    }
+                    drawn.roleInfo.LastGetDiamondCardTick = freeDraws.GetValueOrDefault(currentAccount + "/" + GetNewCardType.Diamond);
+                    drawn.roleInfo.LastGetProbDiamodCardTick = freeDraws.GetValueOrDefault(currentAccount + "/" + GetNewCardType.ProbDiamond);
                     return Envelope(method, ToBytes(drawn));
                 }
                 case ExchangeMethod.GetRoleInfo:

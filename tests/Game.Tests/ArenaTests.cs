@@ -70,7 +70,7 @@ public class ArenaTests
     public void ChallengeNeedsAttemptsThenAWonFightRaisesTheRank()
     {
         string[] shows = GameRun.Play("b7", BattleTests.Fresh("b7", "click MainScene/Btn3", "click " + Main + "Challenge/Role(Clone)#2/Button_Challenge", "show", Confirm, Buy, Confirm,
-            "click " + Rival + "Button_Challenge", "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click " + Main + "Challenge/Role(Clone)#3/Button_Challenge", "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton4", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
         // A copied row's button acts for its own rival only.
@@ -78,9 +78,10 @@ public class ArenaTests
         Assert.DoesNotContain("r2001", shows[0]);
         Assert.DoesNotContain("Embattle", shows[0]);
         Assert.Contains(Win + "CrankLabel = 128", shows[1]);
-        Assert.Contains(Win + "TrankLabel = 101", shows[1]);
+        // The rank won is that of the rival beaten, 袁本初.
+        Assert.Contains(Win + "TrankLabel = 118", shows[1]);
         Assert.Contains(Win + "GoldLabel = 50", shows[1]);
-        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 101", shows[2]);
+        Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 118", shows[2]);
         Assert.Contains("MyRoleInfo/Chance/Label_Time = [32CD32]4[-] / 5", shows[2]);
     }
 }

@@ -88,6 +88,22 @@ public class CardTests
     }
 
     [Fact]
+    public void UpgradesADrawnCard()
+    {
+        string output = GameRun.Play("tester", GameRun.LogIn("tester").Concat(new[]
+        {
+            "click MainScene/Btn1", "click Camera/CenterAnchor/Store/Tab/GetCard/Tab1/Button", "wait 4", "click Main/Chouka/Btn2",
+            "click Camera/CenterAnchor/Store/Btn_Close", "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
+            "click " + Item + "#5", "click " + Hero + "Btn/Upgrade", "click " + Forge + "Upgrade/Card/Material/Item0",
+            "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)#4", "click Camera/CenterAnchor/BagSelect/MultiMode/Btn_Confirm",
+            "click " + Forge + "Upgrade/Btn_Confirm", "show",
+        }).ToArray());
+        // The drawn 赵云 Lv.1 is raised, fed the bag's 赵云 Lv.15.
+        Assert.DoesNotContain("Exception:", output);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.2", output);
+    }
+
+    [Fact]
     public void EvolvesCardWithItsDouble()
     {
         string[] shows = PlayInBag("click " + Item + "#2", "click " + Hero + "Btn/Evolve", "click " + Forge + "Evolve/Btn_Confirm", "show",

@@ -59,10 +59,14 @@ public class LoginTests
         {
             "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
             "click " + Tab + "Select/Detial/Enter", "wait 5", "show", "click Camera/CenterAnchor/MainUI/Btns_Right/Boss", "show",
+            "click MainScene/Btn1", "click Camera/CenterAnchor/Store/Tab/GetCard/Tab2/Button", "wait 4", "show",
         }).ToArray());
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 司马懿", output);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 13级开放强敌", output);
+        // The new role's free draw leaves it as it was.
+        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Gold/Label = 50", output.Split("\n--\n")[2]);
+        Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output.Split("\n--\n")[2]);
         Assert.DoesNotContain("Exception", output);
     }
 }

@@ -14,7 +14,8 @@ public class ShopTests
     public void FriendPointDrawShowsTheCardClosesAndThenLacksPoints()
     {
         string[] shows = Play("click MainScene/Btn1", "click " + Card + "Tab1/Button", "wait 4", "show",
-            "click Main/Chouka/Btn2", "show", "click " + Card + "Tab1/Button", "show", "click " + Card + "Tab2/Button", "wait 4", "show");
+            "click Main/Chouka/Btn2", "show", "click " + Card + "Tab1/Button", "show", "click " + Card + "Tab2/Button", "wait 4", "show",
+            "click Main/Chouka/Btn2", "click " + Card + "Tab2/Button", "wait 4", "show");
         Assert.Contains("label Main/Chouka/Camera/CardMsLoad(Clone)/SpecialDes = 虎将(高级)", shows[0]);
         Assert.Contains("label " + Card + "FriPoint/FriAmount = 100", shows[0]);
         Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[0]);
@@ -24,6 +25,8 @@ public class ShopTests
         // The free diamond draw takes no diamonds and starts its countdown.
         Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[3]);
         Assert.Contains("label " + Card + "Tab2/CardTexture/Cost = 280", shows[3]);
+        // The next diamond draw pays.
+        Assert.Contains("MainUI/Data/Gold/Label = 1000", shows[4]);
     }
 
     [Fact]
