@@ -59,10 +59,13 @@ public class LoginTests
         {
             "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
             "click " + Tab + "Select/Detial/Enter", "wait 5", "show", "click Camera/CenterAnchor/MainUI/Btns_Right/Boss", "show",
+            "click Camera/CenterAnchor/MainUI/Data/Coin", "click Camera/CenterAnchor/BuyGold/Sprite/Button", "click Camera/CenterAnchor/BuyGold/Btn_Close",
+            "click Camera/CenterAnchor/PlayerInfo/Toggle", "show",
         }).ToArray());
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 司马懿", output);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 13级开放强敌", output);
+        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 11000", output);
         Assert.DoesNotContain("Exception", output);
     }
 }
