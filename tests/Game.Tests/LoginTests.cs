@@ -59,7 +59,9 @@ public class LoginTests
         {
             "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
             "click " + Tab + "Select/Detial/Enter", "wait 5", "show", "click Camera/CenterAnchor/MainUI/Btns_Right/Boss", "show",
-            "click MainScene/Btn1", "click Camera/CenterAnchor/Store/Tab/GetCard/Tab2/Button", "wait 4", "show",
+            "click MainScene/Btn1", "click Camera/CenterAnchor/Store/Tab/GetCard/Tab2/Button", "wait 4", "show", "click Camera/CenterAnchor/Store/Btn_Close",
+            "click Camera/CenterAnchor/MainUI/Data/Coin", "click Camera/CenterAnchor/BuyGold/Sprite/Button", "click Camera/CenterAnchor/BuyGold/Btn_Close",
+            "click Camera/CenterAnchor/PlayerInfo/Toggle", "show",
         }).ToArray());
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Label/Nick = 司马懿", output);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output);
@@ -67,6 +69,7 @@ public class LoginTests
         // The new role's free draw leaves it as it was.
         Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Gold/Label = 50", output.Split("\n--\n")[2]);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Level = Lv.1", output.Split("\n--\n")[2]);
+        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 11000", output.Split("\n--\n")[3]);
         Assert.DoesNotContain("Exception", output);
     }
 }
