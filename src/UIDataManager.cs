@@ -1595,9 +1595,10 @@ public class UIDataManager
 
     public SociatyConfig changeGuildJob(SociatyConfig sociaty)
     {
-        sociaty.Members.FindAll(c =>
+        List<SociatyMemberConfig> ranked = sociaty.Members.FindAll(c =>
             c.Job != SociatyMemberJob.Chairman &&
-           c.Job != SociatyMemberJob.Vice_Chairman).Sort((x, y) =>
+           c.Job != SociatyMemberJob.Vice_Chairman);
+        ranked.Sort((x, y) =>
            {
                return StringComparer.CurrentCultureIgnoreCase.Compare(y.Contribution, x.Contribution);
            });
@@ -1605,11 +1606,11 @@ public class UIDataManager
         SociatyConfig tempSecConfig;
         int currMemberNumber = sociaty.Members.Count;
         int startIndex = 0;
-        // Members ranked from 0 up to ceil(25% of the count) become Eliter. With 10 members, that
-        // is the first 3 of Members.
+        // The ranked members from 0 up to ceil(25% of the count) become Eliter. With 10 members,
+        // that is the first 3 of them.
         int JinyingStopIndex = (int)Math.Ceiling((double)currMemberNumber * 0.25);
         int tuanyuanStopIndex = (int)Math.Ceiling((double)currMemberNumber * 0.71);
-        sociaty.Members.GetRange(startIndex, JinyingStopIndex).ForEach(
+        ranked.GetRange(startIndex, JinyingStopIndex).ForEach(
             c =>
             {
                 c.Job = SociatyMemberJob.Eliter;

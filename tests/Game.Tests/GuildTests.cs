@@ -307,4 +307,24 @@ public class GuildTests
         Assert.Contains(Members + "#2/Name/Label = 司马徽", shows[0]);
         Assert.DoesNotContain("Name/Label = 徐庶", shows[0]);
     }
+
+    [Fact]
+    public void FifthMemberLeavesTheChairWithItsCreator()
+    {
+        // Five members: the top quarter of the others by contribution become elite; the chair stays.
+        string[] shows = Play(Create.Concat(new[]
+        {
+            "click " + Mine + "TabBtns/GuildMeber",
+            "click " + Mine + "Member/Btns/GuildEnroll",
+            "click " + Mine + "EnrollCheck/Btn_Agree",
+            "click " + Box + "Btn_Confirm",
+            "click " + Mine + "EnrollCheck/Btn_Agree",
+            "click " + Box + "Btn_Confirm",
+            "click " + Mine + "EnrollCheck/Button_Close",
+            "click " + Mine + "TabBtns/MyGuild",
+            "show",
+        }).ToArray());
+        Assert.Contains(Mine + "MyGuild/GuildInfo/Count/Label = 5 /20", shows[0]);
+        Assert.Contains(Mine + "MyGuild/MyInfo/Job = 职位:会长", shows[0]);
+    }
 }
