@@ -27,15 +27,18 @@ public class MainScreenTests
     {
         string output = GameRun.Play("tired", GameRun.LogIn("tired").Concat(new[]
         {
-            "click " + Center + "Notice/Btns/Close", "click " + Center + "MainUI/Data/Strength", "show",
+            "click " + Center + "Notice/Btns/Close", "click " + Center + "MainUI/Data/Coin", "click " + Center + "BuyGold/Sprite/Button", "show",
+            "click " + Center + "BuyGold/Btn_Close", "click " + Center + "MainUI/Data/Strength", "show",
             "click " + Center + "MsgBox/Btn_Confirm", "show", "click " + Center + "MainUI/Data/Strength", "show",
         }).ToArray());
         string[] shows = output.Split("\n--\n");
-        Assert.Contains("label " + Center + "MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]60[-] 体力", shows[0]);
-        Assert.Contains("label " + Center + "MainUI/Data/Strength/Label = 60/115", shows[0]);
-        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 购买成功, 体力+60", shows[1]);
-        Assert.Contains("label " + Center + "MainUI/Data/Strength/Label = 120/115", shows[1]);
-        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 体力已满", shows[2]);
+        // Coins bought leave the stamina as it was.
+        Assert.Contains("label " + Center + "MainUI/Data/Coin/Label = 68000", shows[0]);
+        Assert.Contains("label " + Center + "MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]60[-] 体力", shows[1]);
+        Assert.Contains("label " + Center + "MainUI/Data/Strength/Label = 60/115", shows[1]);
+        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 购买成功, 体力+60", shows[2]);
+        Assert.Contains("label " + Center + "MainUI/Data/Strength/Label = 120/115", shows[2]);
+        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 体力已满", shows[3]);
     }
 
     [Fact]

@@ -61,14 +61,19 @@ public class ShopTests
         const string Items = "click Camera/CenterAnchor/Store/Tab/Prop/ClipView/Panel/ItemRoot/";
         string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Prop", Items + "Item(Clone)#2/Btn_Buy", "show",
             Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show", Items + "Item(Clone)#6/Btn_Buy", "show",
-            "click Camera/CenterAnchor/MsgBox/Btn_Cancel", "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
+            "click Camera/CenterAnchor/MsgBox/Btn_Cancel", Items + "Item(Clone)#3/Btn_Buy", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show",
+            "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
         Assert.Contains("Item(Clone)#2/Label/Name = 购买体力", shows[0]);
         Assert.Contains("Label_tips = 体力已满", shows[0]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]20 [-]元宝购买 [00ff00]10000[-] 金币", shows[1]);
         Assert.Contains("Label_tips = 购买成功, 金币+10000", shows[2]);
         Assert.Contains("MainUI/Data/Coin/Label = 68000", shows[2]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]5[-] 背包", shows[3]);
-        Assert.Contains("Label_tips = 没有可扫荡的关卡", shows[4]);
+        // Tower attempts cost their own price and give no coins.
+        Assert.Contains("Label_tips = 购买成功, 次数+1", shows[4]);
+        Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[4]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[4]);
+        Assert.Contains("Label_tips = 没有可扫荡的关卡", shows[5]);
     }
 
     [Fact]
