@@ -65,6 +65,7 @@ public class ShopTests
             "click Camera/CenterAnchor/MsgBox/Btn_Cancel", "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
         Assert.Contains("Label_tips = 购买成功, 次数+1", shows[0]);
         Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[0]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[0]);
         Assert.Contains("Item(Clone)#2/Label/Name = 购买体力", shows[1]);
         Assert.Contains("Label_tips = 体力已满", shows[1]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]20 [-]元宝购买 [00ff00]10000[-] 金币", shows[2]);
