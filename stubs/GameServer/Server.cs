@@ -32,6 +32,7 @@ namespace GameServer
         private static readonly Dictionary<string, long> createDates = new Dictionary<string, long>();
         private static readonly Dictionary<string, List<string>> madeNicks = new Dictionary<string, List<string>>();
         private static readonly Dictionary<string, long> freeDraws = new Dictionary<string, long>();
+        private static readonly Dictionary<string, string> headCards = new Dictionary<string, string>();
         private static readonly HashSet<ExchangeMethod> AccountMethods = new HashSet<ExchangeMethod>
         {
             ExchangeMethod.LoginByDevice, ExchangeMethod.UseLoginActivationCode, ExchangeMethod.GetRoleInfo, ExchangeMethod.HandleErrorLog,
@@ -55,6 +56,7 @@ namespace GameServer
             socials.Clear();
             madeNicks.Clear();
             freeDraws.Clear();
+            headCards.Clear();
             currentAccount = string.Empty;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -204,8 +206,12 @@ namespace GameServer
                     }
                     drawn.roleInfo.LastGetDiamondCardTick = freeDraws.GetValueOrDefault(currentAccount + "/" + GetNewCardType.Diamond);
                     drawn.roleInfo.LastGetProbDiamodCardTick = freeDraws.GetValueOrDefault(currentAccount + "/" + GetNewCardType.ProbDiamond);
-                    return Envelope(method, ToBytes(drawn));
+                    return Envelope(method, ToBytes(WithHeadCard(drawn)));
                 }
+                case ExchangeMethod.SetHeadCard:
+                    // The helper card sent: the account's role is under it from now on.
+                    headCards[currentAccount] = Body<string>(data.body);
+                    break;
                 case ExchangeMethod.GetRoleInfo:
                 case ExchangeMethod.SelectInitCard:
                     // The role of the data file, created when its account first logged in (unless the file
@@ -220,7 +226,7 @@ namespace GameServer
                         role.Nick = made[0];
                         role.Sex = made[1] == "0";
                     }
-                    return Envelope(method, ToBytes(role));
+                    return Envelope(method, ToBytes(WithHeadCard(role)));
                 case ExchangeMethod.LoginByDevice:
                     // The user of the data file under the account sent: [account, platform].
                     string account = Strings(data.body)[0];
@@ -235,7 +241,18 @@ namespace GameServer
                     }
                     return Envelope(method, ToBytes(user));
             }
-            return Envelope(method, ToBytes(Read(method, key)));
+            return Envelope(method, ToBytes(WithHeadCard(Read(method, key))));
+        }
+
+        /// <summary>The reply with the helper card that its account chose, where it carries the role.</summary>
+        private static object WithHeadCard(object reply)
+        {
+            RoleInfo info = reply is Role role ? role.RoleInfo : reply is RewardConfig reward ? reward.roleInfo : reply as RoleInfo;
+            if (info != null && headCards.TryGetValue(currentAccount, out string card))
+            {
+                info.HeadCardId = card;
+            }
+            return reply;
         }
 
         private static byte[] Envelope(ExchangeMethod method, byte[] body)

@@ -53,12 +53,17 @@ public class MainScreenTests
     public void AssistCardIsSetFromTheBag()
     {
         string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item0", "show",
-            "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show", "click " + Center + "PlayerInfo/Toggle", "show");
+            "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "show", "click " + Center + "PlayerInfo/Toggle", "show",
+            "click " + Center + "PlayerInfo/Toggle", "click " + Center + "MainUI/Data/Coin", "click " + Center + "BuyGold/Sprite/Button", "click " + Center + "BuyGold/Btn_Close",
+            "click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item0", "show");
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label " + Center + "BagSelect/Title = 援助武将", shows[0]);
         Assert.Contains("label " + Center + "TipsMsg/Label_tips = 赵云已设置为援助武将", shows[1]);
         Assert.Contains("label " + Center + "PlayerInfo/Toggle/Level = Lv.15", shows[1]);
         Assert.Contains("label " + Center + "PopBox/HeroMenu/Label/Level = [32CD32]LV.15[-]", shows[2]);
+        // A later purchase keeps the helper chosen.
+        Assert.Contains("label " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)/Label = 使用中", shows[3]);
+        Assert.Contains("label " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item1/Name = 赵云", shows[3]);
     }
 
     [Fact]
