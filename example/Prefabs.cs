@@ -118,9 +118,9 @@ public static class Prefabs
         Transform tab = store.transform.Find("Tab/GetCard");
         tab.Find("Mask").gameObject.SetActive(false);
         tab.Find("SpecialCard").gameObject.SetActive(false);
-        // The showcase's three tabs in one group; the props list, a full-height window, with its rows in view.
+        // The showcase's three tabs in one group; the props list, a window tall enough for all its rows.
         Tabs(tab.Find("SpecialCard"), 14, "TabBtns/Tab1", "TabBtns/Tab2", "TabBtns/Tab3");
-        Rows(store.transform, "Tab/Prop/ClipView", 700f);
+        Rows(store.transform, "Tab/Prop/ClipView", 1400f);
         StoreGetCardTime time = tab.gameObject.AddComponent<StoreGetCardTime>();
         time.TimeLabel = tab.Find("Tab2/CardTexture/RefTime1").GetComponent<UILabel>();
         time.MengjiangCostLabel = tab.Find("Tab2/CardTexture/Cost").GetComponent<UILabel>();

@@ -62,7 +62,8 @@ public class ShopTests
         string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Prop", Items + "Item(Clone)#3/Btn_Buy",
             "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show", Items + "Item(Clone)#2/Btn_Buy", "show",
             Items + "Item(Clone)/Btn_Buy", "show", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show", Items + "Item(Clone)#6/Btn_Buy", "show",
-            "click Camera/CenterAnchor/MsgBox/Btn_Cancel", "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
+            "click Camera/CenterAnchor/MsgBox/Btn_Cancel", Items + "Item(Clone)#7/Btn_Buy", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show",
+            "click Camera/CenterAnchor/Store/Btn_Close", "click MainScene/Btn6", "click Camera/CenterAnchor/Dup/Tab/NewPataDup/Btns/saodanBtn", "show");
         Assert.Contains("Label_tips = 购买成功, 次数+1", shows[0]);
         Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[0]);
         Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[0]);
@@ -72,7 +73,10 @@ public class ShopTests
         Assert.Contains("Label_tips = 购买成功, 金币+10000", shows[3]);
         Assert.Contains("MainUI/Data/Coin/Label = 68000", shows[3]);
         Assert.Contains("MsgBox/Content = 确定花费 [ff0000]50 [-]元宝购买 [00ff00]5[-] 背包", shows[4]);
-        Assert.Contains("Label_tips = 没有可扫荡的关卡", shows[5]);
+        // A row further down the list: the diamond sweep, at its own price.
+        Assert.Contains("Label_tips = 购买成功, 扫荡+1", shows[5]);
+        Assert.Contains("MainUI/Data/Gold/Label = 1278", shows[5]);
+        Assert.Contains("Label_tips = 没有可扫荡的关卡", shows[6]);
     }
 
     [Fact]
