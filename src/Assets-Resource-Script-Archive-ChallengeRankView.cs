@@ -100,6 +100,7 @@ public class ChallengeRankView : BaseView
 		closeBtn = mTrans.FindChild("Button_Close").gameObject;
         clipView = new ClipView(mTrans.FindChild("ClipView").gameObject);
 		clipView.createItem = CreateItem;
+		clipView.onClickItem = OnClickItem;
 		clipView.Padding =new Vector2(5,5);
 		clipView.MaxPerLine = 1;
         

@@ -24,6 +24,8 @@ public class ArenaTests
             "click " + Main + "MyRoleInfo/Btns/Button_Ranking",
             "click " + Main + "Challenge/Role(Clone)#2/Icon",
             "click " + Main + "MyRoleInfo/Btns/Button_Record",
+            "show",
+            "click " + Arena + "Ranking/ClipView/Panel/ItemRoot/Item(Clone)#2",
             "show");
         // The Rule, Ranking, Record and RoleDetail overlays start hidden.
         Assert.DoesNotContain(Arena + "R", shows[0]);
@@ -40,6 +42,8 @@ public class ArenaTests
         Assert.Contains("r2004/Label_Tip0 = 袁本初 在 ", shows[1]);
         Assert.Contains("click " + Arena + "Record/Panel/Grid/r2004/Button_Again", shows[1]);
         Assert.DoesNotContain("r2003/Button_Again", shows[1]);
+        // A top-ten row opens that role's details.
+        Assert.Contains("RoleDetail/Name/Label_Name = 司马仲达", shows[2]);
     }
 
     [Fact]
