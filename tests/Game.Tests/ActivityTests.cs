@@ -34,6 +34,15 @@ public class ActivityTests
     }
 
     [Fact]
+    public void ALevelEightRoleSignsInAndKeepsItsLevel()
+    {
+        string output = GameRun.Play("rookie", GameRun.LogIn("rookie").Concat(new[] { "click Camera/CenterAnchor/MainUI/Btns_Right/SignIn",
+            "click " + Award + "ClipView/Panel/ItemRoot/Item(Clone)#2", "click " + Award + "SignInShowTips/Button", "show" }).ToArray());
+        Assert.Contains(Tips + "签到成功", output);
+        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", output);
+    }
+
+    [Fact]
     public void ActivitiesPanelOffersFirstRechargeAndStaminaFeast()
     {
         string[] shows = Play(
