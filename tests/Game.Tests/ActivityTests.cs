@@ -34,12 +34,15 @@ public class ActivityTests
     }
 
     [Fact]
-    public void ALevelEightRoleSignsInAndKeepsItsLevel()
+    public void AnotherRoleSignsInAsItselfAndItsLaterSevenDayTasksAreStillToCome()
     {
-        string output = GameRun.Play("rookie", GameRun.LogIn("rookie").Concat(new[] { "click Camera/CenterAnchor/MainUI/Btns_Right/SignIn",
-            "click " + Award + "ClipView/Panel/ItemRoot/Item(Clone)#2", "click " + Award + "SignInShowTips/Button", "show" }).ToArray());
-        Assert.Contains(Tips + "签到成功", output);
-        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", output);
+        string[] shows = GameRun.Play("tired", GameRun.LogIn("tired").Concat(new[] { "click Camera/CenterAnchor/MainUI/Btns_Right/SignIn",
+            "click " + Award + "ClipView/Panel/ItemRoot/Item(Clone)#2", "click " + Award + "SignInShowTips/Button", "show", "click " + Award + "Btn_Close",
+            Open, "click " + Panel + "Panel/item_qiri/Btn_qiri", "click " + Panel + "qiri/Sprite/SpriteBtn3",
+            "click " + Panel + "qiri/Sprite_task/Panel/ItemRoot/Item(Clone)#2/Button", "show" }).ToArray()).Split("\n--\n");
+        Assert.Contains(Tips + "签到成功", shows[0]);
+        Assert.Contains("Data/Strength/Label = 60/115", shows[0]);
+        Assert.Contains(Tips + "未到领取时间", shows[1]);
     }
 
     [Fact]
