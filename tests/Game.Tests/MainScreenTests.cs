@@ -67,6 +67,15 @@ public class MainScreenTests
     }
 
     [Fact]
+    public void ALevelEightRoleSetsItsAssistCardAndKeepsItsLevel()
+    {
+        string output = GameRun.Play("rookie", GameRun.LogIn("rookie").Concat(new[] { "click " + Center + "Notice/Btns/Close", "click " + Center + "PlayerInfo/Toggle",
+            "click " + Center + "PopBox/HeroMenu/Btn/Item0", "click " + Center + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "click " + Center + "PlayerInfo/Toggle", "show" }).ToArray());
+        Assert.Contains("label " + Center + "TipsMsg/Label_tips = 赵云已设置为援助武将", output);
+        Assert.Contains("label " + Center + "PopBox/HeroMenu/Label/Level = [32CD32]LV.8[-]", output);
+    }
+
+    [Fact]
     public void SettingsOpenResetAndClose()
     {
         string output = Play("click " + Center + "PlayerInfo/Toggle", "click " + Center + "PopBox/HeroMenu/Btn/Item2", "show",
