@@ -160,12 +160,15 @@ namespace GameServer
             { ExchangeMethod.BuyAShopItem, body => Strings(body)[1] }, // the good of [currency, good, shop]
             { ExchangeMethod.BuyShopItem, body => Body<BuyData>(body).BuyShopItemType }, // the item
             { ExchangeMethod.EvolveCard, body => Body<UseCards1>(body).MajorCard }, // the card evolved
+            { ExchangeMethod.ExchangeKBookToSp, body => Body<string>(body) }, // the talent bead taken for points
+            { ExchangeMethod.ExchangeKillBook, body => string.Join("+", Strings(body)) }, // the bead and the count given back, [bead, count]
             { ExchangeMethod.FragmentCombining, body => Body<string>(body) }, // the fragment combined
             { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
             { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.SellCards, body => string.Join("+", Strings(body)) }, // the cards sold, in the order sent
             { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
+            { ExchangeMethod.Zhuling, body => Body<string>(body) }, // the card infused
         };
     }
 }

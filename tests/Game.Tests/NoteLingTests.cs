@@ -50,6 +50,22 @@ public class NoteLingTests
     }
 
     [Fact]
+    public void InfusingAnotherCardLeavesTheUpgradedLeaderAsItIs()
+    {
+        const string Forge = "click Camera/CenterAnchor/Forge/Tab/Upgrade/";
+        const string Picker = "Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)";
+        string[] shows = Play(Menu + "Item0", "click Camera/CenterAnchor/Charactar/Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+            "click Camera/CenterAnchor/CardDetail/Tab/BagCard/ClipView/Panel/Hero/Btn/Upgrade", Forge + "Card/Material/Item0",
+            "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)#4", "click Camera/CenterAnchor/BagSelect/MultiMode/Btn_Confirm",
+            Forge + "Btn_Confirm", "click Camera/CenterAnchor/Forge/Btn_Close", "click Camera/CenterAnchor/CardDetail/Btn/Btn_Close",
+            "click Camera/CenterAnchor/Charactar/Btn_Close", Menu + "Item4", "click " + Upgrade + "ModeSelect/Btn0", "click " + Picker + "#2",
+            "click " + Upgrade + "Detail/Button_NoteLing", "click " + Upgrade + "ModeSelect/Btn0", "show");
+        // 张飞 infused; 关羽, raised to Lv.13 before, keeps its level.
+        Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 3/10", shows[0]);
+        Assert.Contains("label " + Picker + "/Detials/Item1/Level = 13", shows[0]);
+    }
+
+    [Fact]
     public void StoneSourcesLeadToShopOrSayTheRankIsTop()
     {
         const string Picker = "click Camera/CenterAnchor/NoteLing/Tab/BackSprite/Sprite/Sprite_BG/ClipView/Panel/ItemRoot/Item(Clone)";

@@ -66,4 +66,17 @@ public class TalentTests
         // One tap takes the screen back to a tab already visited.
         Assert.Contains(Bible + "#3/Detials/Item1/Name = 锋锐天赋珠", shows[3]);
     }
+
+    [Fact]
+    public void ExchangesAnotherBeadAndGivesItBack()
+    {
+        string[] shows = Play("click " + Valent + "TabBtns/Bible", "click " + Valent + "Tab/Bible/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item3/Button", "show",
+            "click " + Valent + "TabBtns/Bag", "click " + Valent + "Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)#2", "show",
+            "click " + Valent + "Tab/Bag/SaleMode/Sprite/Button_buy", "show");
+        // 武力 costs one point and gives it back; the two 锋锐 beads stay.
+        Assert.Contains(Valent + "Tab/PointLeft/Label = 4", shows[0]);
+        Assert.Contains(Valent + "Tab/Bag/SaleMode/Sprite/Label_Name = 孙子兵法", shows[1]);
+        Assert.Contains(Valent + "Tab/PointLeft/Label = 5", shows[2]);
+        Assert.Contains("Tab/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Count = 2", shows[2]);
+    }
 }
