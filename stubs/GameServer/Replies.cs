@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not here): the reply type of each command, as Cmds1 expects it, and the key of its reply.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -166,7 +167,7 @@ namespace GameServer
             { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
             { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
-            { ExchangeMethod.SellCards, body => string.Join("+", Strings(body)) }, // the cards sold, in the order sent
+            { ExchangeMethod.SellCards, body => string.Join("+", Strings(body).OrderBy(id => id)) }, // the cards sold, in the order of their ids
             { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
             { ExchangeMethod.Zhuling, body => Body<string>(body) }, // the card infused
         };

@@ -45,14 +45,14 @@ public class CardTests
     public void SellsChosenCardsForCoins()
     {
         string[] shows = PlayInBag("click " + Bag + "Btn_Sell", "click " + Bag + "Btn_Sell", "show",
-            "click " + Item + "#2", "click " + Bag + "Btn_Sell", "show", "click Camera/CenterAnchor/PopBox/SellCard/SellBtn", "show");
+            "click " + Item + "#2", "click " + Item + "#3", "click " + Bag + "Btn_Sell", "show", "click Camera/CenterAnchor/PopBox/SellCard/SellBtn", "show");
         Assert.Contains(Tips + "请选择要出售的卡牌", shows[0]);
         Assert.Contains("label " + Item + "#2/Level = Lv.8", shows[1]);
-        Assert.Contains("label " + Bag + "SellDetails/Count = 1", shows[1]);
-        Assert.Contains("label Camera/CenterAnchor/PopBox/SellCard/Money = 38400", shows[1]);
-        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 96400", shows[2]);
+        Assert.Contains("label " + Bag + "SellDetails/Count = 2", shows[1]);
+        Assert.Contains("label Camera/CenterAnchor/PopBox/SellCard/Money = 62400", shows[1]);
+        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 120400", shows[2]);
         Assert.DoesNotContain("PopBox/SellCard", shows[2]);
-        Assert.Contains("label " + Item + "#2/Level = Lv.10", shows[2]);
+        Assert.Contains("label " + Item + "#2/Level = Lv.2", shows[2]);
     }
 
     [Fact]
