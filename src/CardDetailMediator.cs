@@ -202,7 +202,7 @@ using PureMVC.Patterns;
                                            Log.Wsy("locked:" + data);
                                            cardVO.Locked = true;
                                            view.collectBtnText = cardVO.Locked ? "取消收藏" : "收藏";
-                                           view.ShowCollctTips = false;
+                                           view.ShowCollctTips = true;
                                            view.collectBtnIsCollect = cardVO.Locked;
                                        },
                                        null);

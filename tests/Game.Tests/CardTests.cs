@@ -67,6 +67,7 @@ public class CardTests
         Assert.Contains("label " + Detail + "ClipView/Panel/Skill/LeaderSkill/Detail/Label = 全军攻速提升[32CD32]8[-]%", shows[0]);
         Assert.Contains("label " + Detail + "Collect/Label = 收藏", shows[0]);
         Assert.Contains("label " + Detail + "Collect/Label = 取消收藏", shows[1]);
+        Assert.Contains(Tips + "锁定成功，无法被出售或被吞噬/解锁成功", shows[1]);
         Assert.Contains("label " + Detail + "Collect/Label = 收藏", shows[2]);
         Assert.Contains("label " + Detail + "Hero/NameLab = 诸葛亮", shows[2]);
         Assert.Contains("label " + Item + "/Detials/Item1/Name = 赵云", shows[3]);
