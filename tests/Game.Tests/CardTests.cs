@@ -45,14 +45,14 @@ public class CardTests
     public void SellsChosenCardsForCoins()
     {
         string[] shows = PlayInBag("click " + Bag + "Btn_Sell", "click " + Bag + "Btn_Sell", "show",
-            "click " + Item + "#2", "click " + Bag + "Btn_Sell", "show", "click Camera/CenterAnchor/PopBox/SellCard/SellBtn", "show");
+            "click " + Item + "#2", "click " + Item + "#3", "click " + Bag + "Btn_Sell", "show", "click Camera/CenterAnchor/PopBox/SellCard/SellBtn", "show");
         Assert.Contains(Tips + "请选择要出售的卡牌", shows[0]);
         Assert.Contains("label " + Item + "#2/Level = Lv.8", shows[1]);
-        Assert.Contains("label " + Bag + "SellDetails/Count = 1", shows[1]);
-        Assert.Contains("label Camera/CenterAnchor/PopBox/SellCard/Money = 38400", shows[1]);
-        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 96400", shows[2]);
+        Assert.Contains("label " + Bag + "SellDetails/Count = 2", shows[1]);
+        Assert.Contains("label Camera/CenterAnchor/PopBox/SellCard/Money = 62400", shows[1]);
+        Assert.Contains("label Camera/CenterAnchor/MainUI/Data/Coin/Label = 120400", shows[2]);
         Assert.DoesNotContain("PopBox/SellCard", shows[2]);
-        Assert.Contains("label " + Item + "#2/Level = Lv.10", shows[2]);
+        Assert.Contains("label " + Item + "#2/Level = Lv.2", shows[2]);
     }
 
     [Fact]
@@ -67,6 +67,7 @@ public class CardTests
         Assert.Contains("label " + Detail + "ClipView/Panel/Skill/LeaderSkill/Detail/Label = 全军攻速提升[32CD32]8[-]%", shows[0]);
         Assert.Contains("label " + Detail + "Collect/Label = 收藏", shows[0]);
         Assert.Contains("label " + Detail + "Collect/Label = 取消收藏", shows[1]);
+        Assert.Contains(Tips + "锁定成功，无法被出售或被吞噬/解锁成功", shows[1]);
         Assert.Contains("label " + Detail + "Collect/Label = 收藏", shows[2]);
         Assert.Contains("label " + Detail + "Hero/NameLab = 诸葛亮", shows[2]);
         Assert.Contains("label " + Item + "/Detials/Item1/Name = 赵云", shows[3]);
