@@ -68,6 +68,16 @@ public class StageTests
     }
 
     [Fact]
+    public void SweepKeepsTheRolesOwnLevel()
+    {
+        // Account rookie: a level-8 role; the sweep's reply is its own role, not the tester's level-15 one.
+        string output = GameRun.Play("rookie", GameRun.LogIn("rookie").Concat(new[] { "click MainScene/Btn0",
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show" }).ToArray());
+        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
     public void TenSweepRunsTheAttemptsLeftThenRefuses()
     {
         string[] shows = Play(
