@@ -162,6 +162,7 @@ namespace GameServer
             { ExchangeMethod.EvolveCard, body => Body<UseCards1>(body).MajorCard }, // the card evolved
             { ExchangeMethod.FragmentCombining, body => Body<string>(body) }, // the fragment combined
             { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
+            { ExchangeMethod.GetStageInfo, body => string.Join("_", Strings(body)) }, // the stage of [chapter, stage]
             { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.SellCards, body => string.Join("+", Strings(body)) }, // the cards sold, in the order sent

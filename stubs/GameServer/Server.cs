@@ -186,9 +186,10 @@ namespace GameServer
                     // The account's friends and guild with the change sent (Social.cs).
                     return Envelope(method, ToBytes(SocialReply(method, Strings(data.body))));
                 case ExchangeMethod.GetStageInfo:
-                    // The stage of the data file under the chapter and stage asked: [chapter, stage].
+                    // The stage asked (data/GetStageInfo.<chapter>_<stage>.json, else the plain file) under
+                    // the chapter and stage asked: [chapter, stage].
                     List<string> asked = Strings(data.body);
-                    ZhenConfig stage = (ZhenConfig)Read(method);
+                    ZhenConfig stage = (ZhenConfig)Read(method, key);
                     stage.Chapter = int.Parse(asked[0]);
                     stage.Stage = int.Parse(asked[1]);
                     return Envelope(method, ToBytes(stage));

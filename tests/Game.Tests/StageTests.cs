@@ -57,7 +57,7 @@ public class StageTests
             "click " + Map + "ClipView/Panel/Chapter0/Sections/item0",
             "click " + Stage + "Detial/Tips3/SaoDang",
             "show");
-        Assert.Contains(Stage + "Detial/Title = 桃园结义", shows[0]);
+        Assert.Contains(Stage + "Detial/Title = 大破黄巾", shows[0]);
         Assert.Contains(Stage + "Detial/Tips0/FightAmount = 1915", shows[0]);
         Assert.Contains("click " + Stage + "Detial/Tips1/Enemy/Sprite1", shows[0]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:5", shows[0]);
