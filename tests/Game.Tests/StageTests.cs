@@ -68,13 +68,18 @@ public class StageTests
     }
 
     [Fact]
-    public void SweepKeepsTheRolesOwnLevel()
+    public void SweepKeepsTheRolesOwnLevelAndTrialProgress()
     {
+        string[] sweep = { "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show", "click " + Stage + "SaoDangOneTime/CloseBtn",
+            "click " + Stage + "Btn_Close", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn11", "show" };
         // Account rookie: a level-8 role; the sweep's reply is its own role, not the tester's level-15 one.
-        string output = GameRun.Play("rookie", GameRun.LogIn("rookie").Concat(new[] { "click MainScene/Btn0",
-            "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show" }).ToArray());
-        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", output);
-        Assert.DoesNotContain("Exception", output);
+        string rookie = GameRun.Play("rookie", GameRun.LogIn("rookie").Append("click MainScene/Btn0").Concat(sweep).ToArray());
+        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", rookie);
+        Assert.DoesNotContain("Exception", rookie);
+        // The sweep leaves the lilian trials where they were: three stages open, not all ten.
+        string[] shows = Play(sweep);
+        Assert.Contains("Experience/Level/ClipView/Panel/Chapter1/Sections/item2\n", shows[1]);
+        Assert.DoesNotContain("Experience/Level/ClipView/Panel/Chapter1/Sections/item3\n", shows[1]);
     }
 
     [Fact]
