@@ -76,10 +76,11 @@ public class StageTests
         string rookie = GameRun.Play("rookie", GameRun.LogIn("rookie").Append("click MainScene/Btn0").Concat(sweep).ToArray());
         Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", rookie);
         Assert.DoesNotContain("Exception", rookie);
-        // The sweep leaves the lilian trials where they were: three stages open, not all ten.
-        string[] shows = Play(sweep);
+        // The sweep leaves the lilian trials and the arena where they were: three stages open, not all ten; no arena attempts, not ten.
+        string[] shows = Play(sweep.Concat(new[] { "click Camera/CenterAnchor/Experience/Btn_Close", "click MainScene/Btn3", "show" }).ToArray());
         Assert.Contains("Experience/Level/ClipView/Panel/Chapter1/Sections/item2\n", shows[1]);
         Assert.DoesNotContain("Experience/Level/ClipView/Panel/Chapter1/Sections/item3\n", shows[1]);
+        Assert.Contains("MyRoleInfo/Chance/Label_Time = [ff0000]0[-] / 5", shows[2]);
     }
 
     [Fact]
