@@ -68,15 +68,15 @@ public class StageTests
     }
 
     [Fact]
-    public void SweepKeepsTheRolesOwnLevelAndTrialProgress()
+    public void SweepAndStarChestKeepTheRolesOwnLevelTrialsAndArena()
     {
-        string[] sweep = { "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show", "click " + Stage + "SaoDangOneTime/CloseBtn",
-            "click " + Stage + "Btn_Close", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn11", "show" };
-        // Account rookie: a level-8 role; the sweep's reply is its own role, not the tester's level-15 one.
+        string[] sweep = { "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "click " + Stage + "SaoDangOneTime/CloseBtn", "click " + Stage + "Btn_Close",
+            "click " + Map + "ModeBtn/Reword/RewardSprite", "click " + Map + "PassReward/GetButton", "show", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn11", "show" };
+        // Account rookie: a level-8 role; the sweep's and the star chest's replies are its own role, not the tester's level-15 one.
         string rookie = GameRun.Play("rookie", GameRun.LogIn("rookie").Append("click MainScene/Btn0").Concat(sweep).ToArray());
-        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", rookie);
+        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", rookie.Split("\n--\n")[0]);
         Assert.DoesNotContain("Exception", rookie);
-        // The sweep leaves the lilian trials and the arena where they were: three stages open, not all ten; no arena attempts, not ten.
+        // The sweep and the chest leave the lilian trials and the arena where they were: three stages open, not all ten; no arena attempts, not ten.
         string[] shows = Play(sweep.Concat(new[] { "click Camera/CenterAnchor/Experience/Btn_Close", "click MainScene/Btn3", "show" }).ToArray());
         Assert.Contains("Experience/Level/ClipView/Panel/Chapter1/Sections/item2\n", shows[1]);
         Assert.DoesNotContain("Experience/Level/ClipView/Panel/Chapter1/Sections/item3\n", shows[1]);
