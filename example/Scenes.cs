@@ -71,6 +71,12 @@ public static class Scenes
         embattle.HintManager = Child(screen, "HintManager").GetComponent<HintManager>();
         embattle.BChangeMode = Child(screen, "BChangeMode").GetComponent<MyUiButton>();
         embattle.BDetails = Child(screen, "BDetails").GetComponent<MyUiButton>();
+        // Their guide arrows, which the buttons show at tutorial step 3.
+        foreach (MyUiButton button in new[] { embattle.BChangeMode, embattle.BDetails })
+        {
+            button.guide = Child(button.gameObject, "guide");
+            button.guide.SetActive(false);
+        }
         GameObject teams = Child(screen, "ChooseTeam");
         teams.SetActive(false);
         ChooseTeamManager choose = teams.GetComponent<ChooseTeamManager>();

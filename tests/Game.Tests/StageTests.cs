@@ -84,6 +84,19 @@ public class StageTests
     }
 
     [Fact]
+    public void NewRoleHasNoStarsToSweepAndReachesItsFirstFormation()
+    {
+        const string Tab = GameRun.Login;
+        string[] shows = GameRun.Play("newbie", BattleTests.Fresh("newbie", "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
+            "click " + Tab + "Select/Detial/Enter", "wait 5", "click MainScene/Btn0", "show", "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show",
+            "click " + Box + "Btn_Confirm", "click " + Stage + "Detial/Tips4/Enter", "click Camera/CenterAnchor/AidSelect/Btn_Cancel", "show")).Split("\n--\n");
+        Assert.Contains(Map + "ModeBtn/Reword/StarAmount = 0/5", shows[0]);
+        Assert.Contains(Box + "Content = 三星通关后才可以扫荡", shows[1]);
+        Assert.Contains("click Camera/CenterAnchor/Embattle/Trigger_Commit", shows[2]);
+        Assert.DoesNotContain("Exception", string.Join("", shows));
+    }
+
+    [Fact]
     public void TenSweepRunsTheAttemptsLeftThenRefuses()
     {
         string[] shows = Play(
