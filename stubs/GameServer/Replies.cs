@@ -167,6 +167,7 @@ namespace GameServer
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.SellCards, body => string.Join("+", Strings(body)) }, // the cards sold, in the order sent
             { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
+            { ExchangeMethod.WinTenTime, body => Body<WinInfo>(body).Count.ToString() }, // the number of sweeps
         };
     }
 }

@@ -112,6 +112,7 @@ public class StageTests
             "show");
         Assert.Contains(Stage + "SaoDangTenTime/Grid/0/coin = 600", shows[0]);
         Assert.Contains(Stage + "SaoDangTenTime/Grid/1/Exp = 60", shows[0]);
+        Assert.Contains(Stage + "SaoDangTenTime/Grid/2/coin = 600", shows[0]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:0", shows[0]);
         Assert.Contains(Box + "Content = 该副本挑战次数不足", shows[1]);
         Assert.Contains(Box + "Content = 此关卡剩余数次为0", shows[2]);
