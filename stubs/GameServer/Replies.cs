@@ -165,10 +165,12 @@ namespace GameServer
             { ExchangeMethod.ExchangeKillBook, body => string.Join("+", Strings(body)) }, // the bead and the count given back, [bead, count]
             { ExchangeMethod.FragmentCombining, body => Body<string>(body) }, // the fragment combined
             { ExchangeMethod.GetNewCard, body => Body<GetNewCardType>(body).ToString() }, // the draw
+            { ExchangeMethod.GetStageInfo, body => string.Join("_", Strings(body)) }, // the stage of [chapter, stage]
             { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.SellCards, body => string.Join("+", Strings(body).OrderBy(id => id)) }, // the cards sold, in the order of their ids
             { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body).MajorCard }, // the card upgraded
+            { ExchangeMethod.WinTenTime, body => Body<WinInfo>(body).Count.ToString() }, // the number of sweeps
             { ExchangeMethod.Zhuling, body => Body<string>(body) }, // the card infused
         };
     }

@@ -57,7 +57,7 @@ public class StageTests
             "click " + Map + "ClipView/Panel/Chapter0/Sections/item0",
             "click " + Stage + "Detial/Tips3/SaoDang",
             "show");
-        Assert.Contains(Stage + "Detial/Title = 桃园结义", shows[0]);
+        Assert.Contains(Stage + "Detial/Title = 大破黄巾", shows[0]);
         Assert.Contains(Stage + "Detial/Tips0/FightAmount = 1915", shows[0]);
         Assert.Contains("click " + Stage + "Detial/Tips1/Enemy/Sprite1", shows[0]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:5", shows[0]);
@@ -65,6 +65,35 @@ public class StageTests
         Assert.Contains(Stage + "SaoDangOneTime/Item1/Coin = 600", shows[1]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:2", shows[1]);
         Assert.Contains("Detial/Tips3/Detials/LeftTime = 9/10", shows[1]);
+    }
+
+    [Fact]
+    public void SweepAndStarChestKeepTheRolesOwnLevelTrialsAndArena()
+    {
+        string[] sweep = { "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "click " + Stage + "SaoDangOneTime/CloseBtn", "click " + Stage + "Btn_Close",
+            "click " + Map + "ModeBtn/Reword/RewardSprite", "click " + Map + "PassReward/GetButton", "show", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn11", "show" };
+        // Account rookie: a level-8 role; the sweep's and the star chest's replies are its own role, not the tester's level-15 one.
+        string rookie = GameRun.Play("rookie", GameRun.LogIn("rookie").Append("click MainScene/Btn0").Concat(sweep).ToArray());
+        Assert.Contains("PlayerInfo/Toggle/Label/Level = Lv8", rookie.Split("\n--\n")[0]);
+        Assert.DoesNotContain("Exception", rookie);
+        // The sweep and the chest leave the lilian trials and the arena where they were: three stages open, not all ten; no arena attempts, not ten.
+        string[] shows = Play(sweep.Concat(new[] { "click Camera/CenterAnchor/Experience/Btn_Close", "click MainScene/Btn3", "show" }).ToArray());
+        Assert.Contains("Experience/Level/ClipView/Panel/Chapter1/Sections/item2\n", shows[1]);
+        Assert.DoesNotContain("Experience/Level/ClipView/Panel/Chapter1/Sections/item3\n", shows[1]);
+        Assert.Contains("MyRoleInfo/Chance/Label_Time = [ff0000]0[-] / 5", shows[2]);
+    }
+
+    [Fact]
+    public void NewRoleHasNoStarsToSweepAndReachesItsFirstFormation()
+    {
+        const string Tab = GameRun.Login;
+        string[] shows = GameRun.Play("newbie", BattleTests.Fresh("newbie", "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
+            "click " + Tab + "Select/Detial/Enter", "wait 5", "click MainScene/Btn0", "show", "click " + Map + "ClipView/Panel/Chapter0/Sections/item0", "click " + Stage + "Detial/Tips3/SaoDang", "show",
+            "click " + Box + "Btn_Confirm", "click " + Stage + "Detial/Tips4/Enter", "click Camera/CenterAnchor/AidSelect/Btn_Cancel", "show")).Split("\n--\n");
+        Assert.Contains(Map + "ModeBtn/Reword/StarAmount = 0/5", shows[0]);
+        Assert.Contains(Box + "Content = 三星通关后才可以扫荡", shows[1]);
+        Assert.Contains("click Camera/CenterAnchor/Embattle/Trigger_Commit", shows[2]);
+        Assert.DoesNotContain("Exception", string.Join("", shows));
     }
 
     [Fact]
@@ -83,6 +112,7 @@ public class StageTests
             "show");
         Assert.Contains(Stage + "SaoDangTenTime/Grid/0/coin = 600", shows[0]);
         Assert.Contains(Stage + "SaoDangTenTime/Grid/1/Exp = 60", shows[0]);
+        Assert.Contains(Stage + "SaoDangTenTime/Grid/2/coin = 600", shows[0]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:0", shows[0]);
         Assert.Contains(Box + "Content = 该副本挑战次数不足", shows[1]);
         Assert.Contains(Box + "Content = 此关卡剩余数次为0", shows[2]);
