@@ -109,12 +109,14 @@ public static class Prefabs
     }
 
     /// <summary>
-    /// The recruit tab: the pick box (Mask) and the showcase (SpecialCard) start hidden, and the
-    /// free-draw timers (StoreGetCardTime) write on the diamond and famous cards' time and cost labels.
+    /// The store's three tabs in one group. The recruit tab: the pick box (Mask) and the showcase
+    /// (SpecialCard) start hidden, and the free-draw timers (StoreGetCardTime) write on the diamond
+    /// and famous cards' time and cost labels.
     /// </summary>
     static void BuildStore(GameObject store)
     {
         store.SetActive(false);
+        Tabs(store.transform, 18, "TabBtns/GetCard", "TabBtns/Prop", "TabBtns/Recharge");
         Transform tab = store.transform.Find("Tab/GetCard");
         tab.Find("Mask").gameObject.SetActive(false);
         tab.Find("SpecialCard").gameObject.SetActive(false);
@@ -130,13 +132,14 @@ public static class Prefabs
     }
 
     /// <summary>
-    /// The exchange shops: each tab holds its goods (GoodItem, Main_main/Good0..) under its
-    /// GoodManager, whose buy button Bnt sits in the tab's hidden tip box BuyTips.
+    /// The exchange shops, their four tabs (Titles) in one group: each tab holds its goods (GoodItem,
+    /// Main_main/Good0..) under its GoodManager, whose buy button Bnt sits in the tab's hidden tip box BuyTips.
     /// </summary>
     static void BuildNewShop(GameObject shop)
     {
         shop.SetActive(false);
         string[] tabs = { "GoldShop", "LilianShop", "WinShop", "FriendShop" };
+        Tabs(shop.transform, 19, tabs.Select(tab => "Shopmanager/Titles/" + tab).ToArray());
         int[] slots = { 15, 6, 18, 18 };
         for (int t = 0; t < tabs.Length; t++)
         {

@@ -331,12 +331,12 @@ public class NoteLingView : BasePanel
                 // Rank 0 has no multiplier, so the raw delta is current. For example, delta 10
                 // with next multiplier 1.2 shows 10→12.
                 nextHp.text = "生命成长：[FF6347]" + temp.Hp_MaxDelta + "[-][82e855]→" + (next.Parameters * temp.Hp_MaxDelta).ToString() + "[-]";
-                nextATK.text = "攻击成长：[FF6347]" + temp.ATKDelta + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-]";
+                nextATK.text = "攻击成长：[FF6347]" + temp.ATKDelta + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString("G15") + "[-]";
             }
             else if (source.ZhuLingLevel < UIDataManager.Instance.zhuLingUpgradeConfigNameDic.Max(o =>o.Level))
             {
                 nextHp.text = "生命成长：[FF6347]" + (curr.Parameters * temp.Hp_MaxDelta).ToString() + "[-][82e855]→" + (next.Parameters * temp.Hp_MaxDelta).ToString() + "[-]";
-                nextATK.text = "攻击成长：[FF6347]" + (currAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString() + "[-]";
+                nextATK.text = "攻击成长：[FF6347]" + (currAtkCfg.Parameters * temp.ATKDelta).ToString("G15") + "[-][82e855]→" + (nextAtkCfg.Parameters * temp.ATKDelta).ToString("G15") + "[-]";
             }
             else if (source.ZhuLingLevel >= UIDataManager.Instance.zhuLingUpgradeConfigNameDic.Max(o => o.Level))
             {

@@ -39,8 +39,10 @@ public class NoteLingTests
         Assert.DoesNotContain("NoteLing/Tab/BackSprite", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 8/5", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/CurrLevel/HP = 生命：[FF6347]1920[-][82e855]→1992[-]", shows[0]);
+        Assert.Contains("label " + Upgrade + "Detail/NextLevel/ATK = 攻击成长：[FF6347]12[-][82e855]→13.2[-]", shows[0]);
         Assert.Contains("label " + Upgrade + "Detail/ProgressBar/Label_page = 3/10", shows[1]);
         Assert.Contains("label " + Upgrade + "Detail/CurrLevel/HP = 生命：[FF6347]1992[-][82e855]→2064[-]", shows[1]);
+        Assert.Contains("label " + Upgrade + "Detail/NextLevel/ATK = 攻击成长：[FF6347]13.2[-][82e855]→14.4[-]", shows[1]);
         Assert.Contains("label " + Upgrade + "Detail/Gold = 3", shows[1]);
         Assert.Contains(Tips + "灵石不足，无法注灵", shows[2]);
         Assert.Contains("label " + Upgrade + "Card/Main/Name = 诸葛亮", shows[3]);

@@ -83,11 +83,15 @@ public class ShopTests
     public void RechargeListsOffersAndTheUnpaidChargeIsRefused()
     {
         string[] shows = Play("click MainScene/Btn1", "click Camera/CenterAnchor/Store/TabBtns/Recharge", "show",
-            "click Camera/CenterAnchor/Store/Tab/Recharge/ClipView/Panel/ItemRoot/Item(Clone)#2/BuyBtn", "show");
+            "click Camera/CenterAnchor/Store/Tab/Recharge/ClipView/Panel/ItemRoot/Item(Clone)#2/BuyBtn", "show",
+            "click Camera/CenterAnchor/Store/TabBtns/GetCard", "show");
         Assert.Contains("Item(Clone)#2/GoldAmount = 300", shows[0]);
         Assert.Contains("Item(Clone)/Money = 6", shows[0]);
         Assert.Contains("MsgBox/Content = 未收到付款，充值未完成", shows[1]);
         Assert.Contains("MainUI/Data/Gold/Label = 1280", shows[1]);
+        // One tap takes the store back to the recruit tab.
+        Assert.Contains("click " + Card + "Tab3/Button", shows[2]);
+        Assert.DoesNotContain("Store/Tab/Recharge", shows[2]);
     }
 
     [Fact]
@@ -138,7 +142,8 @@ public class ShopTests
             "click " + Shop + "Tab/LilianShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/LilianShop/BuyTips/Bnt",
             "click " + Shop + "Tab/LilianShop/Flashstuff/Flash_Btn", "click Camera/CenterAnchor/MsgBox/Btn_Confirm", "show",
             "click " + Shop + "Titles/WinShop", "click " + Shop + "Tab/WinShop/Main_main/Good0/GoodSprite", "click " + Shop + "Tab/WinShop/BuyTips/Bnt", "show",
-            "click " + Shop + "Titles/FriendShop", "click " + Shop + "Tab/FriendShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/FriendShop/BuyTips/Bnt", "show");
+            "click " + Shop + "Titles/FriendShop", "click " + Shop + "Tab/FriendShop/Main_main/Good1/GoodSprite", "click " + Shop + "Tab/FriendShop/BuyTips/Bnt", "show",
+            "click " + Shop + "Titles/LilianShop", "show");
         Assert.Contains("LilianShop/Main_main/Good5/GoodCost = 90", shows[0]);
         Assert.Contains("LilianShop/Main_main/Good0/GoodName = 张飞碎片", shows[1]);
         Assert.Contains("Label_tips = 历练币不足", shows[1]);
@@ -146,5 +151,8 @@ public class ShopTests
         Assert.Contains("Label_tips = 购买成功", shows[2]);
         Assert.Contains("FriendShop/Main_main/Good1/GoodCost = 1000", shows[3]);
         Assert.Contains("Label_tips = 友情点不足", shows[3]);
+        // One tap takes the shop back to a tab already visited.
+        Assert.Contains("click " + Shop + "Tab/LilianShop/Main_main/Good0/GoodSprite", shows[4]);
+        Assert.DoesNotContain("Tab/FriendShop", shows[4]);
     }
 }
