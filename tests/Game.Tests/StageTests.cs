@@ -133,6 +133,9 @@ public class StageTests
             "click " + Stage + "Detial/Tips4/Enter",
             "show",
             "click " + Box + "Btn_Confirm",
+            "show",
+            "click " + Stage + "Btn_Close",
+            "click " + Map + "ClipView/Panel/Chapter0/Sections/item1",
             "show");
         Assert.Contains("click Camera/CenterAnchor/AidSelect/Btn_Cancel", shows[0]);
         Assert.Contains("click Camera/CenterAnchor/Embattle/Btn_Close", shows[1]);
@@ -142,6 +145,8 @@ public class StageTests
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:3", shows[3]);
         Assert.Contains("MainUI/Data/Gold/Label = 1230", shows[3]);
         Assert.Contains("MainUI/Data/Coin/Label = 58000", shows[3]);
+        // Hard stage 1-2 (chapter 51) has its own details, not stage 1-1's.
+        Assert.Contains(Stage + "Detial/Title = 大破黄巾", shows[4]);
     }
 
     [Fact]
