@@ -8,8 +8,13 @@ public class TaskTests
 
     static string[] Play(params string[] lines)
     {
+        return PlayAs("tester", lines);
+    }
+
+    static string[] PlayAs(string account, params string[] lines)
+    {
         string[] start = { "click Camera/CenterAnchor/Notice/Btns/Close", "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item1" };
-        return GameRun.Play("tester", GameRun.LogIn("tester").Concat(start).Concat(lines).ToArray()).Split("\n--\n");
+        return GameRun.Play(account, GameRun.LogIn(account).Concat(start).Concat(lines).ToArray()).Split("\n--\n");
     }
 
     [Fact]
@@ -41,5 +46,14 @@ public class TaskTests
         Assert.Contains(Main + "#3/Label_Name = 再战沙场:通关第三章第一关", shows[0]);
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 关卡尚未开启", shows[0]);
         Assert.Contains("Friend/Tab/Friend/Panel/ItemRoot/Item(Clone)/Name/Label = 孙权", shows[1]);
+    }
+
+    [Fact]
+    public void AnotherRolesStageTaskGoesToTheMap()
+    {
+        // The veteran's stage task names its stage (Premisest) as the tester's does.
+        string output = PlayAs("veteran", "click " + Main + "/Goto", "wait 2", "show")[0];
+        Assert.Contains("click Camera/CenterAnchor/Battle/Btn_Close", output);
+        Assert.DoesNotContain("Exception", output);
     }
 }
