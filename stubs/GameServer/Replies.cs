@@ -160,6 +160,7 @@ namespace GameServer
             { ExchangeMethod.AcitivtyReward, body => Body<string>(body) }, // the activity
             { ExchangeMethod.BuyAShopItem, body => Strings(body)[1] }, // the good of [currency, good, shop]
             { ExchangeMethod.BuyShopItem, body => Body<BuyData>(body).BuyShopItemType }, // the item
+            { ExchangeMethod.DebugGetReward, body => Body<string>(body) }, // the GM text typed in the debug console, as sent: 元宝(100) ...; none for another text
             { ExchangeMethod.EvolveCard, body => Body<UseCards1>(body).MajorCard }, // the card evolved
             { ExchangeMethod.ExchangeKBookToSp, body => Body<string>(body) }, // the talent bead taken for points
             { ExchangeMethod.ExchangeKillBook, body => string.Join("+", Strings(body)) }, // the bead and the count given back, [bead, count]

@@ -45,6 +45,21 @@ public class DebugTests
     }
 
     [Fact]
+    public void GmTextRewardsTheNewRoleItselfAndAnUnknownTextNothing()
+    {
+        string[] shows = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
+        {
+            "type " + GameRun.Login + "RegisterName/Name/Input 司马懿", "click " + GameRun.Login + "RegisterName/Btn/Login", "click " + GameRun.Login + "Select/Detial/Enter", "wait 5",
+            "type GUI/TextField 元宝(100)", "click GUI/Send GM", "show", "type GUI/TextField 金币(5)", "click GUI/Send GM", "show",
+        }).ToArray()).Split("\n--\n");
+        Assert.Contains("Data/Gold/Label = 150", shows[0]);
+        Assert.Contains("Toggle/Label/Level = Lv1", shows[0]);
+        Assert.Contains("Data/Gold/Label = 150", shows[1]);
+        Assert.Contains("Data/Coin/Label = 1000", shows[1]);
+        Assert.DoesNotContain("Exception", string.Join("", shows));
+    }
+
+    [Fact]
     public void LogOutAfterTheMapAndTheArenaShowsTheLogin()
     {
         string[] shows = Play(new[] { "click MainScene/Btn0", "click Camera/CenterAnchor/Battle/Btn_Close", "click MainScene/Btn3", "click GUI/LoginOut", "show" }
