@@ -46,6 +46,17 @@ public class ActivityTests
     }
 
     [Fact]
+    public void NewRolesSevenDayTasksAreNotYetDone()
+    {
+        const string Tab = GameRun.Login;
+        string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[] { "type " + Tab + "RegisterName/Name/Input 司马懿", "click " + Tab + "RegisterName/Btn/Login",
+            "click " + Tab + "Select/Detial/Enter", "wait 5", Open, "click " + Panel + "Panel/item_qiri/Btn_qiri", "click " + Panel + "qiri/Sprite_task/Panel/ItemRoot/Item(Clone)/Button", "show" }).ToArray());
+        Assert.Contains(Panel + "qiri/Sprite_task/Panel/ItemRoot/Item(Clone)/Label = 通关1-3", output);
+        Assert.Contains(Tips + "任务未完成", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
     public void ActivitiesPanelOffersFirstRechargeAndStaminaFeast()
     {
         string[] shows = Play(
