@@ -216,9 +216,13 @@ public class StageTests
     [Fact]
     public void BerserkDungeonOpensItsStageOnWeekdays()
     {
-        string[] shows = PlayFrom("MainScene/Btn10", "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item1/Button", "show");
+        // After the coin dungeon's three difficulties, the berserk dungeon's choice holds its own.
+        string[] shows = PlayFrom("MainScene/Btn10", "click " + Limited + "item1/Btn", "click " + Choice + "Button_Close",
+            "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item3/Button", "show", "click " + Choice + "Panel/item1/Button", "show");
         bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
-        Assert.Contains(weekday ? "click " + Stage + "Detial/Tips4/Enter" : Tip + "开放时间未到", shows[0]);
-        Assert.DoesNotContain("Exception", shows[0]);
+        Assert.Contains(weekday ? Tip + "该难度达到35级开放" : Tip + "开放时间未到", shows[0]);
+        Assert.Contains(weekday ? "click " + Stage + "Detial/Tips4/Enter" : Tip + "开放时间未到", shows[1]);
+        Assert.DoesNotContain(Stage + "Detial/Tips2/Awards/Sprite1", shows[1]);
+        Assert.DoesNotContain("Exception", shows[1]);
     }
 }
