@@ -84,7 +84,10 @@ public class CardTests
         Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.8", shows[0]);
         Assert.Contains("label " + Forge + "Upgrade/Card/Material/Item0/Detials/Item1/Name = 张飞", shows[1]);
         Assert.Contains("label " + Forge + "Upgrade/Detail/ExpAdd/Label = + 340Exp", shows[1]);
-        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.9", shows[2]);
+        // 张飞 Lv.2's 340 exp leaves 诸葛亮 at Lv.8, 1460 short of Lv.9, as the preview said.
+        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1460  Exp", shows[1]);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.8", shows[2]);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1460  Exp", shows[2]);
         Assert.DoesNotContain("Upgrade/Card/Material/Item0/Detials", shows[2]);
     }
 
@@ -99,9 +102,9 @@ public class CardTests
             "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)#4", "click Camera/CenterAnchor/BagSelect/MultiMode/Btn_Confirm",
             "click " + Forge + "Upgrade/Btn_Confirm", "show",
         }).ToArray());
-        // The drawn 赵云 Lv.1 is raised, fed the bag's 赵云 Lv.15.
+        // The drawn 赵云 Lv.1 is raised to Lv.5, fed the bag's 赵云 Lv.15 (2550 exp).
         Assert.DoesNotContain("Exception:", output);
-        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.2", output);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.5", output);
     }
 
     [Fact]
