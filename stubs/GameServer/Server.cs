@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using ProtoBuf;
 using ProtoBuf.Meta;
@@ -280,11 +281,33 @@ namespace GameServer
                 {
                     if (File.Exists(file))
                     {
-                        return JsonConvert.DeserializeObject(File.ReadAllText(file), Replies[method], jsonSettings);
+                        return Over(method, file).ToObject(Replies[method], JsonSerializer.Create(jsonSettings));
                     }
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The reply in the file: a file other than data/&lt;Method&gt;.json holds only what differs from it, so
+        /// an object is laid over that file's: objects merged field by field, a list or a plain value
+        /// replaced whole, a field set to null back to its default. A list stays whole.
+        /// </summary>
+        private static JToken Over(ExchangeMethod method, string file)
+        {
+            JToken reply = JToken.Parse(File.ReadAllText(file));
+            string plain = Path.Combine(dataFolder, method + ".json");
+            if (file == plain || !(reply is JObject changes) || !File.Exists(plain))
+            {
+                return reply;
+            }
+            JObject whole = JObject.Parse(File.ReadAllText(plain));
+            whole.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace, MergeNullValueHandling = MergeNullValueHandling.Merge });
+            foreach (JProperty unset in whole.Descendants().OfType<JProperty>().Where(p => p.Value.Type == JTokenType.Null).ToList())
+            {
+                unset.Remove();
+            }
+            return whole;
         }
 
         private static List<string> Strings(byte[] body)
