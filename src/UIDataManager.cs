@@ -1621,10 +1621,10 @@ public class UIDataManager
 
     public void reduceLimitDupTime()
     {
-        litmitDupList.Find(aa => aa[0].ZhenType == DataSource.CurrentEnemyZhen.ZhenType).ForEach(c =>
+        litmitDupList.Find(aa => aa[0].Chapter == DataSource.CurrentEnemyZhen.Chapter).ForEach(c =>
             {
                 // Remaining attempts never go below 0 for every stage of the current enemy
-                // formation's type.
+                // formation's dungeon.
                 c.LastNum = c.LastNum > 0 ? c.LastNum - 1 : 0;
             });
     }
