@@ -218,10 +218,6 @@ namespace GameServer
                     // The role of the data file, created when its account first logged in (unless the file
                     // says when), under the nick and sex its account chose: [nick, "0" for a woman or "1"].
                     Role role = (Role)Read(method);
-                    if (role.CreateDate == 0)
-                    {
-                        role.CreateDate = createDates.GetValueOrDefault(currentAccount);
-                    }
                     if (madeNicks.TryGetValue(currentAccount, out List<string> made))
                     {
                         role.Nick = made[0];
@@ -245,9 +241,16 @@ namespace GameServer
             return Envelope(method, ToBytes(WithHeadCard(Read(method, key))));
         }
 
-        /// <summary>The reply with the helper card that its account chose, where it carries the role.</summary>
+        /// <summary>
+        /// The reply with the helper card that its account chose, where it carries the role; a whole role
+        /// (GetRoleInfo, PvPFinish ...) without a creation date was created when its account first logged in.
+        /// </summary>
         private static object WithHeadCard(object reply)
         {
+            if (reply is Role whole && whole.CreateDate == 0)
+            {
+                whole.CreateDate = createDates.GetValueOrDefault(currentAccount);
+            }
             RoleInfo info = reply is Role role ? role.RoleInfo : reply is RewardConfig reward ? reward.roleInfo : reply as RoleInfo;
             if (info != null && headCards.TryGetValue(currentAccount, out string card))
             {

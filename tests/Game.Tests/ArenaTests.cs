@@ -88,4 +88,18 @@ public class ArenaTests
         Assert.Contains("MyRoleInfo/Ranking/Label_Ranking = 118", shows[2]);
         Assert.Contains("MyRoleInfo/Chance/Label_Time = [32CD32]4[-] / 5", shows[2]);
     }
+
+    [Fact]
+    public void AfterAWonFightTheRoleKeepsItsFragmentsAndItsCreationDay()
+    {
+        const string Menu = "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/";
+        string[] shows = GameRun.Play("b8", BattleTests.Fresh("b8", "click MainScene/Btn3", Buy, Confirm, "click " + Main + "Challenge/Role(Clone)#3/Button_Challenge",
+            "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "click " + P + "Embattle/Trigger_Commit",
+            "wait 60", "click " + Win + "ExitButton4", "wait 5", "click " + P + "Challenge/Btn_Close", Menu + "Item0", "click " + P + "Charactar/TabBtns/PartCard",
+            "show", "click " + P + "Charactar/Btn_Close", Menu + "Item2", "click " + P + "NewActivity/Panel/item_qiri/Btn_qiri", "show")).Split("\n--\n");
+        Assert.Contains("PartCard/ClipView/Panel/ItemRoot/Item(Clone)/Count = 3", shows[0]);
+        Assert.Contains("PartCard/ClipView/Panel/ItemRoot/Item(Clone)#2/Count = 30/30", shows[0]);
+        // The role after the fight keeps its creation date: its first seven-day tab is today, not past.
+        Assert.Contains("Label_time = 活动时间：角色建立后第1天\n", shows[1] + "\n");
+    }
 }
