@@ -1828,6 +1828,7 @@ public class GameManager : MonoBehaviour
                 int crank = callback.jjcRank;
                 int mrank = callback.jjcScore;
                 HasGetServerMs = true;
+                callback.Talents = UIDataManager.Instance.role.Talents;
                 UIDataManager.Instance.role = callback;
                 NewBattleWin.OpenFail();
             },
@@ -1861,6 +1862,7 @@ public class GameManager : MonoBehaviour
                 int trank = UIDataManager.Instance.role.jjcRank;
                 int crank = callback.jjcRank;
                 int mrank = callback.jjcScore;
+                callback.Talents = UIDataManager.Instance.role.Talents;
                 UIDataManager.Instance.role = callback;
                 // Argument order: trank (old rank) is passed in the crank slot and crank (new
                 // rank) in the trank slot of PvpFightAni_Win.

@@ -230,4 +230,16 @@ public class StageTests
         Assert.DoesNotContain(Stage + "Detial/Tips2/Awards/Sprite1", shows[1]);
         Assert.DoesNotContain("Exception", shows[1]);
     }
+
+    [Fact]
+    public void BerserkDungeonFightTakesItsOwnAttempt()
+    {
+        bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
+        string[] shows = GameRun.Play("s12", BattleTests.Fresh("s12", "click MainScene/Btn10", "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item1/Button",
+            "click " + Stage + "Detial/Tips4/Enter", "click Camera/CenterAnchor/AidSelect/Btn_Cancel", "click Camera/CenterAnchor/Embattle/Trigger_Row2",
+            "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "click Camera/CenterAnchor/Embattle/Trigger_Commit", "wait 90",
+            "click FightUI/newBattleWin/ExitBotton", "wait 5", "click " + Limited + "item1/Btn", "show", "click " + Choice + "Button_Close", "click " + Limited + "item2/Btn", "show")).Split("\n--\n");
+        Assert.Contains(Choice + "LeftNum/valueLab = 3次", shows[0]);
+        Assert.Contains(weekday ? Choice + "LeftNum/valueLab = 1次" : Tip + "开放时间未到", shows[1]);
+    }
 }
