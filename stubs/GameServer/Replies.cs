@@ -170,7 +170,7 @@ namespace GameServer
             { ExchangeMethod.PvPFinish, body => Body<JjcSaveConfig>(body) is JjcSaveConfig fight && fight.winNum > 0 ? fight.thisRoleID : "-1" }, // the rival beaten, or -1 lost
             { ExchangeMethod.ReadedNotice, body => Body<string>(body) }, // the notice
             { ExchangeMethod.SellCards, body => string.Join("+", Strings(body).OrderBy(id => id)) }, // the cards sold, in the order of their ids
-            { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body) is UseCards1 cards ? cards.MajorCard + "+" + string.Join("+", (cards.MaterialCards ?? new List<string>()).OrderBy(id => id)) + (cards.Type == 2 ? ".Type2" : "") : null }, // the card upgraded + the materials fed, in the order of their ids (c1+c2+c5); .Type2 for the mode of 1.5 times the exp (c1+c2.Type2)
+            { ExchangeMethod.UpgradeCard, body => Body<UseCards1>(body) is UseCards1 cards ? string.Join("+", cards.MaterialCards.OrderBy(id => id).Prepend(cards.MajorCard)) + (cards.Type == 2 ? ".Type2" : "") : null }, // the card upgraded + the materials fed, in the order of their ids (c1+c2+c5); .Type2 for the mode of 1.5 times the exp (c1+c2.Type2)
             { ExchangeMethod.WinTenTime, body => Body<WinInfo>(body).Count.ToString() }, // the number of sweeps
             { ExchangeMethod.Zhuling, body => Body<string>(body) }, // the card infused
         };
