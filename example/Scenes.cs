@@ -245,14 +245,14 @@ public static class Scenes
     static void ShowTeams(SetShowGame show)
     {
         show.MyHeroNum = 1;
-        show.MyHeroId[0] = "1001";
+        show.MyHeroId[0] = "10503";
         show.MyHeroSeats[0] = 1;
         show.MyHeroQulity[0] = 3;
         show.MyHeroAtk[0] = 200;
         show.MyHeroHp[0] = 2000;
         show.MyHeroSkillCd[0] = 10;
         show.MyEnemyHeroNum = 1;
-        show.MyEnemyId[0] = "1002";
+        show.MyEnemyId[0] = "10505";
         show.MyEnemyName[0] = "张飞";
         show.MyEnemySeats[0] = 1;
         show.MyEnemyQulity[0] = 2;
