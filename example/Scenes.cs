@@ -185,7 +185,10 @@ public static class Scenes
         Part<GuideMananger>(ui, "GuideMananger");
         Part<RunDialogManager>(ui, "RunDialogManager");
         SystemTap tap = Part<SystemTap>(ui, "SystemTap");
-        Button(Child(com, "PauseButton"), tap.Go);
+        // The pause button, hidden until the game opens it (past the opening's steps).
+        com.GetComponent<PlotManagerCom>().PauseButton = Child(com, "PauseButton");
+        com.GetComponent<PlotManagerCom>().PauseButton.SetActive(false);
+        Button(com.GetComponent<PlotManagerCom>().PauseButton, tap.Go);
         Button(Child(tap.gameObject, "Window/Close"), tap.Close);
         Button(Child(tap.gameObject, "Window/Exit"), tap.Exit);
         Part<FightResultManager>(ui, "FightResultManager");

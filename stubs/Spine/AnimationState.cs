@@ -6,7 +6,8 @@ namespace Spine
     /// <summary>
     /// Plays one track of named animations over frames. Every animation lasts Duration, since the
     /// skeleton data is blank. A non-looping animation raises one event named as itself (Int 1)
-    /// half-way, and Complete when it ends; a looping one raises Complete at the end of each loop.
+    /// half-way, the Skill animation a second one (Int 0) as it ends, and Complete when it ends; a
+    /// looping one raises Complete at the end of each loop.
     /// </summary>
     public class AnimationState
     {
@@ -97,6 +98,15 @@ namespace Spine
             }
             bool ended = entry.Loop ? (int)(entry.Time / Duration) > (int)(lastTime / Duration)
                 : lastTime < Duration && entry.Time >= Duration;
+            if (ended && !entry.Loop && entry.Name == "Skill" && Event != null)
+            {
+                // The skill's closing event (Int 0): its show ends and its caster can be hurt again.
+                Event(this, 0, new Spine.Event(entry.Name, 0));
+                if (current != entry)
+                {
+                    return;
+                }
+            }
             if (ended)
             {
                 if (Complete != null)

@@ -98,8 +98,28 @@ public class BattleTests
         // The role's second speed is open: 10 s of play at 1.75 times run the clock down by 17 s (01:5x at the first speed).
         Assert.Contains("label FightUI/PlotManagerCom/Clock = 01:4", shows[0]);
         Assert.DoesNotContain("Window/Exit", shows[1]);
+        Assert.Contains("click FightUI/PlotManagerCom/PauseButton", shows[1]);
         Assert.DoesNotContain("FightUI", shows[2]);
         Assert.Contains("click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", shows[2]);
+    }
+
+    [Fact]
+    public void TappedSkillRunsTheUltimateBesideTheLeaderSkillAndTrait()
+    {
+        // 关羽 alone in the third stage, his skill tapped every 2 s of play.
+        string[] taps = Enumerable.Repeat(new[] { "click FightUI/UiSkillManager/Seat0", "wait 1" }, 10).SelectMany(tap => tap).ToArray();
+        string output = GameRun.Play("b2skill", Fresh("b2skill", new[]
+        {
+            "click MainScene/Btn0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item2",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel",
+            "click " + P + "Embattle/Trigger_Commit",
+        }.Concat(taps).ToArray()));
+        Assert.Contains("Error: UseSkill", output);
+        // His leader skill and trait have their handlers; only the stage's five enemies, which carry no trait, have none.
+        Assert.DoesNotContain("统帅空空空", output);
+        Assert.Equal(5, output.Substring(0, output.IndexOf("request method: Fight ")).Split("特性空空空").Length - 1);
     }
 
     [Fact]

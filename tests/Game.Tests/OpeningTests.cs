@@ -20,6 +20,8 @@ public class OpeningTests
         Assert.Contains("click FightUI/UiSkillManager/Seat0", shows[2]);
         Assert.Contains("label FightUI/PlotManagerCom/Clock = 00:00", shows[2]);
         Assert.DoesNotContain(Box + "tab2", shows[2]);
+        // The opening's fight has no pause: the game opens it past the opening's steps.
+        Assert.DoesNotContain("PauseButton", shows[2]);
         Assert.Contains("label " + Select + "Label1 = 关羽", shows[3]);
         Assert.Contains("label Camera/CenterAnchor/PlayerInfo/Toggle/Detials/Item1/Name = 关羽", shows[4]);
         Assert.DoesNotContain("Exception", output);
