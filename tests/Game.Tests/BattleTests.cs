@@ -240,4 +240,26 @@ public class BattleTests
         Assert.Contains("label " + Win + "CoinNum = 600", output);
         Assert.Contains("label " + Win + "ExpNum = 50", output);
     }
+
+    [Fact]
+    public void NewRolesFirstWinKeepsItsNickAndLevelsByItsOwnExp()
+    {
+        // The ultimate, tapped each second, wins stage 1-1 for the new role's lone 关羽.
+        string[] taps = Enumerable.Repeat(new[] { "click FightUI/UiSkillManager/Seat0", "wait 1" }, 20).SelectMany(t => t).ToArray();
+        string output = GameRun.Play("newbie", Fresh("newbie", new[]
+        {
+            "type " + GameRun.Login + "RegisterName/Name/Input 司马懿", "click " + GameRun.Login + "RegisterName/Btn/Login",
+            "click " + GameRun.Login + "Select/Detial/Enter", "wait 5", "click MainScene/Btn0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel", "click " + P + "Embattle/Trigger_Commit",
+        }.Concat(taps).Concat(new[] { "wait 40", "click " + Win + "ExitBotton", "wait 3", "show", "click " + Win + "ExitButton3", "wait 5", "show" }).ToArray()));
+        string[] shows = output.Split("\n--\n");
+        // Its 120 exp passes level 1's 100 (GetRoleLevelList): level 2, not the tester's 15.
+        Assert.Contains("label " + Win + "ClevelLabel = Lv.1", shows[0]);
+        Assert.Contains("label " + Win + "TleveLabel = Lv.2", shows[0]);
+        Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Nick = 司马懿", shows[1]);
+        Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Level = Lv2", shows[1]);
+        Assert.Contains("label " + P + "MainUI/Data/Strength/Label = 54/60", shows[1]);
+        Assert.DoesNotContain("Exception", output);
+    }
 }
