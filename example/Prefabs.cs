@@ -13,6 +13,7 @@ public static class Prefabs
         { typeof(BattlePassReward), WirePassReward },
         { typeof(SaoDangManger), WireSweepResults },
         { typeof(SaoDangItem), WireSweepRow },
+        { typeof(ShengJI), WireLevelUp },
     };
 
     /// <summary>Prefab objects (by name) that the Inspector sets otherwise than a new one: "already taken" marks and pop-up boxes start hidden.</summary>
@@ -234,6 +235,15 @@ public static class Prefabs
         BattlePassReward panel = (BattlePassReward)script;
         panel.ItemSprite = Slots(panel, 3).Select(item => item.Find("Sprite").GetComponent<UISprite>()).ToList();
         panel.ItemLabels = Slots(panel, 3).Select(item => item.Find("Label").GetComponent<UILabel>()).ToList();
+    }
+
+    /// <summary>The level-up popup's close button and its two arrows.</summary>
+    static void WireLevelUp(MonoBehaviour script)
+    {
+        ShengJI popup = (ShengJI)script;
+        popup.Button = popup.transform.Find("Button").gameObject;
+        popup.Arrow1 = popup.transform.Find("Arrow1").gameObject;
+        popup.Arrow2 = popup.transform.Find("Arrow2").gameObject;
     }
 
     static IEnumerable<Transform> Slots(MonoBehaviour script, int count)

@@ -68,7 +68,12 @@ public class BattleTests
     [Fact]
     public void StageFightLostAloneShowsFailPanel()
     {
-        string output = GameRun.Play("b1loss", ToFormation("b1loss",
+        // Stage 1-3, whose last wave is a level-10 赵云.
+        string output = GameRun.Play("b1loss", Fresh("b1loss",
+            "click MainScene/Btn0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item2",
+            "click " + P + "MapMessage/Detial/Tips4/Enter",
+            "click " + P + "AidSelect/Btn_Cancel",
             "click " + P + "Embattle/Trigger_Commit",
             "wait 60",
             "show"));
@@ -264,15 +269,14 @@ public class BattleTests
     [Fact]
     public void NewRolesFirstWinKeepsItsNickAndLevelsByItsOwnExp()
     {
-        // The ultimate, tapped each second, wins stage 1-1 for the new role's lone 关羽.
-        string[] taps = Enumerable.Repeat(new[] { "click FightUI/UiSkillManager/Seat0", "wait 1" }, 20).SelectMany(t => t).ToArray();
-        string output = GameRun.Play("newbie", Fresh("newbie", new[]
-        {
+        // The new role's lone 关羽 wins stage 1-1.
+        string output = GameRun.Play("newbie", Fresh("newbie",
             "type " + GameRun.Login + "RegisterName/Name/Input 司马懿", "click " + GameRun.Login + "RegisterName/Btn/Login",
             "click " + GameRun.Login + "Select/Detial/Enter", "wait 5", "click MainScene/Btn0",
             "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", "click " + P + "MapMessage/Detial/Tips4/Enter",
             "click " + P + "AidSelect/Btn_Cancel", "click " + P + "Embattle/Trigger_Commit",
-        }.Concat(taps).Concat(new[] { "wait 40", "click " + Win + "ExitBotton", "wait 3", "show", "click " + Win + "ExitButton3", "wait 5", "show" }).ToArray()));
+            "wait 60", "click " + Win + "ExitBotton", "wait 3", "show", "click " + Win + "ExitButton3", "wait 5", "show",
+            "click MainScene/Btn0", "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0", "click " + P + "MapMessage/Detial/Tips3/SaoDangTenTimes", "wait 3", "show"));
         string[] shows = output.Split("\n--\n");
         // Its 120 exp passes level 1's 100 (GetRoleLevelList): level 2, not the tester's 15.
         Assert.Contains("label " + Win + "ClevelLabel = Lv.1", shows[0]);
@@ -280,6 +284,9 @@ public class BattleTests
         Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Nick = 司马懿", shows[1]);
         Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Level = Lv2", shows[1]);
         Assert.Contains("label " + P + "MainUI/Data/Strength/Label = 54/60", shows[1]);
+        // Its four sweeps left of the stage take it on by their exp: the level-up popup, from its level 2.
+        Assert.Contains("label " + P + "LevelUp/ShengJi/LabelClv = 2", shows[2]);
+        Assert.Contains("label " + P + "LevelUp/ShengJi/LabelTlv = 3", shows[2]);
         Assert.DoesNotContain("Exception", output);
     }
 }
