@@ -27,10 +27,16 @@ public class BattleTests
     /// <summary>From the main screen to the formation screen of stage 1-1 (no helper, unless the lines pick one).</summary>
     static string[] ToFormation(string account, params string[] then)
     {
+        return ToFormationOf("item0", account, then);
+    }
+
+    /// <summary>The same to the formation screen of the map's stage item (item2: stage 1-3).</summary>
+    static string[] ToFormationOf(string stage, string account, params string[] then)
+    {
         return Fresh(account, new[]
         {
             "click MainScene/Btn0",
-            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item0",
+            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/" + stage,
             "click " + P + "MapMessage/Detial/Tips4/Enter",
         }.Concat(then.Length > 0 && then[0].StartsWith("click " + P + "AidSelect") ? then : then.Prepend("click " + P + "AidSelect/Btn_Cancel")).ToArray());
     }
@@ -69,11 +75,7 @@ public class BattleTests
     public void StageFightLostAloneShowsFailPanel()
     {
         // Stage 1-3, whose last wave is a level-10 赵云.
-        string output = GameRun.Play("b1loss", Fresh("b1loss",
-            "click MainScene/Btn0",
-            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item2",
-            "click " + P + "MapMessage/Detial/Tips4/Enter",
-            "click " + P + "AidSelect/Btn_Cancel",
+        string output = GameRun.Play("b1loss", ToFormationOf("item2", "b1loss",
             "click " + P + "Embattle/Trigger_Commit",
             "wait 60",
             "show"));
@@ -113,14 +115,7 @@ public class BattleTests
     {
         // 关羽 alone in the third stage, his skill tapped every 2 s of play.
         string[] taps = Enumerable.Repeat(new[] { "click FightUI/UiSkillManager/Seat0", "wait 1" }, 10).SelectMany(tap => tap).ToArray();
-        string output = GameRun.Play("b2skill", Fresh("b2skill", new[]
-        {
-            "click MainScene/Btn0",
-            "click " + P + "Battle/Level/ClipView/Panel/Chapter0/Sections/item2",
-            "click " + P + "MapMessage/Detial/Tips4/Enter",
-            "click " + P + "AidSelect/Btn_Cancel",
-            "click " + P + "Embattle/Trigger_Commit",
-        }.Concat(taps).ToArray()));
+        string output = GameRun.Play("b2skill", ToFormationOf("item2", "b2skill", taps.Prepend("click " + P + "Embattle/Trigger_Commit").ToArray()));
         Assert.Contains("Error: UseSkill", output);
         // His leader skill and trait have their handlers; only the stage's five enemies, which carry no trait, have none.
         Assert.DoesNotContain("统帅空空空", output);
