@@ -276,6 +276,9 @@ public class BattleTests
         // Its 120 exp passes level 1's 100 (GetRoleLevelList): level 2, not the tester's 15.
         Assert.Contains("label " + Win + "ClevelLabel = Lv.1", shows[0]);
         Assert.Contains("label " + Win + "TleveLabel = Lv.2", shows[0]);
+        // Its leadership is its level's (GetRoleLevelList): 12 at level 1, 14 at level 2.
+        Assert.Contains("label " + Win + "CleaderLabel = 12", shows[0]);
+        Assert.Contains("label " + Win + "TleaderLabel = 14", shows[0]);
         Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Nick = 司马懿", shows[1]);
         Assert.Contains("label " + P + "PlayerInfo/Toggle/Label/Level = Lv2", shows[1]);
         Assert.Contains("label " + P + "MainUI/Data/Strength/Label = 54/60", shows[1]);
