@@ -91,7 +91,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward) { camera = this };
         }
     }
 

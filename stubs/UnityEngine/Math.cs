@@ -192,6 +192,8 @@ namespace UnityEngine
     {
         private Vector3 rayOrigin;
         private Vector3 rayDirection;
+        // The camera that made the ray (Camera.ScreenPointToRay), if any: it reaches only what that camera films.
+        internal Camera camera;
 
         public Ray(Vector3 origin, Vector3 direction)
         {

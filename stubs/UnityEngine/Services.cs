@@ -120,12 +120,18 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return 0f; }
     }
 
-    /// <summary>There are no physics shapes here: a ray hits only the collider that the mouse was just released over.</summary>
+    /// <summary>There are no physics shapes here: a ray hits only the collider that the mouse was just released over,
+    /// and a camera's ray only where that camera films it (under the camera's parent).</summary>
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             Collider hit = Input.mouseUpOn;
+            Transform filmed = ray.camera != null ? ray.camera.transform.parent : null;
+            if (hit != null && filmed != null && !hit.transform.IsChildOf(filmed))
+            {
+                hit = null;
+            }
             hitInfo = hit != null ? new RaycastHit(hit.transform.position, hit) : new RaycastHit();
             return hit != null;
         }
