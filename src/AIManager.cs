@@ -25,7 +25,7 @@ public class AIManager : MonoBehaviour
 			// The scan stops at the first hero whose IsBeiDongSkill is 1, so only heroes before it
 			// are added.
 			if(HM.RoleData.IsBeiDongSkill == 1)
-				return;
+				break;
 			AIHeros.Add(HM);
 		}
 		GetCd();
