@@ -213,11 +213,11 @@ public class AtlasGridItem : BaseItem
             if(vo.IsShow == 1)
             {
                 // IsShow 1 means released. Any other value marks the card as coming soon.
-                label2.text = "";
+                if (label2 != null) { label2.text = ""; }
             }
             else
             {
-                label2.text = "敬请期待";
+                if (label2 != null) { label2.text = "敬请期待"; }
             }
 
             if (toggle != null && toggle.enabled)
