@@ -419,11 +419,10 @@ public class BattleLevelView : BaseView
                 case UIDataManager.BattleType.Hard:
                     int HardLastChapter = UIDataManager.Instance.role.RoleInfo.HardLastChapter;
                     int HardLastStage = UIDataManager.Instance.role.RoleInfo.HardLastStage;
-                    // HardLastChapter - 50 is used here as a zero-based index, unlike the -1 used
-                    // for normal mode. A hard chapter of 62 would be out of range for the 12
-                    // views.
-                    chapterList[HardLastChapter - 50].ReSetStar(0);
-                    chapterList[HardLastChapter - 50].ShowStar(chapter + 50);
+                    // HardLastChapter - 51 is the zero-based index, matching the -1 used for
+                    // normal mode; an unstarted hard chapter of 50 maps to the first view.
+                    chapterList[Mathf.Max(HardLastChapter - 51, 0)].ReSetStar(0);
+                    chapterList[Mathf.Max(HardLastChapter - 51, 0)].ShowStar(chapter + 50);
                     break;
             }
         }
@@ -589,8 +588,8 @@ public class BattleLevelView : BaseView
                     case UIDataManager.BattleType.Hard:
                         int HardLastChapter = UIDataManager.Instance.role.RoleInfo.HardLastChapter;
                         int HardLastStage = UIDataManager.Instance.role.RoleInfo.HardLastStage;
-                        chapterList[HardLastChapter - 50].ReSetStar(0);
-                        chapterList[HardLastChapter - 50].ShowStar(chapter + 50);
+                        chapterList[Mathf.Max(HardLastChapter - 51, 0)].ReSetStar(0);
+                        chapterList[Mathf.Max(HardLastChapter - 51, 0)].ShowStar(chapter + 50);
                         UnlockSection(HardLastChapter - 50, HardLastStage);
                         TipShow(HardLastChapter - 50, HardLastStage);
                         SetRewardStarShow(chapter);
@@ -753,9 +752,9 @@ public class BattleLevelView : BaseView
                 lastStage = HardLastStage;
                 lastChapter = HardLastChapter - 50;
                 UnlockSection(HardLastChapter - 50, HardLastStage);
-                // Hard mode centers on index HardLastChapter - 50 only at 0 or chapterMax. At
-                // chapterMax that index is 12, one past the last view.
-                if (HardLastChapter - 50 == 0 || HardLastChapter - 50 == chapterMax)
+                // Hard mode centers on index HardLastChapter - 50 only at 0; otherwise it centers
+                // on the current chapter's view.
+                if (HardLastChapter - 50 == 0)
                 {
                     chapterList[HardLastChapter - 50].ShowCenter();
                 }
