@@ -103,9 +103,8 @@ public class BossDetailView : BaseView {
         SceneControl.Instance.battleType = SceneControl.BattleType.Boss;
         if (vo.Teamer != null)
         {
-            // Find returns null when the player is not in Teamer, and reading AttackNum on it
-            // throws.
-            attackNum = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id).AttackNum;
+            // attackNum is 0 when the player is not in Teamer.
+            attackNum = vo.Teamer.Where(a => a.RoleId == UIDataManager.Instance.role._id).Select(a => a.AttackNum).FirstOrDefault();
         }
         if (attackNum < 3)
         {
@@ -136,7 +135,7 @@ public class BossDetailView : BaseView {
 
         if (vo.Teamer != null)
         {
-            attackNum = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id).AttackNum;
+            attackNum = vo.Teamer.Where(a => a.RoleId == UIDataManager.Instance.role._id).Select(a => a.AttackNum).FirstOrDefault();
         }
         ResManager.Instance.getHeorRes(vo.Enemy.CardID, HeroResLoaded);
 
@@ -159,21 +158,21 @@ public class BossDetailView : BaseView {
 
         if (vo.Teamer != null)
         {
-            attackNum = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id).AttackNum;
+            attackNum = vo.Teamer.Where(a => a.RoleId == UIDataManager.Instance.role._id).Select(a => a.AttackNum).FirstOrDefault();
             if (attackNum == 3)
             {
                 LeanTween.color(fightBtn, Color.gray, 0.1f);
             }
             else
             {
-                LeanTween.color(fightBtn, Color.gray, 1);
+                LeanTween.color(fightBtn, Color.white, 1);
             }
         }
     }
 
     /// <summary>
     /// Fills reward slots in order: card, fragment, stones, coin, experience. Only three slots
-    /// exist, so more than three rewards overflow the lists.
+    /// exist, so rewards beyond the third are not shown.
     /// </summary>
     void LimitenShow()
     {
@@ -223,7 +222,7 @@ public class BossDetailView : BaseView {
         if (rewardForShow.ZhuLingStoneList.Count !=0)
         {
             
-           for (int j = 0; j < rewardForShow.ZhuLingStoneList.Count; j++)
+           for (int j = 0; j < rewardForShow.ZhuLingStoneList.Count && i < awardList.Count; j++)
             {
                 Debug.Log("------------" + j);
                 var keysList = rewardForShow.ZhuLingStoneList.Keys.ToList();
@@ -246,7 +245,7 @@ public class BossDetailView : BaseView {
        
         // Coin and experience set only the sprite name and frame, not the sprite alpha, so the
         // sprite shows only if its alpha is already 1.
-        if (rewardForShow.Coin != 0)
+        if (rewardForShow.Coin != 0 && i < awardList.Count)
         {
             awardList[i].spriteName = "coin";
             dropFrameList[i].alpha = 1;
@@ -254,7 +253,7 @@ public class BossDetailView : BaseView {
             i++;
         }
 
-        if (rewardForShow.Exp != 0)
+        if (rewardForShow.Exp != 0 && i < awardList.Count)
         {
             awardList[i].spriteName = "Task_Exp";
             dropFrameList[i].alpha = 1;
