@@ -61,8 +61,12 @@ public class BossItem : BaseItem {
                 int usedAttacks = 0;
                 if (vo.Teamer != null)
                 {
-                    // Throws if the player is missing from Teamer, because Find returns null.
-                    usedAttacks = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id).AttackNum;
+                    // If the player is missing from Teamer, Find returns null and the count stays 0.
+                    var teamer = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id);
+                    if (teamer != null)
+                    {
+                        usedAttacks = teamer.AttackNum;
+                    }
                 }
                 Debug.Log("xxxxxxxxxxxxxx" + usedAttacks);
                 // The limit is three attacks per enemy; without Teamer the count is taken as 0.
@@ -99,14 +103,15 @@ public class BossItem : BaseItem {
 
             if (vo.Teamer != null)
             {
-                attackNum = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id).AttackNum;
+                var teamer = vo.Teamer.Find(a => a.RoleId == UIDataManager.Instance.role._id);
+                attackNum = teamer != null ? teamer.AttackNum : 0;
                 if (attackNum == 3)
                 {
                     LeanTween.color(fightBtn, Color.gray, 0.1f);
                 }
                 else
                 {
-                    LeanTween.color(fightBtn, Color.gray, 1);
+                    LeanTween.color(fightBtn, Color.white, 1);
                 }
 
             }
