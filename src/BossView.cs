@@ -123,10 +123,8 @@ public class BossView : BasePanel {
     /// stepped back so the item that moves into that slot is not skipped.
     /// </summary>
     void CheckBoss() {
-        for (int i = 0, imax = clipView.itemList.Count; i < imax; i++) {
+        for (int i = 0; i < clipView.itemList.Count; i++) {
             if ((clipView.itemList[i] as BossItem).GetLastTime() <= 0.01f) {
-                // imax keeps the count from before the loop, so each removal leaves it higher than
-                // the real count.
                 clipView.RemoveItemAt(i);
                 i--;
             }
