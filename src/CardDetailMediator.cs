@@ -275,16 +275,17 @@ using PureMVC.Patterns;
                     FragmentSimpleConfig _config = UIDataManager.Instance.role.Fragments.Find(a => { return a.Name == debrisVO.Name; });
                     // Subtracts the cost locally; a negative remainder is the part paid with
                     // universal fragments.
-                    _config.Count -= DebrisCardDetailView.Compound_Num;
-                    if (_config.Count <= 0)
+                    int _remain = (_config != null ? _config.Count : 0) - DebrisCardDetailView.Compound_Num;
+                    if (_config != null) _config.Count = _remain;
+                    if (_remain <= 0)
                     {
-                        UIDataManager.Instance.role.Fragments.Remove(_config);
-                        if (_config.Count < 0)
+                        if (_config != null) UIDataManager.Instance.role.Fragments.Remove(_config);
+                        if (_remain < 0)
                         {
                             var _config1 = UIDataManager.Instance.role.Fragments.Find(a => { return a.Name == "万能碎片"; });
                             // Example: 7 owned with Compound_Num 10 leaves -3, so 3 universal
                             // fragments are removed.
-                            _config1.Count -= UnityEngine.Mathf.Abs(_config.Count);
+                            _config1.Count -= UnityEngine.Mathf.Abs(_remain);
                             if (_config1.Count <= 0)
                             {
                                 UIDataManager.Instance.role.Fragments.Remove(_config1);
@@ -329,11 +330,14 @@ using PureMVC.Patterns;
                 if (cardVO.SkillKill != null)
                 {
                     int quality = cardVO.lvData[cardVO.currqualityIndex].Quality;
-                    // The description takes the third growth value for the card's quality, so that
-                    // list needs at least three entries.
-                    List<int> list = cardVO.SkillKill.AddDelt[quality] ?? new List<int>();
-                    string s = cardVO.SkillKill.LevelDesc.Replace("{2}", list[2].ToString());
-                    UITool.ShowFloatMsg(s);
+                    // The description takes the third growth value for the card's quality; without
+                    // one, no message is shown.
+                    List<int> list;
+                    if (cardVO.SkillKill.AddDelt.TryGetValue(quality, out list) && list != null && list.Count > 2)
+                    {
+                        string s = cardVO.SkillKill.LevelDesc.Replace("{2}", list[2].ToString());
+                        UITool.ShowFloatMsg(s);
+                    }
                 }
                 // Guide step 11 is advanced to 12 after the first skill upgrade.
                 if (UIDataManager.Instance.localGuideStep == 11)
