@@ -526,7 +526,7 @@ public class HeroCardDetailView : BaseView
 
                     if (vo != null)
                     {
-                        skillCoinLabel.text = UIDataManager.Instance.GetSkillLevelUpCoin(vo.SkillKill.Level + 1).ToString();
+                        skillCoinLabel.text = UIDataManager.Instance.GetSkillLevelUpCoin(vo.SkillKill.Level + 2).ToString();
                     }
                 });
             }
