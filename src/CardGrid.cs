@@ -167,12 +167,13 @@ public class CardGrid : MonoBehaviour
 
         foreach (var go in CardListOb.Where(x => { return x != null; }).ToList())
         {
+            // Move tweens still running on the card are stopped so their callbacks do not count it later.
+            LeanTween.cancel(go);
             Breed.Instance().Get("TenCard").Unspawn(go);
-            // Decremented once per returned card, so after a full round the counter drops back to
-            // zero.
-            _myCount--;
         }
 
+        // The counter goes back to zero for the next round, whether or not every tween finished.
+        _myCount = 0;
         CardListOb.Clear();
         Mask.alpha = 0;
     }
