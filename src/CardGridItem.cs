@@ -560,7 +560,10 @@ public class CardGridItem : BaseItem
             {
                 // With no experience data loaded, the bar shows full.
                 level.text = string.Empty;
-                hpSp.fillAmount = 1;
+                if (hpSp != null)
+                {
+                    hpSp.fillAmount = 1;
+                }
 
             }
 
