@@ -63,7 +63,7 @@ public class CardItemTipsView : BaseView
     {
         stone.SetActive(false);
         label_Name.text = value.Name;
-        HeroLevelData heroLevelConfig = value.lvData[value.CurrQualityIndex];
+        HeroLevelData heroLevelConfig = value.lvData[Mathf.Min(value.CurrQualityIndex, value.lvData.Count - 1)];
         int quality = heroLevelConfig.Quality;
         // Maps quality in pairs to an icon suffix: quality 1 and 2 give 1, 3 and 4 give 2, 5 gives
         // 3.
@@ -93,7 +93,7 @@ public class CardItemTipsView : BaseView
         
         //取得真正卡片的ID
         HeroConfig heroConfig = UIDataManager.Instance.GetHeroBaseConfigByName(value.Name.Replace("碎片",string.Empty));
-		HeroLevelData heroLevelConfig =heroConfig.lvData[heroConfig.CurrQualityIndex];
+		HeroLevelData heroLevelConfig =heroConfig.lvData[Mathf.Min(heroConfig.CurrQualityIndex, heroConfig.lvData.Count - 1)];
 		int quality = heroLevelConfig.Quality;
 		int cc = (quality + 1) / 2;
 		if (sprite_Icon != null)
