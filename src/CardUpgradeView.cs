@@ -197,6 +197,10 @@ public class CardUpgradeView : BaseView {
     int autoMateriaExp = 0;
     //一键强化逻辑
     private void autuoSelectMatria() {
+        if (mainVO == null) {
+            UITool.ShowFloatMsg(string.Format("请选择{0}的主卡", "强化"));
+            return;
+        }
 
         // Auto-select is refused once the card has caught up with the player's level, because
         // feeding it more could not raise it further.
@@ -500,7 +504,7 @@ public class CardUpgradeView : BaseView {
             }
             Log.Cly("stepExp:" + levelUpExp + " addlevel:" + addLevel, "");
             //step exp
-            levelUpExp = UIDataManager.Instance.GetLevelUpExp(Mathf.Clamp(mainVO.Level + addLevel + 1, mainVO.Level, lvData.MaxLv), lvData.Quality);
+            levelUpExp = UIDataManager.Instance.GetLevelUpExp(Mathf.Clamp(mainVO.Level + addLevel, mainVO.Level, lvData.MaxLv), lvData.Quality);
             int level = Mathf.Clamp(mainVO.Level + addLevel, mainVO.Level, lvData.MaxLv);
             // The green "(↑n)" shows only the gain from this upgrade. For example, two levels at
             // an HP delta of 20 shows ↑40.

@@ -84,10 +84,10 @@ public class CardTests
         Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.8", shows[0]);
         Assert.Contains("label " + Forge + "Upgrade/Card/Material/Item0/Detials/Item1/Name = 张飞", shows[1]);
         Assert.Contains("label " + Forge + "Upgrade/Detail/ExpAdd/Label = + 340Exp", shows[1]);
-        // 张飞 Lv.2's 340 exp leaves 诸葛亮 at Lv.8, 1460 short of Lv.9, as the preview said.
-        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1460  Exp", shows[1]);
+        // 张飞 Lv.2's 340 exp leaves 诸葛亮 at Lv.8, 1260 short of Lv.9, as the preview said.
+        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1260  Exp", shows[1]);
         Assert.Contains("label " + Forge + "Upgrade/Detail/CurrLevel/Level = LV.8", shows[2]);
-        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1460  Exp", shows[2]);
+        Assert.Contains("label " + Forge + "Upgrade/Detail/Exp/Label = 1260  Exp", shows[2]);
         Assert.DoesNotContain("Upgrade/Card/Material/Item0/Detials", shows[2]);
     }
 
