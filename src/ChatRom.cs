@@ -91,7 +91,7 @@ public class ChatRom : UnityEngine.MonoBehaviour
     {
         string changel = string.IsNullOrEmpty(e.Data.Channel) || e.Data.Type != ReceiveType.ChannelMessage ? "SERVER" : e.Data.Channel;
         if (changel == "SERVER") { return; }
-        string[] content = e.Data.Message.Split(',');
+        string[] content = e.Data.Message.Split(new char[] { ',' }, 2);
 
         string nickName = content.Length > 0 ? NGUIText.EscapeSymbols(content[0]) : "*";
         string message = content.Length > 1 ? NGUIText.EscapeSymbols(content[1]) : "*";
