@@ -201,10 +201,11 @@ public class ClipView : BaseView
 		} else if (itemVOCount > voCount) {	// 减少
 			if (countMax == 0) {
 				RemoveItemRange(voCount, dCount);
-			} else if (countMax > voCount) {
+			} else {
 				// With a fixed CountMax, slots up to countMax are kept and the ones past the new
 				// data are nulled, so the list keeps its fixed length.
-				RemoveItemRange(countMax, itemVOCount - countMax);
+				int keepCount = Mathf.Max(countMax, voCount);
+				RemoveItemRange(keepCount, itemVOCount - keepCount);
 				for (int i = voCount; i < countMax; i++) {
 					ResetItemAt(null, i);
 				}
