@@ -279,7 +279,8 @@ public class DataManager : MonoBehaviour
 		// CriticalCheck returns 0 when there is no target or the target dodged. A result below 1
 		// is therefore shown as a miss and no damage is passed.
 		if (RoleData.PassDamage < 1) {
-			RoleData.Target.DataManager.Miss ();
+			if (RoleData.Target != null)
+				RoleData.Target.DataManager.Miss ();
 			return;
 		}
         // Class advantage is applied after the critical bonus, so the two multiply. For example,
@@ -349,7 +350,7 @@ public class DataManager : MonoBehaviour
 			valueList.AddRange(enemyList.TakeWhile ((t,i) => {return i<=RoleData.TargetNum;}).Where(t=>t.RoleData.Seat==RoleData.Target.RoleData.Seat+3||t.RoleData.Seat==RoleData.Target.RoleData.Seat));
 			return valueList;
 		case HitType.Row:
-			valueList.AddRange(enemyList.TakeWhile ((t,i) => {return i<=RoleData.TargetNum;}).Where(t=>t.RoleData.Row==RoleData.Row));
+			valueList.AddRange(enemyList.TakeWhile ((t,i) => {return i<=RoleData.TargetNum;}).Where(t=>RoleData.Target!=null&&t.RoleData.Row==RoleData.Target.RoleData.Row));
 			return valueList;
 		case HitType.One:
 			valueList.Add (RoleData.Target);
@@ -453,12 +454,12 @@ public class DataManager : MonoBehaviour
 	void SubHP (int val)
 	{
 		// The shield absorbs damage but at least 1 always gets through. For example, 50 damage
-		// against a shield of 20 deals 30 and leaves the shield at -30. 10 damage against a shield
+		// against a shield of 20 deals 30 and leaves the shield at 0. 10 damage against a shield
 		// of 20 deals 1 and leaves the shield at 10, which shows the shield label.
 		int realDamge = val - RoleData.Shield > 1 ? val - RoleData.Shield : 1;
 		RoleData.HurtDamage = realDamge;
 		RoleData.HurtDamageAll += realDamge;
-		RoleData.Shield = RoleData.Shield - val;
+		RoleData.Shield = Mathf.Max(0, RoleData.Shield - val);
 		RoleData.Hp = RoleData.Hp - realDamge;
 		if (RoleData.Shield > 0) {
 			Shield ();
