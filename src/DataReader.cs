@@ -29,7 +29,15 @@ public class DataReader
         // server's version string.
         var versionKey = "DataVersion_" + Global.ServerSource;
         var versionStr = string.Empty;
-        if (!PlayerPrefs.HasKey(versionKey))
+        if (!string.IsNullOrEmpty(wwwver.error))
+        {
+            // Without a server version, the stored version is kept and cached tables are used.
+            Log.Wsy("DataVersion request failed:" + wwwver.error);
+            refresh = false;
+            PreReadData();
+            callback();
+        }
+        else if (!PlayerPrefs.HasKey(versionKey))
         {
             Log.Wsy("NO DataVersion");
             // With no stored version, there is nothing to compare against. The server version is
