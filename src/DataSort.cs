@@ -209,11 +209,10 @@ public class DataSort
             var bh = UIDataManager.Instance.GetHeroBaseConfigByID(b.TargetHeroId);
 
             // The all-purpose fragment always sorts to the front. When both entries carry that
-            // name, a returns -1 and so does the reversed call, so the comparer is not symmetric
-            // and List.Sort may place such pairs in either order or throw.
+            // name, they compare as equal.
             if (a.Name == "万能碎片")
             {
-                return -1;
+                return b.Name == "万能碎片" ? 0 : -1;
             }
             if (b.Name == "万能碎片")
             {
@@ -264,7 +263,7 @@ public class DataSort
 
             if (a.Name == "万能碎片")
             {
-                return -1;
+                return b.Name == "万能碎片" ? 0 : -1;
             }
             if (b.Name == "万能碎片")
             {
@@ -293,18 +292,17 @@ public class DataSort
             //万能碎片处理
             if (a.Name == "万能碎片")
             {
-                return -1;
+                return b.Name == "万能碎片" ? 0 : -1;
             }
             if (b.Name == "万能碎片")
             {
                 return 1;
             }
-            // A fragment the role does not own goes after one it does. When neither is owned, this
-            // branch returns 1 in both call orders, which breaks symmetry like the all-purpose
-            // case.
+            // A fragment the role does not own goes after one it does. When neither is owned, the
+            // two compare as equal.
             if (af == null)
             {
-                return 1;
+                return bf == null ? 0 : 1;
             }
             if (bf == null)
             {
@@ -332,7 +330,7 @@ public class DataSort
 
             if (a.Name == "万能碎片")
             {
-                return -1;
+                return b.Name == "万能碎片" ? 0 : -1;
             }
             if (b.Name == "万能碎片")
             {
@@ -448,7 +446,7 @@ public class DataSort
 
             if (a.Name == "万能碎片")
             {
-                return -1;
+                return b.Name == "万能碎片" ? 0 : -1;
             }
             if (b.Name == "万能碎片")
             {
