@@ -288,9 +288,10 @@ public static class DataSource
                     continue;
                 if (!Char.IsDigit(levelStr[0]))
                     continue;
-                // Unlike the fragment branch there is no null check here; an unknown id throws on
-                // the next line.
+                // As in the fragment branch, an unknown id is skipped.
                 HeroConfig config = UIDataManager.Instance.GetHeroBaseConfigByName(id);
+                if (config == null)
+                    continue;
                 config.CurrQualityIndex = 0;
                 // This writes into the config returned by the lookup, so the quality is set on
                 // that shared object, not on a copy made here.
