@@ -122,6 +122,8 @@ public class DebrisGridItem : BaseItem
 
     void ChekHander(GameObject source)
     {
+        if (vo == null)
+            return;
         // The "万能碎片" fragment does nothing on check; all others open the get view.
         if (vo.Name == "万能碎片")
         {
@@ -149,6 +151,8 @@ public class DebrisGridItem : BaseItem
             {
                 zhulingBg.alpha = 1f;
             }
+            if (debris != null)
+                debris.SetActive(true);
           
             var heroconfig = UIDataManager.Instance.GetHeroBaseConfigByID(vo.TargetHeroId);
             if (heroconfig == null)
@@ -275,6 +279,17 @@ public class DebrisGridItem : BaseItem
             label.text = String.Empty;
           if (debris != null)
             debris.SetActive(false);
+          if (name != null)
+            name.text = String.Empty;
+          if (count != null)
+            count.text = String.Empty;
+          if (countProgressbar != null)
+            countProgressbar.fillAmount = 0f;
+          if (starList != null)
+          {
+            for (int i = 0; i < starList.Count; i++)
+              starList[i].alpha = 0f;
+          }
 
           if (jobSprite != null)
           {
