@@ -34,9 +34,10 @@ public class DebrisSelectMediator : BaseMediator
         this.filterGuid = filterGuid;
         data.Clear();
         data.AddRange(UIDataManager.Instance.FragmentConfigList);
+        data.RemoveAll(FilterFun);
     }
 
-    private bool FilterFun(FragmentSimpleConfig o)
+    private bool FilterFun(FragmentConfig o)
     {
         if (filterGuid != null)
         {
