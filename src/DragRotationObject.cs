@@ -101,10 +101,13 @@ public class DragRotationObject : MonoBehaviour
         {
             // Every change of rotation reports the normalized delta to OnMove, so the sub targets
             // follow the target.
-            OnMove(
-                SpringRotation.NormalizeEulerAngles(value.eulerAngles) -
-                SpringRotation.NormalizeEulerAngles(localRotation.eulerAngles)
-                );
+            Vector3 toAngles = SpringRotation.NormalizeEulerAngles(value.eulerAngles);
+            Vector3 fromAngles = SpringRotation.NormalizeEulerAngles(localRotation.eulerAngles);
+            OnMove(new Vector3(
+                Mathf.DeltaAngle(fromAngles.x, toAngles.x),
+                Mathf.DeltaAngle(fromAngles.y, toAngles.y),
+                Mathf.DeltaAngle(fromAngles.z, toAngles.z)
+                ));
             mTrans.localRotation = value;
         }
     }
@@ -180,6 +183,7 @@ public class DragRotationObject : MonoBehaviour
                     mTouchID = UICamera.currentTouchID;
                     mPressed = true;
                     mStarted = false;
+                    mDragStarted = false;
                     CancelMovement();
                     CancelSpring();
                     var trans = UICamera.currentCamera.transform;
@@ -334,9 +338,9 @@ public class DragRotationObject : MonoBehaviour
     {
         var eulerAngles = localEulerAngles;
         var z = eulerAngles.z;
-        z = z < 90 ? z + 360 : z;
         float min = Mathf.Min(from, to);
         float max = Mathf.Max(from, to);
+        z += 360f * Mathf.Round(((min + max) * 0.5f - z) / 360f);
         float clampZ = Mathf.Clamp(z, min, max);
         if ( z < min || z > max ) {
             eulerAngles.z = clampZ;

@@ -93,9 +93,10 @@ public class DragCenterOn : MonoBehaviour {
 		// 2、无论x-y和y-x，图形依然变化的是z
 		float z1 = dragRotationObj.cachedTrans.localEulerAngles.z -
 				(dragRotationObj.movement == DragRotationObject.Movement.Horizontal ? vel.x : vel.y);
-		// Angles under 90 are raised by 360, so pageAngles z values are compared in the 90..450
-		// range. Example: 10 becomes 370.
-		z1 = z1 < 90f ? z1 + 360f : z1;
+		// The angle is moved by whole turns to the turn nearest the middle of the pages, so it is
+		// compared with the pageAngles z values on their turn. Example: for pages 330 to 420, 10
+		// becomes 370.
+		z1 += 360f * Mathf.Round(((pageAngles[0].z + pageAngles[pageAngles.Count - 1].z) * 0.5f - z1) / 360f);
 		dragRotationObj.currentMomentum = Vector3.zero;
 
 		float minDiff = float.MaxValue;

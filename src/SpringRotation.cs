@@ -31,10 +31,15 @@ public class SpringRotation : MonoBehaviour
         get { return mTrans.localRotation; }
         set
         {
-            if ( onMove != null )
-                onMove(
-                    NormalizeEulerAngles(value.eulerAngles) - NormalizeEulerAngles(localRotation.eulerAngles)
-                    );
+            if ( onMove != null ) {
+                Vector3 toAngles = NormalizeEulerAngles(value.eulerAngles);
+                Vector3 fromAngles = NormalizeEulerAngles(localRotation.eulerAngles);
+                onMove(new Vector3(
+                    Mathf.DeltaAngle(fromAngles.x, toAngles.x),
+                    Mathf.DeltaAngle(fromAngles.y, toAngles.y),
+                    Mathf.DeltaAngle(fromAngles.z, toAngles.z)
+                    ));
+            }
             mTrans.localRotation = value;
         }
     }
