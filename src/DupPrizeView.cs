@@ -81,11 +81,11 @@ public class DupPrizeView : BaseView
 
 
     /// <summary>
-    /// Shows nothing unless isWin is set; hiding clears isWin, so each win opens the dialog once.
+    /// A normal prize shows nothing unless isWin is set; hiding clears isWin, so each win opens the dialog once.
     /// </summary>
     public override void Show(bool isShow)
     {
-        if (!isWin)
+        if (!isWin && type == PrizeType.NORMAL)
         {
             return;
         }
@@ -205,7 +205,7 @@ public class DupPrizeView : BaseView
             {
                 KillBookConfig config = UIDataManager.Instance.GetKillBookConfig(item);
                 // Stops once every slot is filled, even if more scrolls remain.
-                if (index > itemCount - 1) { break; }
+                if (index > rewardBGs.Count - 1) { break; }
                 itemGamObject[index].SetActive(true);
                 rewardIcons[index].spriteName = "T" + config._id;
                 rewardLabs[index].text = config.Name;
