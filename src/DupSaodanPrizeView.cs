@@ -105,10 +105,10 @@ public class DupSaodanPrizeView : BaseView
                     }
                     #region 秘卷
 
-                    if (ShowData.Killbook.Count > 0)
+                    if (ShowData.Killbook.Count > 0 && itemIndex < 4)
                     {
-                        // itemIndex is never bounded, so more than four shown rewards in five
-                        // sweeps would look for a missing Item6.
+                        // Only the first four shown rewards in five sweeps get a slot
+                        // (Item2 to Item5); later ones are not displayed.
                         Transform itemT = item.transform.Find("Item" + (itemIndex + 2));
                         itemT.gameObject.SetActive(true);
                         Transform logo = itemT.Find("Logo"); 
@@ -120,7 +120,7 @@ public class DupSaodanPrizeView : BaseView
                     }
                     #endregion
                     #region 英雄
-                    if (ShowData.CardDic.Count > 0)
+                    if (ShowData.CardDic.Count > 0 && itemIndex < 4)
                     {
                         item.transform.Find("Item" + (itemIndex + 2) + "/Frame").GetComponent<UISprite>().alpha = 0;
                         Transform itemT = item.transform.Find("Item" + (itemIndex + 2));
@@ -139,7 +139,7 @@ public class DupSaodanPrizeView : BaseView
                     }
                     #endregion
                     #region 英雄碎片
-                    if (ShowData.FragDic.Count > 0)
+                    if (ShowData.FragDic.Count > 0 && itemIndex < 4)
                     {
                         // Only fragments show the frame.
                         item.transform.Find("Item" + (itemIndex + 2) + "/Frame").GetComponent<UISprite>().alpha = 1;
@@ -156,7 +156,7 @@ public class DupSaodanPrizeView : BaseView
                     }
                     #endregion
                     #region
-                    if (ShowData.ZhuLingStoneList.Count > 0)
+                    if (ShowData.ZhuLingStoneList.Count > 0 && itemIndex < 4)
                     {
                         item.transform.Find("Item" + (itemIndex + 2) + "/Frame").GetComponent<UISprite>().alpha = 0;
                         Transform itemT = item.transform.Find("Item" + (itemIndex + 2));
