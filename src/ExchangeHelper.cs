@@ -82,7 +82,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
             {
                 resetTime();
                 Log.Fenmetro("response method: "+method.ToString());
-                if (response.bytes != null)
+                if (response.bytes != null && response.bytes.Length > 0)
                 {
                     ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBytes<ExchangeData>(response.bytes);
 
@@ -170,6 +170,11 @@ public class ExchangeHelper<T, TU> : ExchangeBase
                                 
                     }
                 }
+                else
+                {
+                    state = ExchangeResult.ConnectError;
+                    errorText = ConnectError;
+                }
             }
             else
             {
@@ -177,7 +182,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
                 Log.Fenmetro("Server Error T_T !!!");
                 // For other statuses, an encoded Error header ends without retry. An empty body is
                 // treated as a connection failure and retried.
-                if (response.bytes != null)
+                if (response.bytes != null && response.bytes.Length > 0)
                 {
                     Debug.LogError("error: " + response.Text);
                     ExchangeData resultExchangeData = ConvertHelper1.DeserializeFromBytes<ExchangeData>(response.bytes);
@@ -186,6 +191,11 @@ public class ExchangeHelper<T, TU> : ExchangeBase
                     {
                         state = ExchangeResult.Error;
                         errorText = ConvertHelper1.DeserializeFromBytes<string>(resultExchangeData.body);
+                    }
+                    else
+                    {
+                        state = ExchangeResult.ConnectError;
+                        errorText = ConnectError;
                     }
                 }
                 else
