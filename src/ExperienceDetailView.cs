@@ -150,10 +150,11 @@ public class ExperienceDetailView : BaseView {
                         // Negative HP clamps to an empty bar; e.g. 300 of 1200 max fills a
                         // quarter.
                         ItemHps[i].fillAmount = x.HP < 0 ? 0 : x.HP / (float)herolist[i].GetHpData();
-                        // The death marker is set here only when HP is zero or below and is not
-                        // cleared otherwise, so it can carry over from a previously shown stage.
+                        // The death marker is shown only when HP is zero or below.
                         if (x.HP <= 0) {
                             DieGamObject[i].SetActive(true);
+                        } else {
+                            DieGamObject[i].SetActive(false);
                         }
                     } else {
                         ItemHps[i].fillAmount = 1;
