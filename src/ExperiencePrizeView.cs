@@ -97,14 +97,14 @@ public class ExperiencePrizeView : BaseView {
         }
 
         var key2 = currentRewardDto.FragDic.Count != 0;
-        if (key2) {
+        if (key2 && index < itemGamObject.Count) {
             var fragname = currentRewardDto.FragDic.Keys.ToList()[0];
             HeroConfig hero_config = UIDataManager.Instance.GetHeroBaseConfigByName(fragname);
             // The fragment icon uses the hero's base quality; its background stays visible to set
             // it apart from the whole card.
             string str = "C" + hero_config.CardId + DataSource.GetImageInfo(hero_config.lvData[0].Quality);
             rewardIcons[index].spriteName = str;
-            // Four reward kinds fit three slots; if all are present, index 3 is out of range.
+            // Four reward kinds fit three slots; if all are present, the fragment is not shown.
             rewardBg[index].alpha = 1;
             itemGamObject[index].SetActive(true);
             rewardLabs[index].text = fragname + "碎片";
