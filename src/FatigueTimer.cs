@@ -20,10 +20,10 @@ public class FatigueTimer : MonoBehaviour
 		if (currFatigue > max)
 			return currFatigue;
 		
-		// Both times get the same local offset, so their difference is just serverTicks minus
-		// RecordFatigueTime.
+		// Only the current time gets the local offset, so their difference includes the time
+		// elapsed since the last sync.
 		long serverticks = DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks;			
-		long reftick = DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.role.RoleInfo.RecordFatigueTime;
+		long reftick = UIDataManager.Instance.role.RoleInfo.RecordFatigueTime;
 		
 		var currTime = new DateTime(serverticks);
 		var refTime = new DateTime(reftick);
