@@ -22,12 +22,13 @@ public class FightSignal : MonoBehaviour
     }
 
     /// <summary>
-    /// Hooked to Spine's Complete event: any finished animation except "fail" hides the object, so
-    /// "fail" stays on screen.
+    /// Hooked to Spine's Complete event: any finished animation except "fail", "win" and "win2"
+    /// hides the object, so those stay on screen.
     /// </summary>
     private void Complete(AnimationState state, int trackindex, int loopcount)
     {
-        if (SkeletonAnimation.AnimationName != "fail")
+        if (SkeletonAnimation.AnimationName != "fail" && SkeletonAnimation.AnimationName != "win"
+            && SkeletonAnimation.AnimationName != "win2")
         {
             _gameObject.SetActive(false);
         }
@@ -49,6 +50,7 @@ public class FightSignal : MonoBehaviour
     {
         gameObject.SetActive(true);
         _transform.localPosition = new Vector3(0, 0, 0);
+        SkeletonAnimation.timeScale = 1;
         SkeletonAnimation.state.SetAnimation(0, "jieshu", false);
     } 
 
@@ -62,6 +64,7 @@ public class FightSignal : MonoBehaviour
         // Parks the fail animation at y 3800 instead of the shared origin used by the boss
         // results.
         _transform.localPosition = new Vector3(0, 3800, 0);
+        SkeletonAnimation.timeScale = 1;
         SkeletonAnimation.state.SetAnimation(0, "fail", false);
     }
     public void PlayWin()
@@ -72,8 +75,8 @@ public class FightSignal : MonoBehaviour
         _transform.localPosition = new Vector3(AniPos.x,AniPos.y,0);
         SkeletonAnimation.timeScale = 1;
         SkeletonAnimation.state.SetAnimation(0, "win", false);
-        // Queues the looping "win2" after "win" ends; since it loops, it never completes and the
-        // overlay stays up.
+        // Queues the looping "win2" after "win" ends; Complete ignores both, so the overlay
+        // stays up.
         SkeletonAnimation.state.AddAnimation(0,"win2",true,0);
     }
 
@@ -114,6 +117,7 @@ public class FightSignal : MonoBehaviour
         AudioController.Play("Ui_victory", AudioTool.soundVolume);
         gameObject.SetActive(true);
         _transform.localPosition = new Vector3(0, 0, 0);
+        SkeletonAnimation.timeScale = 1;
         SkeletonAnimation.state.SetAnimation(0, "win", false);
         // Hidden by timer after 2 s rather than by the Complete event.
         Invoke("DeSelf", 2);
