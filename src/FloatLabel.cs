@@ -14,9 +14,11 @@ public class FloatText
 	private GameObject go;
 	private UIPanel mPanel;
 	private List<FloatLabel> labelList;
+	private List<GameObject> holderList;
 	public FloatText()
 	{
 		labelList = new List<FloatLabel>();
+		holderList = new List<GameObject>();
 		go = new GameObject();
 		mPanel = go.AddComponent<UIPanel>();
 		go.name = "FloatText";
@@ -46,14 +48,21 @@ public class FloatText
 				}
 		}
 
-		go.transform.localPosition = pos;
 		// Labels are pooled: a free one is reused, and a new one is made only when all are busy.
 		FloatLabel label = GetFreeLabel();
+		GameObject holder;
 		if (null == label)
 		{
-			label = new FloatLabel(go);
+			holder = NGUITools.AddChild(go);
+			label = new FloatLabel(holder);
 			this.labelList.Add(label);
+			this.holderList.Add(holder);
 		}
+		else
+		{
+			holder = this.holderList[this.labelList.IndexOf(label)];
+		}
+		holder.transform.localPosition = pos;
 		label.SetText(text, type, count);
 		label.Play();
 	}

@@ -53,17 +53,27 @@ public static class NGUITools
     }
 
     /// <summary>
-    /// A new child of parent carrying a new widget.
+    /// A new empty child of parent, on its layer, at its origin.
     /// </summary>
-    public static T AddWidget<T>(GameObject parent) where T : UIWidget
+    public static GameObject AddChild(GameObject parent)
     {
-        GameObject go = new GameObject(typeof(T).Name);
+        GameObject go = new GameObject();
         go.layer = parent.layer;
         Transform t = go.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
+        return go;
+    }
+
+    /// <summary>
+    /// A new child of parent carrying a new widget.
+    /// </summary>
+    public static T AddWidget<T>(GameObject parent) where T : UIWidget
+    {
+        GameObject go = AddChild(parent);
+        go.name = typeof(T).Name;
         return go.AddComponent<T>();
     }
 
