@@ -102,9 +102,10 @@ public class FriendShopView : BaseView
         // with MinLevel 12 is dropped and the rest move up one slot.
         tempList = tempList.FindAll((a) => { return a.MinLevel <= lv; });
         var tmpdata = tempList.Count;
-        for (int j = 0; j < tmpdata; j++)
+        for (int j = 0; j < GoodsList.Count; j++)
         {
             GoodsList[j].ShopItemType = ShopItemType.PointNum;
+            GoodsList[j].gameObject.SetActive(j < tmpdata);
         }
         for (int i = 0; i < tmpdata; i++)
         {
@@ -224,7 +225,7 @@ public class FriendShopView : BaseView
                 // Refetch only inside a refresh hour and only when the last fetched stock came
                 // from an earlier hour. For example, with stock fetched at 7:xx, opening at 12:30
                 // refetches, but opening at 13:00 just redraws.
-                if (flashtimes.IndexOf(date.Hour) != -1 && dataServerTime.Hour < date.Hour)
+                if (flashtimes.IndexOf(date.Hour) != -1 && dataServerTime < date.Date.AddHours(date.Hour))
                 {
                     GetWinShopDic();
                 }

@@ -101,10 +101,12 @@ public class GoldShopView : BaseView
         }
 
 
+        for (int i = goodAmount; i < GoodsList.Count; i++)
+        {
+            GoodsList[i].gameObject.SetActive(false);
+        }
         for (int i = 0; i < goodAmount; i++)
         {
-            // Slots are only ever switched on here. If a refresh returns fewer items, the later
-            // slots stay visible with their old contents.
             GoodsList[i].gameObject.SetActive(true);
             GoodsList[i].GoodDes = tempList[i].ShowTips;
             GoodsList[i].i = i;
