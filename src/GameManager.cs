@@ -1212,6 +1212,7 @@ public class GameManager : MonoBehaviour
 
         CloseUi();
 
+        CalculateSSS();
         GameWinLimit_SendMsToServer();
 
         PlayerTeamIdle();
@@ -1317,7 +1318,7 @@ public class GameManager : MonoBehaviour
         get { return InfinitiGameStep; }
         // Unlike the normal machine, the handler runs before the state field is updated, so a
         // handler that sets another state (ReLoadEnemyRes to GameWin) is then overwritten by this
-        // value. Setting PlayerTeamRecover, which has no case, throws.
+        // value.
         set
         {
             if (value == InfinitiGameStep) return;
@@ -1352,6 +1353,9 @@ public class GameManager : MonoBehaviour
                     break;
                 case GameInfiniti.ReStart:
                     ReStart();
+                    break;
+                case GameInfiniti.PlayerTeamRecover:
+                    PlayerTeamRecover();
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("value");
@@ -3362,6 +3366,9 @@ public class GameManager : MonoBehaviour
                 break;
             case GameMODE.SHOWGAME:
                 break;
+            case GameMODE.FIELD:
+                GameFieldStates = GameFieldState.GameOver;
+                break;
             default:
                 throw new ArgumentOutOfRangeException();
         }
@@ -4170,8 +4177,7 @@ public class GameManager : MonoBehaviour
     /// <param name="b"></param>
     public void GetReviveMs(bool b)
     {
-        // Only normal and endless modes react. The endless tower has no PlayerTeamRecover case in
-        // its setter, so reviving there throws.
+        // Only normal and endless modes react.
         if (b)
         {
             switch (GAMEMODE)
