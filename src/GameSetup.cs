@@ -362,7 +362,7 @@ public class GameSetup : MonoBehaviour
         {
             foreach (HeroWaveConfig hw in DataSource.CurrentEnemyZhen.Waves)
             {
-                ResCountEnemys += hw.Heros.Count;
+                ResCountEnemys += hw.Heros.Count(h => h.Value != null);
             }
             // Cards recorded as dead in the earlier experience run are subtracted from the
             // expected count and skipped below. storeRemoveHero must be filled before this runs.
@@ -379,8 +379,8 @@ public class GameSetup : MonoBehaviour
                 foreach (KeyValuePair<string, HeroConfig> hwheros in hw.Heros)
                 {
                     SetEnemy setEnemy = new SetEnemy();
-                    // A null config in this loop is skipped without counting, unlike in CreateGo,
-                    // so the enemy tally can never reach the expected total.
+                    // A null config in this loop is skipped; it is left out of the expected total
+                    // above.
                     if (hwheros.Value == null)
                     {
 
@@ -867,8 +867,8 @@ public class GameSetup : MonoBehaviour
     }
 
     /// <summary>
-    /// Enemies with recorded HP of 0 or less from the earlier run are collected for removal. Every
-    /// enemy in wave 0 must have an entry in the record, or the orderby lookup throws.
+    /// Enemies with recorded HP of 0 or less from the earlier run are collected for removal. An
+    /// enemy in wave 0 with no entry in the record is ordered as HP 0 and kept.
     /// </summary>
     void ExperienceStartLoadEnemy()
     {
@@ -888,7 +888,8 @@ public class GameSetup : MonoBehaviour
             var enemyStoreHp =
                 from heroConfig
                     in enemys
-                orderby enemyinfos[heroConfig.Value._id].HP
+                where heroConfig.Value != null
+                orderby enemyinfos.ContainsKey(heroConfig.Value._id) ? enemyinfos[heroConfig.Value._id].HP : 0
                 select heroConfig;
             foreach (var hwheros in enemyStoreHp)
             {
