@@ -103,19 +103,20 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        try
+        for (int i = 0; i < updateList.Count; i++)
         {
-            for (int i = 0; i < updateList.Count; i++)
+            try
             {
                 DelegateUpdate item = updateList[i];
                 item(Time.time, Time.deltaTime);
             }
+            catch (System.Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
 
-            curTime = Time.time;
-        }
-        catch (System.Exception)
-        {
-        }
+        curTime = Time.time;
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
