@@ -180,6 +180,10 @@ public class GuildActivityViewContent : BaseView
 				biaoZhis[i].alpha = 1f;
 				biaoZhis[i].spriteName = "C401444";
 				HeroConfig heroBaseConfigByName = UIDataManager.Instance.GetHeroBaseConfigByName(sociatyDrawConfig.Name);
+				if (heroBaseConfigByName == null)
+				{
+					continue;
+				}
 				int quality = heroBaseConfigByName.lvData[heroBaseConfigByName.currqualityIndex].Quality;
 				text = "C" + heroBaseConfigByName.CardId + DataSource.GetImageInfo(quality);
 				break;
