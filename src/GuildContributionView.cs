@@ -114,6 +114,7 @@ public class GuildContributionView : BaseView
             // The server returns the updated guild and the reward; the stored guild is replaced
             // before initView reads it.
             UIDataManager.Instance.sociatyConfig = data.Key;
+            curSociatyConfig = data.Key;
             UIDataManager.Instance.AddRewardData (data.Value, false, true);
             Facade.Instance.SendNotification("UPDATA_GUILD_INFO");
             initView();
@@ -162,9 +163,9 @@ public class GuildContributionView : BaseView
                 expbar.width =(int) (304 * (curSociatyConfig.Exp / curMemberCount.NeedExp)); 
             }
             int topLevel = UIDataManager.Instance.SociatyLevelConfigs.Count;
-            // curMemberCount is read here outside the null check above, so a level missing from
-            // SociatyLevelConfigs fails at this point.
-            if (curMemberCount.Level == topLevel)
+            // The guild's own level is compared here, so a level missing from
+            // SociatyLevelConfigs does not fail at this point.
+            if (curSociatyConfig.Level == topLevel)
             {
                 mTrans.Find("GuildInfo/NextLevel").gameObject.SetActive(false);
                 mTrans.Find("GuildInfo/Sprite").gameObject.SetActive(false);
