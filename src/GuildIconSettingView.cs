@@ -201,6 +201,9 @@ public class GuildIconSettingView : BasePanel
         string[] split = value.iconStr.Split(',');
         Icon.spriteName = "gonghui_icon" + split[0];
         Shade.spriteName = "gonghui_icontext" + split[1];
+        int.TryParse(split[0], out ioncId[0]);
+        int.TryParse(split[1], out ioncId[1]);
+        ioncId[2] = int.Parse(split[2]);
 		mColor.color = Config.GetColor(int.Parse(split[2]));
     }
 
