@@ -15,6 +15,7 @@ public class GuildListView : BaseView
     private GameObject createBtn;
     private GameObject searchBtn;
     private System.Collections.Generic.List<SociatyConfig> _data;
+    private System.Collections.Generic.List<SociatyConfig> _shownData;
     /// <summary>
     /// Join means the selected guild has not been applied to yet; Cancel means it has. The Btn_Join
     /// button therefore switches between applying and cancelling.
@@ -112,9 +113,8 @@ public class GuildListView : BaseView
                     UIDataManager.Instance.role.RoleInfo.ApplySociatyList = data;
                     Debug.Log("申请加入公会返回");
                     UITool.ShowFloatMsg("请求已发送");
-                    // Redraws from _data, the server list, which can differ from the sorted copy
-                    // that is actually on display.
-                    clipView.ResetAllItem(_data);
+                    // Redraws from _shownData, the sorted copy that is actually on display.
+                    clipView.ResetAllItem(_shownData);
                 }, null);
             }
             else
@@ -123,7 +123,7 @@ public class GuildListView : BaseView
                 {
                     Debug.Log("取消申请加入公会返回");
                     UIDataManager.Instance.role.RoleInfo.ApplySociatyList = data;
-                    clipView.ResetAllItem(_data);
+                    clipView.ResetAllItem(_shownData);
                     curTab = Tab.Join;
                     showButtonState();
                 }, null);
@@ -148,7 +148,8 @@ public class GuildListView : BaseView
                 // sort, so the level sort above only decides the order among guilds with the same
                 // name.
                 var sortedData = from pet in SearchGuildView.searchResultList orderby pet.Name descending select pet;
-                clipView.ResetAllItem(sortedData.ToList());
+                _shownData = sortedData.ToList();
+                clipView.ResetAllItem(_shownData);
                 SearchGuildView.searchResultList = null;
                 // Returning here skips the button layout below, which is left as it was for search
                 // results.
@@ -165,7 +166,8 @@ public class GuildListView : BaseView
                     {
                         data.Sort(SortConfigByLevel);
                         var sortedData = from pet in data orderby pet.Name descending select pet;
-                        clipView.ResetAllItem(sortedData.ToList());
+                        _shownData = sortedData.ToList();
+                        clipView.ResetAllItem(_shownData);
                         _data = data;
                     }
                     clipView.ScrollValue = 0;
@@ -190,7 +192,7 @@ public class GuildListView : BaseView
             {
                 if (a._id == UIDataManager.Instance.sociatyConfig._id)
                 {
-                    return -1;
+                    return b._id == UIDataManager.Instance.sociatyConfig._id ? 0 : -1;
                 }
                 if (b._id == UIDataManager.Instance.sociatyConfig._id)
                 {

@@ -44,7 +44,7 @@ public class GuildTests
             "show",
             "click " + Box + "Btn_Confirm",
             "show",
-            "click " + Rows,
+            "click " + Rows + "#2",
             "click " + List + "GuildList/Btn_Join",
             "show");
         Assert.Contains(Rows + "/Name = 虎豹骑   LV.3", shows[0]);
@@ -53,8 +53,8 @@ public class GuildTests
         Assert.Contains(Tip + "你没有公会", shows[0]);
         Assert.Contains(Box + "Content = 确定要加入【白马义从】公会？", shows[1]);
         Assert.Contains(Tip + "请求已发送", shows[2]);
-        Assert.Contains(Rows + "/Name = 白马义从   LV.1", shows[2]);
-        Assert.Contains(Rows + "/inviteLabel = (已申请)", shows[2]);
+        Assert.Contains(Rows + "#2/Name = 白马义从   LV.1", shows[2]);
+        Assert.Contains(Rows + "#2/inviteLabel = (已申请)", shows[2]);
         Assert.DoesNotContain("(已申请)", shows[3]);
     }
 
@@ -66,16 +66,16 @@ public class GuildTests
             "click " + Rows + "#3",
             "click " + List + "GuildList/Btn_Join",
             "click " + Box + "Btn_Confirm",
-            "click " + Rows + "#3",
+            "click " + Rows,
             "click " + List + "GuildList/Btn_Join",
             "click " + Box + "Btn_Confirm",
-            "click " + Rows + "#2",
+            "click " + Rows + "#3",
             "click " + List + "GuildList/Btn_Join",
             "show");
-        Assert.Contains(Rows + "#2/Name = 江东水师   LV.2", shows[0]);
-        Assert.Contains(Rows + "#3/Name = 虎豹骑   LV.3", shows[0]);
-        Assert.Contains(Rows + "#3/inviteLabel = (已申请)", shows[0]);
-        Assert.DoesNotContain(Rows + "#2/inviteLabel", shows[0]);
+        Assert.Contains(Rows + "#3/Name = 江东水师   LV.2", shows[0]);
+        Assert.Contains(Rows + "/Name = 虎豹骑   LV.3", shows[0]);
+        Assert.Contains(Rows + "/inviteLabel = (已申请)", shows[0]);
+        Assert.DoesNotContain(Rows + "#3/inviteLabel", shows[0]);
     }
 
     [Fact]
