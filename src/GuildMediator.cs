@@ -68,7 +68,7 @@ public class GuildMediator : BaseMediator
 				}
 				OpenView();
 			}
-			else if (UIDataManager.Instance.sociatyConfig == null)
+			else
 			{
 				CheckGetdata();
 			}
