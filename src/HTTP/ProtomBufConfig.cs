@@ -347,9 +347,10 @@ public class RoleInfo
     {
         get
         {
-            // The result is the stored base plus the VIP config's AddLeadership; the getter also
-            // supplies the serialized value.
-            return _Leadership + UIDataManager.Instance.GetVipConfig(VIP).AddLeadership;
+            // The result is the stored base plus the VIP config's AddLeadership, and a missing
+            // config adds 0; the getter also supplies the serialized value.
+            var vipConfig = UIDataManager.Instance.GetVipConfig(VIP);
+            return _Leadership + (vipConfig == null ? 0 : vipConfig.AddLeadership);
         }
         set
         {
