@@ -53,9 +53,12 @@ public class HeroManager : MonoBehaviour
             if (_state == MyState.Die)
                 return;
 
-            // Every assignment first restores the speed multiplier and stops all running
-            // coroutines, even when the Try check below then refuses the change. A refused change
-            // leaves the fighter in its old state with no walk or check loop running.
+            // A refused Hurt leaves everything as it was. Every other assignment first restores
+            // the speed multiplier and stops all running coroutines, even when the Try check below
+            // then refuses the change. Such a refused change leaves the fighter in its old state
+            // with no walk or check loop running.
+            if (value == MyState.Hurt && !TryHurt())
+                return;
             MySkeletonAnimation.timeScale = RoleData.AnimationSpeed_Use;
             StopAllCoroutines();
             switch (value)
@@ -774,8 +777,6 @@ public class HeroManager : MonoBehaviour
         if (State == MyState.Die)
             return;
 
-        StartCoroutine(Updata_Walk());
-
         // Front-line fighters (Character 0) also stop when they close in on the partner ahead of
         // them. Middle and back fighters only watch the distance to their target.
         if (RoleData.Character == 0) // front 
@@ -787,6 +788,8 @@ public class HeroManager : MonoBehaviour
         {
             StartCoroutine(Updata_CheckTargetPosIn_Walk());
         }
+
+        StartCoroutine(Updata_Walk());
     }
 
     private void Detail_AdjustPos()
@@ -1323,6 +1326,11 @@ public class HeroManager : MonoBehaviour
                     // target moved out of range or was lost starts no follow-up from this event.
                     StartCoroutine(Updata_AttackRate());
                 }
+                else if (!DataSource.AnimationTimeNor)
+                {
+                    // The rate timer waits for normal time before picking the next state.
+                    StartCoroutine(Updata_AttackRate());
+                }
                 break;
             case "Skill":
                 Ani_SkillJudge(e.Int);
@@ -1570,8 +1578,8 @@ public class HeroManager : MonoBehaviour
         // state is Die. Assigning State then restarts the Idle animation through the normal path.
         State = MyState.Idle;
         ClearSlots();
-        // Assumes the fighter is still a child of a SeatManager object. During the death fade it
-        // was moved under Tomb.
+        // The death fade moved the fighter under Tomb; TeamRevive has already put it back under
+        // its seat.
         GameObject.transform.parent.GetComponent<SeatManager>().MyHero = this;
         MySkeletonAnimation.skeleton.A = 1f;
         GameObject.SetActive(true);
