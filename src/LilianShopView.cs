@@ -194,7 +194,7 @@ public class LilianShopView : BaseView
 
                 // Refetch only during a refresh hour when the cached stock is from an earlier
                 // hour. Otherwise, redraw the cached stock.
-                if (flashtimes.IndexOf(date.Hour) != -1 && dataServerTime.Hour < date.Hour)
+                if (flashtimes.IndexOf(date.Hour) != -1 && (dataServerTime.Date < date.Date || dataServerTime.Hour < date.Hour))
                 {
                     GetLilianShopDic();
                 }
