@@ -10,11 +10,18 @@ public class LoginItemShowTips : MonoBehaviour
 
     void Awake()
     {
-        // These are static EasyTouch events, so a touch anywhere fires these handlers. This class
-        // never unsubscribes.
+        // These are static EasyTouch events, so a touch anywhere fires these handlers. They are
+        // removed again in OnDestroy.
         EasyTouch.On_TouchStart += On_TouchStart;
         EasyTouch.On_TouchDown += On_TouchDown;
         EasyTouch.On_TouchUp += On_TouchUp;
+    }
+
+    void OnDestroy()
+    {
+        EasyTouch.On_TouchStart -= On_TouchStart;
+        EasyTouch.On_TouchDown -= On_TouchDown;
+        EasyTouch.On_TouchUp -= On_TouchUp;
     }
     void Start()
     {
@@ -28,6 +35,10 @@ public class LoginItemShowTips : MonoBehaviour
 
     private void On_TouchDown(Gesture ob)
     {
+        if (ob.pickObject == null || !ob.pickObject.transform.IsChildOf(transform))
+        {
+            return;
+        }
         print("按下");
         ItemSprite.spriteName = Logo.spriteName;
         print("图片名字是" + Logo.spriteName);

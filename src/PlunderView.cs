@@ -263,7 +263,7 @@ public class PlunderView : BaseView
 						{
 							// Coin is capped at ProductionLimit, then only Proportion percent
 							// counts as plunderable, e.g. 500 at 20 gives 100.
-							int num10 = privateFiefInfo.Production / 60 * num9;
+							int num10 = (int)((long)privateFiefInfo.Production * num9 / 60);
 							if (num10 > privateFiefInfo.ProductionLimit)
 							{
 								num10 = privateFiefInfo.ProductionLimit;
@@ -273,7 +273,7 @@ public class PlunderView : BaseView
 						}
 					case 1:
 						{
-							int num11 = privateFiefInfo.Production / 60 * num9;
+							int num11 = (int)((long)privateFiefInfo.Production * num9 / 60);
 							if (num11 > privateFiefInfo.ProductionLimit)
 							{
 								// For types 1 and 2 Proportion applies only when over the cap;
@@ -285,7 +285,7 @@ public class PlunderView : BaseView
 						}
 					case 2:
 						{
-							int num12 = privateFiefInfo.Production / 60 * num9;
+							int num12 = (int)((long)privateFiefInfo.Production * num9 / 60);
 							if (num12 > privateFiefInfo.ProductionLimit)
 							{
 								num12 = privateFiefInfo.ProductionLimit * privateFiefInfo.Proportion / 100;

@@ -13,6 +13,8 @@ public class Gesture
 
     public EasyTouch.SwipeType swipe;
 
+    public GameObject pickObject;
+
     /// <summary>
     /// The touch point in world space, z units in front of the main camera.
     /// </summary>
