@@ -137,6 +137,7 @@ public class LoginSelectView : BaseView {
     }
     void onComplete()
     {
+        close.SetActive(true);
         close.GetComponent<BoxCollider>().enabled = true;
     }
     void OnItemClick(GameObject source) {

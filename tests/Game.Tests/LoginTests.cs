@@ -44,12 +44,14 @@ public class LoginTests
         string output = GameRun.Play("newbie", GameRun.LogIn("newbie").Concat(new[]
         {
             "type " + Tab + "RegisterName/Name/Input 诸葛孔明先生", "click " + Tab + "RegisterName/Btn/Login", "show",
-            "type " + Tab + "RegisterName/Name/Input 张 角", "click " + Tab + "RegisterName/Btn/Login", "show",
+            "type " + Tab + "RegisterName/Name/Input 张 角", "click " + Tab + "RegisterName/Btn/Login", "show", "wait 4", "show",
         }).ToArray());
         string[] shows = output.Split("\n--\n");
         Assert.Contains("label Camera/CenterAnchor/TipsMsg/Label_tips = 名字长度不能超过4", shows[0]);
         Assert.Contains("label " + Tab + "Select/Detial/Label1 = 关羽", shows[1]);
         Assert.Contains("click " + Tab + "Select/Detial/Enter", shows[1]);
+        // Once the hero has come forward, its close button leads back to the cards.
+        Assert.Contains("click " + Tab + "Select/CloseBtn", shows[2]);
     }
 
     [Fact]
