@@ -185,7 +185,8 @@ public class MainSceneManager : MonoBehaviour
         for (int i = 0; i < Sprites.Length; i++)
         {
             UISprite sprite = Sprites[i];
-            sprite.alpha = (HasNews.ContainsKey(i) && HasNews[i]) ? 1 : 0;
+            int newsKey = (i == 12) ? 20 : i;
+            sprite.alpha = (HasNews.ContainsKey(newsKey) && HasNews[newsKey]) ? 1 : 0;
             Btns.Add(Sprites[i].transform.parent.gameObject);
 
             MouseClickEvent.Get(Btns[i]).onClick = OnClickBtn;
