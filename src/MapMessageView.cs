@@ -326,7 +326,7 @@ public class MapMessageView : BasePanel
                 {
                     UITool.ShowMsgBox("三星通关后才可以扫荡");
                 }
-                else if (UIDataManager.Instance.GetBagRemainNum() < 10)
+                else if (UIDataManager.Instance.GetBagRemainNum() <= 2)
                 {
                     MyMsgBoxShow("你的武将存放位置不足或者强化武将", "强化武将", "购买背包", MyEnum.bag);
                 }
@@ -373,7 +373,7 @@ public class MapMessageView : BasePanel
                 // Only the first result entry is used, because this request asks for one run.
                 ItemCoin.text = reslist[0].Coin.ToString();
                 ItemEXP.text = reslist[0].Exp.ToString();
-                Log.Cly(reslist[0].ResList[0], "");
+                if (reslist[0].ResList.Count > 0) Log.Cly(reslist[0].ResList[0], "");
                 // At most four reward entries are read, one per item slot.
                 int cnt = Math.Min(4, reslist[0].ResList.Count);
                 int index = 0;
@@ -529,12 +529,12 @@ public class MapMessageView : BasePanel
                     Debug.Log("三星才能扫荡谢谢");
                     MsgBox.Instance.Show(null, string.Empty, "三星才能扫荡谢谢", "确定");
                 }
-                else if (UIDataManager.Instance.GetBagRemainNum() < 10)
+                else if (UIDataManager.Instance.GetBagRemainNum() < 1 * wininfo.Count)
                 {
 
                     MyMsgBoxShow("你的武将存放位置不足或者强化武将", "强化武将", "购买背包", MyEnum.bag);
                 }
-                else if (currFatigu < needfatigu * 10 || currFatigu <= 0)
+                else if (currFatigu < needfatigu * wininfo.Count || currFatigu <= 0)
                 {
                     ShopConfig Fatigueconfig = UIDataManager.Instance.shopConfigDic[BuyShopItemType.BuyFatigue.ToString()];
                     int consum = Fatigueconfig.currPrice;
@@ -546,7 +546,7 @@ public class MapMessageView : BasePanel
                     ShopConfig config = UIDataManager.Instance.shopConfigDic[BuyShopItemType.DiamondSaoDan.ToString()];
                     // The price covers only the runs beyond the remaining free daily sweeps. For
                     // example, with 4 sweeps left and a unit price of 20, it asks 6 × 20 = 120.
-                    MsgBox.Instance.Show(new BoolDelegate(saoDanTenTips), "提示", "确定花费" + (10 - currTimes) * config.currPrice + "元宝进行扫荡", "确定", "取消", true);
+                    MsgBox.Instance.Show(new BoolDelegate(saoDanTenTips), "提示", "确定花费" + (wininfo.Count - currTimes) * config.currPrice + "元宝进行扫荡", "确定", "取消", true);
                 }
                 else if (wininfo.Count < 1)
                 {
@@ -593,7 +593,7 @@ public class MapMessageView : BasePanel
                     Debug.Log("最后一张第八关次数是" + LevelLastTimes);
                     TimeShow(LevelLastTimes, DataSource.CurrentEnemyZhen.Stage, DataSource.CurrentEnemyZhen.Chapter);
                     UIDataManager.Instance.AddRewardData(param.Rewards);
-                    Debug.Log("扫荡次数还剩" + param.Rewards.roleInfo.LeftDateTime);
+                    Debug.Log("扫荡次数还剩" + UIDataManager.Instance.role.RoleInfo.LeftDateTime);
                     StatisticsManager.Instance.LogUserGold();
                     SaoDangTimes.text = string.Format("{0}/{1}", UIDataManager.Instance.role.RoleInfo.LeftDateTime, UIDataManager.Instance.role.RoleInfo.MaxLeftDateTime);
                     int LevelLastTimesAgain = UIDataManager.Instance.GetLevelLastTimes(UIDataManager.Instance.chapterSelected, UIDataManager.Instance.section);
