@@ -139,7 +139,8 @@ public class MyUiGrid : UIWidgetContainer
 
 	public void ReSort_Auto(GameObject ob, bool noAnimation = false)
 	{
-		SetTargetInfo (ob);
+		if (!List.Contains (ob))
+			SetTargetInfo (ob);
 		SortList_BaseChar ();
 		RestSeat ();
 		SetPosition (noAnimation);
@@ -229,7 +230,7 @@ public class MyUiGrid : UIWidgetContainer
 	
 	private void SetTargetInfo(GameObject target)
 	{
-		// No duplicate check here. ReSort_Auto calls this even when the card is already listed.
+		// No duplicate check here. Callers only pass a card that is not already listed.
 		List.Add (target);
 		target.transform.parent = transform;
 		target.SetActive (false);
@@ -267,7 +268,8 @@ public class MyUiGrid : UIWidgetContainer
 		foreach (GameObject ob in List)
 		{
 			var position = new Vector3(cellWidth * pos, 0, -Row);
-			if (Mathf.Abs(ob.transform.position.x - position.x) < 0.5f)
+			pos--;
+			if (Vector3.Distance(ob.transform.localPosition, position) < 0.5f)
 				continue;
 
 			if (noAnimation)
@@ -280,8 +282,6 @@ public class MyUiGrid : UIWidgetContainer
 				// When the spring finishes, the colliders of all cards in the row move to z = -2.
 				sp.onFinished += OnFinish_Pos;
 			}
-
-			pos--;
 		}
 	}
 	
