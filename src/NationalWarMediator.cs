@@ -665,8 +665,7 @@ public class MyTerritoryView : BaseView
         {
             return;
         }
-        // The list keeps nulls for hero ids not found in the bag, and filling a card from such an
-        // entry throws.
+        // Hero ids not found in the bag are skipped, so the list holds only heroes in the bag.
         List<HeroConfig> heroConfigs = new List<HeroConfig>();
         if (role.Heros != null)
         {
@@ -674,7 +673,10 @@ public class MyTerritoryView : BaseView
             {
 
                 HeroConfig tempConfig = UIDataManager.Instance.Bag.Find((a) => { return a._id == id; });
-                heroConfigs.Add(tempConfig);
+                if (tempConfig != null)
+                {
+                    heroConfigs.Add(tempConfig);
+                }
             }
         }
         int count = heroConfigs.Count;
@@ -718,10 +720,9 @@ public class MyTerritoryView : BaseView
                 switch (PirvateInfo.Type)
                 {
                     case 0://铜钱
-                        // Integer division runs first, so a Production below 60 yields zero per
-                        // minute; with Production 150 and 20 minutes the result is 150 / 60 * 20 =
-                        // 2 * 20 = 40, not 50.
-                        int coin = PirvateInfo.Production / 60 * minute;
+                        // Production is multiplied by the elapsed minutes before dividing by 60,
+                        // e.g. Production 150 and 20 minutes give 150 * 20 / 60 = 50.
+                        int coin = (int)((long)PirvateInfo.Production * minute / 60);
                         if (coin > PirvateInfo.ProductionLimit)
                         {
                             coin = PirvateInfo.ProductionLimit;
@@ -732,7 +733,7 @@ public class MyTerritoryView : BaseView
                         zongBi +=coin*PirvateInfo.Proportion/100;
                         break;
                     case 1://元宝
-                        int Diamond = PirvateInfo.Production / 60 * minute;
+                        int Diamond = (int)((long)PirvateInfo.Production * minute / 60);
                         if (Diamond > PirvateInfo.ProductionLimit)
                         {
                             // For diamonds, Proportion is applied only when the cap is hit; below
@@ -742,7 +743,7 @@ public class MyTerritoryView : BaseView
                         zongGold +=Diamond;
                         break;
                     case 2://粮食
-                        int grain = PirvateInfo.Production / 60 * minute;
+                        int grain = (int)((long)PirvateInfo.Production * minute / 60);
                         if (grain > PirvateInfo.ProductionLimit)
                         {
                             // Grain follows the diamond rule: Proportion scales the value only
@@ -793,9 +794,8 @@ public class MyTerritoryView : BaseView
         System.DateTime chiangeTime = nowtime.ToLocalTime();
         System.TimeSpan dwTime = chiangeTime-FengFieldData.Instance.myRoleFiefConfig.LastPlunder;
         time.text =  String.Format("{0:00}:{1:00}:{2:00}", dwTime.Hours, dwTime.Minutes,dwTime.Seconds);
-        // Seconds is only the seconds part of the span, so the countdown stops whenever that part
-        // reaches zero or below, not just when the whole span runs out.
-        if (dwTime.Seconds <= 0)
+        // The countdown stops only when the whole span reaches zero or below.
+        if (dwTime.TotalSeconds <= 0)
         {
             TimerMgr.Instance.RemoveCallBack(timerHander, TimerMgr.RepeatType.OneSecond);
         }
