@@ -158,9 +158,12 @@ public class NeutralTerritoryView : BaseView
 		{
 			foreach (string id in role.Heros.Values)
 			{
-				// A hero id absent from the bag adds null, and reading lvData on it below throws.
+				// A hero id absent from the bag is skipped.
 				HeroConfig item = UIDataManager.Instance.Bag.Find((HeroConfig a) => a._id == id);
-				list.Add(item);
+				if (item != null)
+				{
+					list.Add(item);
+				}
 			}
 		}
 		int count = list.Count;
@@ -222,17 +225,16 @@ public class NeutralTerritoryView : BaseView
                     switch (neutralFiefInfo.Type)
                     {
                         case 0:
-                            // Integer division happens first, e.g. Production 100 gives 100/60 = 1
-                            // per minute, so yields under 60 round to zero.
-                            num += neutralFiefInfo.Production / 60 * minuteSpan;
+                            // Production is multiplied by the elapsed minutes before dividing by 60.
+                            num += neutralFiefInfo.Production * minuteSpan / 60;
                             break;
                         case 1:
                             // Type 1 fills num3, which is never displayed; lab1 shows type 0 and
                             // lab2 type 2.
-                            num3 += neutralFiefInfo.Production / 60 * minuteSpan;
+                            num3 += neutralFiefInfo.Production * minuteSpan / 60;
                             break;
                         case 2:
-                            num2 += neutralFiefInfo.Production / 60 * minuteSpan;
+                            num2 += neutralFiefInfo.Production * minuteSpan / 60;
                             break;
                     }
                     ((UISprite)this.items[i].transform.Find("Sprite").GetComponent<UISprite>()).alpha = ((minuteSpan >= 3) ? 1 : 0);
