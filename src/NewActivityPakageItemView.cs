@@ -103,11 +103,11 @@ public class NewActivityPakageItemView : BaseView
                 rewardItems[multIndex].transform.Find("Icon").GetComponent<UISprite>().spriteName = "new_coin";
                 rewardItems[multIndex].transform.Find("Type").GetComponent<UISprite>().alpha = 0;
                 // From 10000 upward the amount is shown divided by 10000 with integer division, so
-                // 25000 shows as x2.
+                // 25000 shows as x2万.
                 if (reward.Coin >= 10000)
                 {
                     int coinWan = reward.Coin / 10000;
-                    rewardItems[multIndex].transform.Find("Label").GetComponent<UILabel>().text = "金币x" + coinWan;
+                    rewardItems[multIndex].transform.Find("Label").GetComponent<UILabel>().text = "金币x" + coinWan + "万";
                 }
                 else
                 {
@@ -123,7 +123,7 @@ public class NewActivityPakageItemView : BaseView
                 if (reward.Diamond >= 10000)
                 {
                     int diamondWan = reward.Diamond / 10000;
-                    rewardItems[multIndex].transform.Find("Label").GetComponent<UILabel>().text = "元宝x" + diamondWan;
+                    rewardItems[multIndex].transform.Find("Label").GetComponent<UILabel>().text = "元宝x" + diamondWan + "万";
                 }
                 else
                 {

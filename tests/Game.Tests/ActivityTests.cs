@@ -97,6 +97,7 @@ public class ActivityTests
             "click " + Panel + "qiri/Sprite/SpriteBtn7",
             "show");
         Assert.Contains(Level + "/Label = 等级30", shows[0]);
+        Assert.Contains(Level + "#2/Reward/item1/Label = 金币x2万", shows[0]);
         Assert.Contains(Level + "#2/Reward/item2/Label = 元宝x50", shows[0]);
         Assert.Contains(Tips + "等级不够", shows[0]);
         Assert.Contains(Tips + "奖励领取成功", shows[1]);
