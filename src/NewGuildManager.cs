@@ -178,6 +178,7 @@ public class NewGuildManager :Mediator {
         }
         fixids=new string[]{};
 
+        TimerMgr.Instance.RemoveCallBack(autoSaveToseverAndPass,TimerMgr.RepeatType.OneSecond);
         curCofig=null;
 
         daojiNum = 0;
@@ -221,7 +222,7 @@ public class NewGuildManager :Mediator {
                 addGuildConfig(config);
             }
         }
-        else if (saveDic != null) 
+        else if (saveDic != null && saveDic.Count > 0) 
         {
             // The loop body ignores key and returns on the first pass, so this only acts once, on
             // the largest key. gameStart stays true on this path.
@@ -239,9 +240,12 @@ public class NewGuildManager :Mediator {
                         Log.Cly("配置错误 找不到config","");
                         return;
                     }
-                    fixids=config.FixId.Split(',');
-                    config=UIDataManager.Instance.NewbiGuideConfigs.Find(a=>a.GuideAction==fixids[0]);
-                    addGuildConfig(config);
+                    if(!String.IsNullOrEmpty(config.FixId))
+                    {
+                        fixids=config.FixId.Split(',');
+                        config=UIDataManager.Instance.NewbiGuideConfigs.Find(a=>a.GuideAction==fixids[0]);
+                        addGuildConfig(config);
+                    }
                 }
                 return;
             }
@@ -504,6 +508,7 @@ public class NewGuildManager :Mediator {
                     if(guildConfigAndObjDic[c]==curCofig)
                     {
                         removeGuild(c,false);
+                        checkNextStep(true);
                         break;
                     }
                 }
@@ -520,6 +525,7 @@ public class NewGuildManager :Mediator {
     {
         if(curCofig!=null)
         {
+            var savedConfig=curCofig;
             if (curCofig.IsSubmit == "0")
             {
                 checkNextStep(true);
@@ -538,7 +544,7 @@ public class NewGuildManager :Mediator {
             #region  //特殊步骤自动关闭界面
             // Auto-close runs right away, without waiting for the server callback, so the main
             // menu may open before the next step is added.
-            if (curCofig.IsAutoClose == "1")
+            if (savedConfig.IsAutoClose == "1")
             {
 
                 UIManager.Instance.UnRegisterAllDisplay(true);
@@ -605,6 +611,7 @@ public class NewGuildManager :Mediator {
         }
         DataSource.newguide = false;
         isGuilding = false;
+        setMask(false);
         newGuildDic.Clear();
     }
         
