@@ -169,7 +169,7 @@ public class NewLitmitDupChoiceView : BaseView
             // Entries past the fourth have no slot and are dropped.
             if (i > TotalItem - 1)
             {
-                return;
+                break;
             }
 
             items[i].VO = value[i];
