@@ -254,7 +254,7 @@ public class NewPataDupView : BaseView
         itemClik(items[oldCoord]);
         // Each group is 200 units wide; the panel scrolls that far per group, clamped to the same
         // left bound as the arrow buttons.
-        var x = panel.transform.localPosition.x - 200 * oldCoord;
+        var x = 1.58124f - 200 * oldCoord;
         x = x < -1370.7f ? -1370.7f : x;
         LeanTween.moveLocalX(panel, x, 0.4f);
         LeanTween.value(panel, value, panel.GetComponent<UIPanel>().clipOffset.x, -x, 0.4f);
@@ -334,6 +334,8 @@ public class NewPataDupView : BaseView
                 HeroConfig cardInfo = UIDataManager.Instance.GetHeroBaseConfigByName(name);
                 string quaStr = "C" + cardInfo.CardId + DataSource.GetImageInfo(quality);
 
+                if (i > rewardItems.Count - 1)
+                    return;
                 PataRewardItem cardItem = rewardItems[i];
                 cardItem.Show(true);
                 cardItem.debris.SetActive(false);
@@ -361,6 +363,8 @@ public class NewPataDupView : BaseView
                 int quality2 = cardInfo.lvData[0].Quality;
                 if (Config.GetIsFirstCardName(fragmentName) && quality2 == 4) quality2 = 5;
                 string quaStr = "C" + cardInfo.CardId + DataSource.GetImageInfo(quality2);
+                if (i > rewardItems.Count - 1)
+                    return;
                 PataRewardItem cardItem = rewardItems[i];
                 cardItem.Show(true);
                 cardItem.debris.SetActive(true);
@@ -379,7 +383,7 @@ public class NewPataDupView : BaseView
             foreach (var item in reward.Killbook.Keys)
             {
                 var killBook = UIDataManager.Instance.GetKillBookConfig(item);
-                // Only the kill-book loop checks that a slot is free; it stops once all four slots
+                // Each loop checks that a slot is free; display stops once all four slots
                 // are used.
                 if (i > rewardItems.Count - 1)
                     return;
