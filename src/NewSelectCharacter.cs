@@ -119,6 +119,10 @@ public class NewSelectCharacter : MonoBehaviour
         {
             MoveRight();
         }
+        else
+        {
+            canMove = true;
+        }
 
         if (isDrag)
         {
