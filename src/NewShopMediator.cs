@@ -74,9 +74,9 @@ public class NewShopMediator : BaseMediator
             var time = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks);
             var toocalTime = time - dataServerTime;
             // The shop is refetched only during a restock hour and when the last fetch came from
-            // an earlier hour, so one fetch covers each restock hour. This compares hours only, so
-            // data from a later hour of a previous day is not refetched.
-            if (flashtimes.IndexOf(time.Hour) != -1 && dataServerTime.Hour < time.Hour)
+            // an earlier hour, so one fetch covers each restock hour. Data from a previous day is
+            // always treated as earlier.
+            if (flashtimes.IndexOf(time.Hour) != -1 && (dataServerTime.Date < time.Date || dataServerTime.Hour < time.Hour))
             {
                 GetNewShopDic(ShopItemType.DiamondNum);
             }
