@@ -109,7 +109,7 @@ public class SaoDangManger : MonoBehaviour {
             int R_length = Mathf.Min(4, reward[i].ResList.Count);
             int itemIndex = 0;
             // A single reward string can fill several slots, one per kind found. itemIndex can
-            // therefore move past the entry count and run off the four-slot arrays.
+            // therefore move past the entry count; kinds beyond the fourth slot are skipped.
             for (int j = 0; j < R_length; j++)
             {
 
@@ -117,7 +117,7 @@ public class SaoDangManger : MonoBehaviour {
                 RewardForShow reward1 = UIDataManager.Instance.GetRewardFromString(ItemDes);
 
                 bool haveHero = !(reward1.CardDic.Count == 0);
-                if (haveHero)
+                if (haveHero && itemIndex < 4)
                 {
                     // Card keys have the form "name,quality" and may use either an ASCII or a
                     // full-width comma.
@@ -137,7 +137,7 @@ public class SaoDangManger : MonoBehaviour {
 
                 }
                 bool haveFragment = !(reward1.FragDic.Count == 0);
-                if (haveFragment)
+                if (haveFragment && itemIndex < 4)
                 {
                     // Only fragments show the frame sprite; every other reward kind hides it.
                     sandangop.TenFrames[itemIndex].alpha = 1;
@@ -153,7 +153,7 @@ public class SaoDangManger : MonoBehaviour {
 
                 }
                 bool haveKillbook = !(reward1.Killbook.Count == 0);
-                if (haveKillbook)
+                if (haveKillbook && itemIndex < 4)
                 {
                     sandangop.TenFrames[itemIndex].alpha = 0;
                     string bookname = reward1.Killbook.Keys.ToList()[0];
@@ -167,7 +167,7 @@ public class SaoDangManger : MonoBehaviour {
 
                 }
                 bool haveStone = !(reward1.ZhuLingStoneList.Count == 0);
-                if (haveStone)
+                if (haveStone && itemIndex < 4)
                 {
                     sandangop.TenStones[itemIndex].alpha = 0;
                     sandangop.TenFrames[itemIndex].alpha = 0;
