@@ -297,11 +297,11 @@ public class SceneControl : MonoBehaviour
     /// </summary>
     IEnumerator SceneMainReady()
     {
-        // A logout during loading reopens the login screen, but the rest of this method still
-        // runs.
+        // A logout during loading reopens the login screen and ends this method.
         if (DataSource.LoginOut)
         {
             GameStart.Instance.kkkLogoutCallback();
+            yield break;
         }
         UIDataManager.Instance.localGuideStep = 20;
         Cmds1.SetTutorialStep(20, delegate(int step)
