@@ -39,7 +39,7 @@ public class Shopmanager : MonoBehaviour
             int temp = flashtimes.IndexOf(_time2.Hour) + 1 == flashtimes.Count ? 0 : flashtimes.IndexOf(_time2.Hour) + 1;
             // Minutes and seconds of the last refresh are kept. Example: last refresh 12:00 gives
             // index 1, 18 - 12 = 6, so the next refresh is 18:00.
-            _time2 = _time2.AddHours(Mathf.Abs(flashtimes[temp] - _time2.Hour));
+            _time2 = _time2.AddHours((flashtimes[temp] - _time2.Hour + 24) % 24);
             var _span = _time2 - _time1;
             // TimeSpan.Hours leaves out whole days, so a span over 24 hours shows only the
             // remainder.
@@ -54,7 +54,7 @@ public class Shopmanager : MonoBehaviour
         {
             var _time3 = new DateTime(UIDataManager.Instance.WinShopItemListConfig.LastGetNewItemTime[ShopItemType.WinNum]);
             int temp = flashtimes.IndexOf(_time3.Hour) + 1 == flashtimes.Count ? 0 : flashtimes.IndexOf(_time3.Hour) + 1;
-            _time3 = _time3.AddHours(Mathf.Abs(flashtimes[temp] - _time3.Hour));
+            _time3 = _time3.AddHours((flashtimes[temp] - _time3.Hour + 24) % 24);
             var _span = _time3 - _time1;
             Win_ReflashLabel.text = string.Format("{0:00}:{1:00}:{2:00}", _span.Hours, _span.Minutes, _span.Seconds);
             if (_span.Ticks < 0)
@@ -66,7 +66,7 @@ public class Shopmanager : MonoBehaviour
         {   
             var _time4 = new DateTime(UIDataManager.Instance.LilianShopItemListConfig.LastGetNewItemTime[ShopItemType.LilianNum]);
             int temp = flashtimes.IndexOf(_time4.Hour) + 1 == flashtimes.Count ? 0 : flashtimes.IndexOf(_time4.Hour) + 1;
-            _time4 = _time4.AddHours(Mathf.Abs(flashtimes[temp] - _time4.Hour));
+            _time4 = _time4.AddHours((flashtimes[temp] - _time4.Hour + 24) % 24);
             var _span = _time4 - _time1;
             Lilian_ReflashLabel.text = string.Format("{0:00}:{1:00}:{2:00}", _span.Hours, _span.Minutes, _span.Seconds);
             if (_span.Ticks < 0)
@@ -78,7 +78,7 @@ public class Shopmanager : MonoBehaviour
         {
             var _time5 = new DateTime(UIDataManager.Instance.FriendShopItemListConfig.LastGetNewItemTime[ShopItemType.PointNum]);
             int temp = flashtimes.IndexOf(_time5.Hour) + 1 == flashtimes.Count ? 0 : flashtimes.IndexOf(_time5.Hour) + 1;
-            _time5 = _time5.AddHours(Mathf.Abs(flashtimes[temp] - _time5.Hour));
+            _time5 = _time5.AddHours((flashtimes[temp] - _time5.Hour + 24) % 24);
             var _span = _time5 - _time1;
             Friend_Label.text = string.Format("{0:00}:{1:00}:{2:00}", _span.Hours, _span.Minutes, _span.Seconds);
             if (_span.Ticks < 0)
