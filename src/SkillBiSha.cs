@@ -216,9 +216,9 @@ public class SkillBiSha : MonoBehaviour
         else
         {
             Debug.Log("必杀技：" + o.RoleData.HeroId + "字典没有");
+            return null;
         }
-        // Skill is a field, so this null check fires only if no lookup has ever succeeded on this
-        // component.
+        // A missing entry has returned above, so this fires only for an entry that holds null.
         if (Skill == null)
         {
             Debug.Log("Skill BiSha is NUll");
@@ -1244,6 +1244,8 @@ public class SkillBiSha : MonoBehaviour
         // second cast overwrites them for all heroes still hooked from the first.
         _pangTong = owner.RoleData.SkillDataBiSha[1];
         _pangTongHeroManager = owner;
+        SkillTool.SubPhyDamagePoint(owner, owner.RoleData.SkillDataBiSha[0]);
+        SkillTool.SubSkillDamagePoint(owner, owner.RoleData.SkillDataBiSha[0]);
         for (var i = targetList.Count - 1; i >= 0; i--)
         {
             // The caster is skipped so it never redirects damage onto itself.
@@ -1554,9 +1556,9 @@ public class SkillBiSha : MonoBehaviour
     /// </summary>
     private void SunCe(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
-        // Self-cost: HpMax 1000 with parameter 20 gives -200; the sign is flipped before
-        // DamageHpSkill receives it.
-        var myDamage = (int)(roleData.HpMax * -owner.RoleData.SkillDataBiSha[1] * 0.01f);
+        // Self-cost: HpMax 1000 with parameter 20 gives 200, which DamageHpSkill receives as a
+        // positive amount.
+        var myDamage = (int)(roleData.HpMax * owner.RoleData.SkillDataBiSha[1] * 0.01f);
         // CanDie is off only around the self-hit so the cost cannot kill the caster, and is
         // restored before the attack.
         roleData.CanDie = false;
