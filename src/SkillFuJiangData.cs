@@ -2490,15 +2490,14 @@ public class SkillFuJiangData : MonoBehaviour
                 int value = UnityEngine.Random.Range(0, 101);
                 if (value < value1 && !_bGanNing)
                 {
-                    StartCoroutine(IsAtkThree(owner));
+                    StartCoroutine(IsAtkThree(me));
                 }
             };
         }
     }
     /// <summary>
     /// _bGanNing is one field for the whole component, so only one burst runs at a time across all
-    /// heroes. The burst adds 800 attack speed to the owner, not to the hero that rolled, then
-    /// removes it after 1.2 s.
+    /// heroes. The burst adds 800 attack speed to the hero that rolled, then removes it after 1.2 s.
     /// </summary>
     private IEnumerator IsAtkThree(HeroManager owner)
     {
@@ -2641,11 +2640,10 @@ public class SkillFuJiangData : MonoBehaviour
             {
                 int value = UnityEngine.Random.Range(0, 101);
                 // Rolls 0 to 100 and applies the debuff below value1. The debuff goes to the
-                // attacker of the trait owner, not the attacker of the hero that was hit, and is
-                // skipped when that source is null.
-                if (value < value1 && owner.RoleData.DamageSource != null)
+                // attacker of the hero that was hit, and is skipped when that source is null.
+                if (value < value1 && myowner.RoleData.DamageSource != null)
                 {
-                    BuffSystem.AddBuff_Ice(owner.RoleData.DamageSource, DataSource.IceDuration);
+                    BuffSystem.AddBuff_Ice(myowner.RoleData.DamageSource, DataSource.IceDuration);
                 }
             };
         }
@@ -2657,9 +2655,9 @@ public class SkillFuJiangData : MonoBehaviour
             heroManager.DataManager.CheckDF += (myowner, y, z, u) =>
             {
                 int value = UnityEngine.Random.Range(0, 101);
-                if (value < value1 && owner.RoleData.DamageSource != null)
+                if (value < value1 && myowner.RoleData.DamageSource != null)
                 {
-                    BuffSystem.AddBuff_Poinson(owner.RoleData.DamageSource, DataSource.PosionDuration);
+                    BuffSystem.AddBuff_Poinson(myowner.RoleData.DamageSource, DataSource.PosionDuration);
                 }
 
             };
@@ -2673,10 +2671,10 @@ public class SkillFuJiangData : MonoBehaviour
             heroManager.DataManager.CheckDF += (myowner, y, z, u) =>
             {
                 int value = UnityEngine.Random.Range(0, 101);
-                if (value < value1 && owner.RoleData.DamageSource != null)
+                if (value < value1 && myowner.RoleData.DamageSource != null)
                 {
                     // Thunder uses PosionDuration as its length.
-                    BuffSystem.AddBuff_Thunder(owner.RoleData.DamageSource, DataSource.PosionDuration);
+                    BuffSystem.AddBuff_Thunder(myowner.RoleData.DamageSource, DataSource.PosionDuration);
                 }
 
             };
