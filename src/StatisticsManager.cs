@@ -549,6 +549,7 @@ public class StatisticsManager
         {
             return;
         }
+        resetData();
         op_type = getCoin < 0 ? 0 : 1;
         getCoin = Math.Abs(getCoin);
         // The baseline moves only when a report is sent.
@@ -570,7 +571,7 @@ public class StatisticsManager
     }
 
     /// <summary>
-    /// Same rules as LogUserCoin, but it uses Diamond and remain_Gold. It also skips resetData.
+    /// Same rules as LogUserCoin, but it uses Diamond and remain_Gold.
     /// </summary>
     public void LogUserGold()
     {
@@ -579,6 +580,7 @@ public class StatisticsManager
         {
             return;
         }
+        resetData();
         op_type = getGold < 0 ? 0 : 1;
         getGold = Math.Abs(getGold);
         remain_Gold = UIDataManager.Instance.role.RoleInfo.Diamond;
