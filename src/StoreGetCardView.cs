@@ -442,7 +442,7 @@ public class StoreGetCardView : BaseView
             }
 
             // Fills in the skeleton reference from the "Model" child when the prefab lacks it; the
-            // second preview looks for "Mode2" instead.
+            // second preview does the same.
             if (result.GetComponent<HeroManager>().MySkeletonAnimation == null)
             { 
                 result.GetComponent<HeroManager>().MySkeletonAnimation = result.transform.FindChild("Model").GetComponent<SkeletonAnimation>();
@@ -488,7 +488,7 @@ public class StoreGetCardView : BaseView
 
             if (result.GetComponent<HeroManager>().MySkeletonAnimation == null)
             {
-                result.GetComponent<HeroManager>().MySkeletonAnimation = result.transform.FindChild("Mode2").GetComponent<SkeletonAnimation>();
+                result.GetComponent<HeroManager>().MySkeletonAnimation = result.transform.FindChild("Model").GetComponent<SkeletonAnimation>();
             }
             SkeletonDataAsset skda = result.GetComponent<HeroManager>().MySkeletonAnimation.skeletonDataAsset;
             modelAnim1.skeletonDataAsset = skda;
