@@ -203,10 +203,10 @@ public class TargetSelect : MonoBehaviour
     /// </summary>
     public List<HeroManager> HpLowOneMore(Type type, int num = 0) //生命值最低
     {
-        // This is the team's own list, not a copy, so the sort below reorders MyHeros or
-        // CurentEnemyHeros for every other user.
-        List<HeroManager> sourceList = type == Type.owner ? RoleData.Team.MyHeros : 
-            RoleData.Team.CurentEnemyHeros;
+        // This is a copy of the team's list, so the sort below leaves MyHeros and
+        // CurentEnemyHeros in their original order.
+        List<HeroManager> sourceList = new List<HeroManager>(type == Type.owner ? RoleData.Team.MyHeros : 
+            RoleData.Team.CurentEnemyHeros);
 
         // Ascending by Hp. Subtraction is fine while Hp values stay small enough not to overflow.
         sourceList.Sort((x, y) => { return x.RoleData.Hp - y.RoleData.Hp; });
@@ -495,8 +495,8 @@ public class TargetSelect : MonoBehaviour
     }
 
     /// <summary>
-    /// Below 3 heroes this falls back to RandomNum(2), which follows SkillTargetType rather than
-    /// targetType. At exactly 3, the live list is returned.
+    /// Below 3 heroes this falls back to RandomTwo(targetType), which keeps the same side. At
+    /// exactly 3, the live list is returned.
     /// </summary>
     public List<HeroManager> RandomThree(int targetType) //随机3个
     {
@@ -518,7 +518,7 @@ public class TargetSelect : MonoBehaviour
         int count = sourceList.Count;
         if (count < 3)
         {
-            return RandomNum(2); //如果数量不够3个，就随机2个
+            return RandomTwo(targetType); //如果数量不够3个，就随机2个
         }
         if (count == 3)
         {
