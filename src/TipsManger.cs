@@ -67,8 +67,8 @@ public class TipsManger
     }
 
     /// <summary>
-    /// Only the data entry is dropped; the offset stays in tipsPositionPool, so the next
-    /// RegisterTips takes the update branch and does not reattach handlers.
+    /// The data entry and offset are dropped and the handlers detached, so the next
+    /// RegisterTips takes the first-registration branch and reattaches handlers.
     /// </summary>
     public void RemoveTips(GameObject go)
     {
@@ -76,9 +76,10 @@ public class TipsManger
         {
             tipsPool.Remove(go);
         }
-        if (go.GetComponent<MouseDownEvent>() == null)
+        tipsPositionPool.Remove(go);
+        if (go.GetComponent<MouseDownEvent>() != null)
         {
-            Object.Destroy((go.GetComponent<MouseDownEvent>()));
+            Object.DestroyImmediate((go.GetComponent<MouseDownEvent>()));
         }
     }
 

@@ -59,7 +59,9 @@ public class StageTests
             "show");
         Assert.Contains(Stage + "Detial/Title = 大破黄巾", shows[0]);
         Assert.Contains(Stage + "Detial/Tips0/FightAmount = 1915", shows[0]);
-        Assert.Contains("click " + Stage + "Detial/Tips1/Enemy/Sprite1", shows[0]);
+        // The last wave's one enemy shows a tip; the empty slots show none.
+        Assert.Contains("click " + Stage + "Detial/Tips1/Enemy/Sprite0", shows[0]);
+        Assert.DoesNotContain("Enemy/Sprite1", shows[0]);
         Assert.Contains("Detial/Tips3/Detials/Label = 今日剩余副本次数:5", shows[0]);
         Assert.Contains(Box + "Content = 三星通关后才可以扫荡", shows[0]);
         Assert.Contains(Stage + "SaoDangOneTime/Item1/Coin = 600", shows[1]);
