@@ -237,6 +237,15 @@ public class UiSkillManager : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        QuUseSkill = QueueSkill.Count > 0;
+        if (QuUseSkill)
+        {
+            StartCoroutine(QueueUseSkill());
+        }
+    }
+
     private void OnDisable()
     {
         BtnBg.gameObject.SetActive(false);
