@@ -807,6 +807,8 @@ public class UIDataManager
                 }
             }
 
+            // Books that an entry reports at 0 are dropped, even where another entry let them in.
+            tempList.RemoveAll(t => param.RewardKillBooks.Exists(b => b.BookForTalent == t.ForTalent && b.BookCount == 0));
             Instance.role.KillBooks = tempList;
 
             role.KillBooks = Instance.role.KillBooks;

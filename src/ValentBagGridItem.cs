@@ -74,6 +74,8 @@ public class ValentBagGridItem : BaseItem
             iconSprite.alpha = 0f;
           if (label != null)
             label.text = String.Empty;
+          if (count != null)
+            count.text = String.Empty;
         }
     }
 }

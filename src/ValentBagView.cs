@@ -124,6 +124,7 @@ public class ValentBagView : BaseView
                     for (var i = 0; i < UIDataManager.Instance.role.KillBooks.Count; i++)
                     {
                         var kb = UIDataManager.Instance.role.KillBooks[i];
+                        var dropped = false;
                         //修改本地天赋珠数
                         foreach(var rb in list.RewardKillBooks)
                         {
@@ -133,20 +134,19 @@ public class ValentBagView : BaseView
                                 if (rb.BookCount == 0)
                                 {
                                     //表示本地的天赋珠已经用完了，不用放进新的list
-                                    continue;
+                                    dropped = true;
+                                    break;
                                 }
                                 kb.Count = rb.BookCount; 
-                                newKillBook.Add(kb);
-
-                            }
-                            else
-                            {
-                                newKillBook.Add(kb);
 
                             }
 
 
 
+                        }
+                        if (!dropped)
+                        {
+                            newKillBook.Add(kb);
                         }
 
 

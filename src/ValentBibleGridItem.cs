@@ -123,24 +123,24 @@ public class ValentBibleGridItem : BaseItem
                             for (int i = 0; i < UIDataManager.Instance.role.KillBooks.Count; i++)
                             {
                                 var kill = UIDataManager.Instance.role.KillBooks[i];
-                                // A book is added once per reward entry that does not match it, so
-                                // with several reward entries the same book can appear more than
-                                // once.
+                                // A book is added once, unless a matching reward entry reports it
+                                // at zero.
+                                bool dropped = false;
                                 foreach (var killBookConfig in list.RewardKillBooks)
                                 {
                                     if (kill.ForTalent == killBookConfig.BookForTalent)
                                     {
                                         if (killBookConfig.BookCount == 0)
                                         {
-                                            continue;
+                                            dropped = true;
+                                            break;
                                         }
                                         kill.Count = killBookConfig.BookCount;
-                                        killBooks.Add(kill);
                                     }
-                                    else
-                                    {
-                                        killBooks.Add(kill);
-                                    }
+                                }
+                                if (!dropped)
+                                {
+                                    killBooks.Add(kill);
                                 }
                                
                             }

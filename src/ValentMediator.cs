@@ -167,30 +167,31 @@ public class ValentMediator : BaseMediator
                         UIDataManager.Instance.role.Talents = talents.Talents;
                         List<KillBookConfig> list = new List<KillBookConfig>();
                         // Each owned book is checked against every rewarded book. A book is added
-                        // once per non-matching reward entry and skipped only where a matching
-                        // entry has BookCount 0. With 2 reward entries, one matching with count 5,
-                        // the book goes in twice with Count 5.
+                        // once, unless a matching reward entry reports it at BookCount 0.
                         for (int i = 0; i < UIDataManager.Instance.role.KillBooks.Count; i++)
                         {
                             KillBookConfig config = UIDataManager.Instance.role.KillBooks[i];
                             // A missing reward list is replaced with an empty one, so the loop
-                            // below adds nothing and the bag ends up empty.
+                            // below changes no book.
                             if (talents.RewardKillBooks == null)
                             {
                                 talents.RewardKillBooks = new List<KillBookSimpleConfig>();
                             }
+                            bool dropped = false;
                             foreach (KillBookSimpleConfig config2 in talents.RewardKillBooks)
                             {
                                 if (config.ForTalent == config2.BookForTalent)
                                 {
                                     if (config2.BookCount == 0)
                                     {
-                                        continue;
+                                        dropped = true;
+                                        break;
                                     }
                                     config.Count = config2.BookCount;
-                                    list.Add(config);
-                                    continue;
                                 }
+                            }
+                            if (!dropped)
+                            {
                                 list.Add(config);
                             }
                         }
