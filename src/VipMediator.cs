@@ -78,9 +78,9 @@ public class VipMediator : BaseMediator
                 UITool.ShowLoading(false);
                 break;
 
-            // This case name is not among the interests listed above, so it is never delivered
+            // This case name is among the interests listed above, so it is delivered
             // here.
-            case "CLOSE_ATLAS_VIEW":
+            case "CLOSE_VIP_VIEW":
                 CloseView();
                 break;
 
