@@ -131,6 +131,11 @@ public class VipPrivilegesMallView : BaseView
         // Slots are filled in a fixed order (coin, diamond, card, fatigue, exp, fragment, stone),
         // and each present type takes the next free slot.
         RewardForShow newReward = vo;
+        for (int r = 0; r < rewards.Count; r++)
+        {
+            rewards[r].Show(false);
+            rewards[r].content1.alpha = 0;
+        }
         int index = 0;
         bool result = newReward.Coin != 0;
         if (result)
@@ -200,18 +205,18 @@ public class VipPrivilegesMallView : BaseView
         result = newReward.ZhuLingStoneList.Count != 0;
         if (result)
         {
-            // Every stone entry writes to the same slot and uses the first entry's count, so only
-            // the last stone's icon stays.
-            for (int i = 0; i < newReward.ZhuLingStoneList.Count; i++)
+            // Each stone entry takes the next free slot with its own count, while slots are left.
+            for (int i = 0; i < newReward.ZhuLingStoneList.Count && index7 < rewards.Count; i++)
             {
                 string sprtName = newReward.ZhuLingStoneList.Keys.ToList()[i];
                 ZhuLingStoneConfig config = UIDataManager.Instance.GetZhuLingConfig(sprtName);
                 string itemName = "NoteLingSprite" + config._id.ToString();
-                int sprtNum = newReward.ZhuLingStoneList.Values.ToList()[0];
+                int sprtNum = newReward.ZhuLingStoneList.Values.ToList()[i];
                 rewards[index7].SetInfo(itemName, sprtNum, name);
-                rewards[index6].Show(result);
+                rewards[index7].Show(result);
                 rewards[index7].content1.alpha = 1;
                 rewards[index7].content1.spriteName = "wujianglingshi";
+                index7++;
             }
         }
     }
