@@ -55,6 +55,7 @@ public class VipRechargeView : BaseView
         if (source.itemVO == null)
         {
             source.toggleValue = false;
+            UITool.ShowLoading(false);
             return;
         }
         VipReItem itme = source as VipReItem;
