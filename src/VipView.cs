@@ -144,7 +144,7 @@ public class VipView : BasePanel
         roleInfo = UIDataManager.Instance.role.RoleInfo;
         roleVip = UIDataManager.Instance.role.RoleInfo.VIP;
         privilegesMallView.spriteVIP1.alpha = 1f;
-        if (roleInfo.VipGitList[lab-1])
+        if (roleInfo.VipGitList == null || roleInfo.VipGitList[lab-1])
         {
             privilegesMallView.buySprite.color = Color.gray;
         }
