@@ -116,9 +116,10 @@ public class WinShopView : BaseView
                                            orderby pet.MinLevel descending
                                            select pet;
         int count = itemListTemp.Count;
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < GoodsList.Count; i++)
         {
             GoodsList[i].ShopItemType = ShopItemType.WinNum;
+            GoodsList[i].gameObject.SetActive(i < count);
         }
         for (int i = 0; i < count; i++)
         {
@@ -237,10 +238,10 @@ public class WinShopView : BaseView
             // sync to the server ticks.
             DateTime time = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks);
             TimeSpan distance = time - dataServerTime;
-            // Reloads only when the current hour is a restock hour and the last restock came from
-            // an earlier hour. Example: last restock 07:30, now 12:05, so it reloads. Last restock
-            // 12:01, now 12:40, so it does not.
-            if (flashtimes.IndexOf(time.Hour) != -1 && dataServerTime.Hour < time.Hour)
+            // Reloads only when the current hour is a restock hour and the last restock came before
+            // this hour began, on this or an earlier day. Example: last restock 07:30, now 12:05,
+            // so it reloads. Last restock 12:01, now 12:40, so it does not.
+            if (flashtimes.IndexOf(time.Hour) != -1 && dataServerTime < time.Date.AddHours(time.Hour))
             {
                 GetWinShopDic();
             }
