@@ -44,6 +44,7 @@ public class ZhuLingGridItem : BaseItem
         if (vo != null)
         {
             UITool.SetCardIcon("NoteLingSprite" + vo._id, iconSprite);
+            iconSprite.alpha = 1f;
             if (name != null)
             {
                 name.text = vo.Name;
@@ -57,6 +58,11 @@ public class ZhuLingGridItem : BaseItem
           if (toggle != null)
             toggle.enabled = false;
             iconSprite.alpha = 0f;
+            count.text = string.Empty;
+            if (name != null)
+            {
+                name.text = string.Empty;
+            }
         }
     }
 }
