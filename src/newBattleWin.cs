@@ -406,6 +406,8 @@ public class newBattleWin : MonoBehaviour
 
     void OnDisable()
     {
+        // Coroutines stop when disabled, so any running poll ends here.
+        _bWaitForServer = false;
         Clear();
     }
 
@@ -480,8 +482,8 @@ public class newBattleWin : MonoBehaviour
     private bool _bWaitForServer = false;
 
     /// <summary>
-    /// Polls forever until the reply arrives; the flag is never cleared, so later calls on this
-    /// instance never start a new poll.
+    /// Polls until the reply arrives; the flag is cleared when the poll ends, so later calls on
+    /// this instance can start a new poll.
     /// </summary>
     IEnumerator WaitGetServerMs()
     {
@@ -491,6 +493,7 @@ public class newBattleWin : MonoBehaviour
             yield return new WaitForSeconds(1.0f);
             if (GameManager.HasGetServerMs)
             {
+                _bWaitForServer = false;
                 ExitOn();
                 yield break;
             }
