@@ -254,7 +254,7 @@ public class CardItem : MonoBehaviour
     public void Rest()
     {
         Breed.Instance().Get("CardItem").Unspawn(gameObject);
-        if ((MyDragDrop)GetComponent<MyDragDrop>())
+        if (GetComponent<MyDragDrop>())
         {
             GetComponent<MyDragDrop>().enabled = true;
         }

@@ -59,9 +59,9 @@ public class GoodItem : MonoBehaviour
         // The "Hot" badge is moved to a fixed offset and hidden through alpha, so later code can
         // show it by raising alpha without touching layout.
         gameObject.transform.Find("Hot").localPosition = new Vector3(175, 24, 0);
-        hot = (UISprite)gameObject.transform.Find("Hot").GetComponent<UISprite>();
+        hot = gameObject.transform.Find("Hot").GetComponent<UISprite>();
         hot.alpha = 0f;
-        bgIcon = (UISprite)transform.Find("Good_icon_bg").GetComponent<UISprite>();
+        bgIcon = transform.Find("Good_icon_bg").GetComponent<UISprite>();
     }
     #endregion
     #region 点击事件

@@ -189,7 +189,7 @@ public class NeutralMineView : BaseView
 				if (i < count)
 				{
 					HeroConfig heroConfig = list[i];
-					int num2 = (int)heroConfig.lvData[(int)heroConfig.CurrQualityIndex].Quality;
+					int num2 = heroConfig.lvData[heroConfig.CurrQualityIndex].Quality;
 					// First-named cards at quality 4 use the quality-5 image, e.g. quality 4
 					// becomes 5.
 					if (Config.GetIsFirstCardName(heroConfig.Name) && num2 == 4)

@@ -114,7 +114,7 @@ public class NeutralTerritoryView : BaseView
                 }
                 Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
 
-				((UISprite)souce.transform.Find("Sprite").GetComponent<UISprite>()).alpha = 0f;
+				souce.transform.Find("Sprite").GetComponent<UISprite>().alpha = 0f;
 			}, null);
 		}
 		else
@@ -172,7 +172,7 @@ public class NeutralTerritoryView : BaseView
 			if (i < count)
 			{
 				HeroConfig heroConfig = list[i];
-				int num = (int)heroConfig.lvData[(int)heroConfig.CurrQualityIndex].Quality;
+				int num = heroConfig.lvData[heroConfig.CurrQualityIndex].Quality;
 				if (Config.GetIsFirstCardName(heroConfig.Name) && num == 4)
 				{
 					num = 5;
@@ -237,13 +237,13 @@ public class NeutralTerritoryView : BaseView
                             num2 += neutralFiefInfo.Production * minuteSpan / 60;
                             break;
                     }
-                    ((UISprite)this.items[i].transform.Find("Sprite").GetComponent<UISprite>()).alpha = ((minuteSpan >= 3) ? 1 : 0);
+                    this.items[i].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= 3) ? 1 : 0);
                 }
             }
             else
             {
                 this.items[i].transform.Find("Label").GetComponent<UILabel>().text = "无人占领";
-                ((UISprite)this.items[i].transform.Find("Sprite").GetComponent<UISprite>()).alpha = 0f;
+                this.items[i].transform.Find("Sprite").GetComponent<UISprite>().alpha = 0f;
             }
             TimerMgr.Instance.RemoveCallBack(new TimerMgr.OnTimeUp(this.GetTimerHander), TimerMgr.RepeatType.OneSecond);
         }
@@ -286,7 +286,7 @@ public class NeutralTerritoryView : BaseView
                     DateTime currTime = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
                     int minuteSpan = TimeTool.TimeDiff(currTime, current.HarvestTime.ToLocalTime(), "m");
 
-                ((UISprite)this.items[num - 1].transform.Find("Sprite").GetComponent<UISprite>()).alpha = ((minuteSpan >= 3) ? 1 : 0);
+                this.items[num - 1].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= 3) ? 1 : 0);
                 break;
 			}
 		}

@@ -201,14 +201,14 @@ public class PlunderView : BaseView
 				this.itemGamObject[i].SetActive(true);
 				HeroConfig heroConfig = list[i];
                 
-                int num2 = (int)heroConfig.lvData[(int)heroConfig.CurrQualityIndex].Quality;
+                int num2 = heroConfig.lvData[heroConfig.CurrQualityIndex].Quality;
 				if (Config.GetIsFirstCardName(heroConfig.Name) && num2 == 4)
 				{
 					num2 = 5;
 				}
 				string text = "C" + heroConfig.CardId.ToString() + DataSource.GetImageInfo(num2);
 				this.ItemIcons[i].spriteName = text;
-                int num3 = (int)heroConfig.lvData[(int)heroConfig.CurrQualityIndex].Quality;
+                int num3 = heroConfig.lvData[heroConfig.CurrQualityIndex].Quality;
                 // Two quality steps per star: e.g. quality 5 gives 3 stars, quality 4 gives 2
                 // stars with the next slot drawn as a half star.
                 int num4 = (num3 + 1) / 2;
