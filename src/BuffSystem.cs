@@ -607,32 +607,27 @@ public class BuffSystem : MonoBehaviour
 	#region [检查是否获得过 Debuff]
 	private static bool CheckHasDeBuff(HeroManager target)
 	{
-		bool debuff = target.RoleData.HasDebuff;
-		return debuff;
+		return target.RoleData.HasDebuff;
 	}
 
 	private static bool CheckHasDeBuff_Ice(HeroManager target)
 	{
-		bool dibuffIce = target.RoleData.HasDebuffIce;
-		return dibuffIce;
+		return target.RoleData.HasDebuffIce;
 	}
 
 	private static bool CheckHasDeBuff_Fire(HeroManager target)
 	{
-		bool dibuffIce = target.RoleData.HasDebuffFire;
-		return dibuffIce;
+		return target.RoleData.HasDebuffFire;
 	}
 
 	private static bool CheckHasDeBuff_Thunder(HeroManager target)
 	{
-		bool dibuffIce = target.RoleData.HasDebuffThnder;
-		return dibuffIce;
+		return target.RoleData.HasDebuffThnder;
 	}
 
 	private static bool CheckHasDeBuff_Poison(HeroManager target)
 	{
-		bool dibuffIce = target.RoleData.HasDebuffPoinson;
-		return dibuffIce;
+		return target.RoleData.HasDebuffPoinson;
 	}
 	#endregion
 

@@ -108,8 +108,7 @@ public class ChallengeRankView : BaseView
 
 	BaseItem CreateItem(GameObject itemGO, object itemVO)
 	{
-		ChallengeRankItem detailUiFriendInformation = new ChallengeRankItem(itemGO);
-		return detailUiFriendInformation;
+		return new ChallengeRankItem(itemGO);
 	}
 
     void OnClickItem(BaseItem source)
