@@ -177,7 +177,7 @@ public class NewPataDupItemView : BaseView
             // For example, MaxFloorNum 12 gives tier 2, and the group starting at index 10 is tier
             // 2 as well.
             int curMaxTierNum = UIDataManager.Instance.role.RoleInfo.MaxFloorNum / 5;
-            int dddd = NewPataDupView.pataAllData.IndexOf(vo[0]) / 5;
+            int tierNum = NewPataDupView.pataAllData.IndexOf(vo[0]) / 5;
             bool tili = true;
             foreach (var item in vo)
             {
@@ -188,10 +188,10 @@ public class NewPataDupItemView : BaseView
             
             // Lower tiers count as finished only once some floor's attempts reach zero; a lower
             // tier with attempts left stays OK, and the current tier is always OK.
-            if (dddd < curMaxTierNum && !tili)
+            if (tierNum < curMaxTierNum && !tili)
             {
                 changeType = ChannelTab.FINISH;
-            }else if(dddd > curMaxTierNum)
+            }else if(tierNum > curMaxTierNum)
             {
                 changeType = ChannelTab.NOT;
             }else 
