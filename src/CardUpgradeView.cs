@@ -242,8 +242,7 @@ public class CardUpgradeView : BaseView {
                 }
                 autoMaterialConfigs.Add(config);
             }
-            // Five matches metarial_MAX, the number of material slots.
-            if (autoMaterialConfigs.Count == 5) {
+            if (autoMaterialConfigs.Count == metarial_MAX) {
                 break;
             }
         }

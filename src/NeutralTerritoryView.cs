@@ -46,7 +46,7 @@ public class NeutralTerritoryView : BaseView
 		this.lab2 = base.mTrans.Find("Yield/Label_2").GetComponent<UILabel>();
 		this.item6 = base.mTrans.Find("Sections/itemNeutral").gameObject;
 
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < TotalItem; i++)
 		{
 			this.items.Add(base.mTrans.Find("Sections/item" + i).gameObject);
 			MouseClickEvent.Get(base.mTrans.Find("Sections/item" + i).gameObject).onClick = new MouseClickEvent.MouseClick(this.ItemClick);
@@ -84,7 +84,7 @@ public class NeutralTerritoryView : BaseView
 
         // Only the holder's own territory, at least 3 minutes after the last harvest, triggers a
         // harvest; any other click opens the detail panel.
-        if (countyFiefInfo.PlayerId == UIDataManager.Instance.role._id && minuteSpan >= 3)
+        if (countyFiefInfo.PlayerId == UIDataManager.Instance.role._id && minuteSpan >= GetSpan)
 		{
 			UITool.ShowLoading(true, true);
 			Cmds1.HandleCounryFiefHarvest(num, delegate (HarvestConfig data)
@@ -209,7 +209,7 @@ public class NeutralTerritoryView : BaseView
         int num = 0;
         int num2 = 0;
         int num3 = 0;
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < TotalItem; i++)
         {
             // Territories are keyed 1 to 6; slots past the dictionary count are shown as unheld.
             if (i < config.CountyFiefInfoDic.Count && !string.IsNullOrEmpty(config.CountyFiefInfoDic[i + 1].PlayerId))
@@ -237,7 +237,7 @@ public class NeutralTerritoryView : BaseView
                             num2 += neutralFiefInfo.Production * minuteSpan / 60;
                             break;
                     }
-                    this.items[i].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= 3) ? 1 : 0);
+                    this.items[i].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= GetSpan) ? 1 : 0);
                 }
             }
             else
@@ -286,7 +286,7 @@ public class NeutralTerritoryView : BaseView
                     DateTime currTime = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
                     int minuteSpan = TimeTool.TimeDiff(currTime, current.HarvestTime.ToLocalTime(), "m");
 
-                this.items[num - 1].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= 3) ? 1 : 0);
+                this.items[num - 1].transform.Find("Sprite").GetComponent<UISprite>().alpha = ((minuteSpan >= GetSpan) ? 1 : 0);
                 break;
 			}
 		}

@@ -114,7 +114,7 @@ public class newChapterView : BaseView
     /// </summary>
     public void ReSetStar(int chapter = 0)
     {
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < sectionMax; i++)
         {
             for (int j = 0; j < 3; j++)
             {
