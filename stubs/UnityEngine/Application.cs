@@ -47,7 +47,7 @@ namespace UnityEngine
         public static bool isEditor { get { return true; } }
         public static bool isPlaying { get { return true; } }
 
-        /// <summary>Not on a LAN (see DESIGN.md, "Checks that stay in force").</summary>
+        /// <summary>Carrier data, not a LAN, so the start-up resource update (StartupCommand) does not run.</summary>
         public static NetworkReachability internetReachability
         {
             get { return NetworkReachability.ReachableViaCarrierDataNetwork; }
