@@ -50,7 +50,7 @@ public class ArenaTests
     public void RevengeOnALostRecordFightsThatRival()
     {
         const string Again = "click " + Arena + "Record/Panel/Grid/r2004/Button_Again";
-        string[] shows = GameRun.Play("b9", BattleTests.Fresh("b9", "click MainScene/Btn3",
+        string[] shows = GameRun.Play("revenge", BattleTests.Fresh("revenge", "click MainScene/Btn3",
             "click " + Main + "MyRoleInfo/Btns/Button_Record", Again, "show", Buy, Confirm, "click " + Main + "MyRoleInfo/Btns/Button_Record", Again,
             "wait 2", "show", "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton2", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
@@ -73,7 +73,7 @@ public class ArenaTests
     [Fact]
     public void ChallengeNeedsAttemptsThenAWonFightRaisesTheRank()
     {
-        string[] shows = GameRun.Play("b7", BattleTests.Fresh("b7", "click MainScene/Btn3", "click " + Main + "Challenge/Role(Clone)#2/Button_Challenge", "show", Confirm, Buy, Confirm,
+        string[] shows = GameRun.Play("challenge", BattleTests.Fresh("challenge", "click MainScene/Btn3", "click " + Main + "Challenge/Role(Clone)#2/Button_Challenge", "show", Confirm, Buy, Confirm,
             "click " + Main + "Challenge/Role(Clone)#3/Button_Challenge", "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "click " + P + "Embattle/Trigger_Commit", "wait 60", "show", "click " + Win + "ExitButton4", "wait 5", "show")).Split("\n--\n");
         Assert.Contains("MsgBox/Content = 剩余挑战次数为0", shows[0]);
@@ -93,7 +93,7 @@ public class ArenaTests
     public void AfterAWonFightTheRoleKeepsItsFragmentsAndItsCreationDay()
     {
         const string Menu = "click Camera/BottomRightAnchor/MainMenu/X_panel/MoveRoot/DiZuo/Menu/";
-        string[] shows = GameRun.Play("b8", BattleTests.Fresh("b8", "click MainScene/Btn3", Buy, Confirm, "click " + Main + "Challenge/Role(Clone)#3/Button_Challenge",
+        string[] shows = GameRun.Play("arenawin", BattleTests.Fresh("arenawin", "click MainScene/Btn3", Buy, Confirm, "click " + Main + "Challenge/Role(Clone)#3/Button_Challenge",
             "click " + P + "Embattle/Trigger_Row2", "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "click " + P + "Embattle/Trigger_Commit",
             "wait 60", "click " + Win + "ExitButton4", "wait 5", "click " + P + "Challenge/Btn_Close", Menu + "Item0", "click " + P + "Charactar/TabBtns/PartCard",
             "show", "click " + P + "Charactar/Btn_Close", Menu + "Item2", "click " + P + "NewActivity/Panel/item_qiri/Btn_qiri", "show",

@@ -44,7 +44,7 @@ public class BattleTests
     [Fact]
     public void StageFightWonByArrangedTeamShowsRewardsThenMap()
     {
-        string output = GameRun.Play("b1win", ToFormation("b1win",
+        string output = GameRun.Play("stagewin", ToFormation("stagewin",
             "click " + P + "Embattle/Trigger_Row2",
             "click " + P + "BagSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "show",
@@ -75,7 +75,7 @@ public class BattleTests
     public void StageFightLostAloneShowsFailPanel()
     {
         // Stage 1-3, whose last wave is a level-10 赵云.
-        string output = GameRun.Play("b1loss", ToFormationOf("item2", "b1loss",
+        string output = GameRun.Play("stageloss", ToFormationOf("item2", "stageloss",
             "click " + P + "Embattle/Trigger_Commit",
             "wait 60",
             "show"));
@@ -87,7 +87,7 @@ public class BattleTests
     [Fact]
     public void PauseMenuResumesAndLeavesTheFight()
     {
-        string output = GameRun.Play("b2", ToFormation("b2",
+        string output = GameRun.Play("pause", ToFormation("pause",
             "click " + P + "Embattle/Trigger_Commit",
             "type FightUI/PlotManagerCom/SpeedControl 0.5",
             "wait 8",
@@ -115,7 +115,7 @@ public class BattleTests
     {
         // 关羽 alone in the third stage, his skill tapped every 2 s of play.
         string[] taps = Enumerable.Repeat(new[] { "click FightUI/UiSkillManager/Seat0", "wait 1" }, 10).SelectMany(tap => tap).ToArray();
-        string output = GameRun.Play("b2skill", ToFormationOf("item2", "b2skill", taps.Prepend("click " + P + "Embattle/Trigger_Commit").ToArray()));
+        string output = GameRun.Play("skill", ToFormationOf("item2", "skill", taps.Prepend("click " + P + "Embattle/Trigger_Commit").ToArray()));
         Assert.Contains("Error: UseSkill", output);
         // His leader skill and trait have their handlers; only the stage's five enemies, which carry no trait, have none.
         Assert.DoesNotContain("统帅空空空", output);
@@ -138,7 +138,7 @@ public class BattleTests
     [Fact]
     public void HelperChosenFromListThenFormation()
     {
-        string output = GameRun.Play("t1", ToFormation("t1",
+        string output = GameRun.Play("helper", ToFormation("helper",
             "click " + P + "AidSelect/ClipView/Panel/ItemRoot/Item(Clone)",
             "show",
             "click " + P + "AidSelect/Btn_Confirm",
@@ -172,7 +172,7 @@ public class BattleTests
     [Fact]
     public void ArenaDefenceTeamSetOnFormationShowsOnArena()
     {
-        string[] shows = GameRun.Play("t3", Fresh("t3", DefenceThenLimitFormation)).Split("\n--\n");
+        string[] shows = GameRun.Play("defence", Fresh("defence", DefenceThenLimitFormation)).Split("\n--\n");
         string defend = "label " + P + "Challenge/Center/MainView/Defend/Cards/DefendCardPrefab";
         Assert.Contains(defend + "0/Label = 关羽", shows[0]);
         Assert.Contains(defend + "1/Label = 赵云", shows[0]);
@@ -192,7 +192,7 @@ public class BattleTests
     [Fact]
     public void TeamSlotSwitchedOnFormationShowsAndFightsItsCards()
     {
-        string output = GameRun.Play("t5", Fresh("t5", DefenceThenLimitFormation.Concat(new[]
+        string output = GameRun.Play("teamslot", Fresh("teamslot", DefenceThenLimitFormation.Concat(new[]
         {
             "click " + P + "Embattle/TeamSelect",
             "show",
@@ -214,7 +214,7 @@ public class BattleTests
     [Fact]
     public void TowerFightClimbsFiveFloorsToRewards()
     {
-        string output = GameRun.Play("b4", Fresh("b4",
+        string output = GameRun.Play("tower", Fresh("tower",
             "click MainScene/Btn6",
             "click " + P + "Dup/Tab/NewPataDup/Btns/ChongzhiBtn",
             "click " + P + "MsgBox/Btn_Confirm",
@@ -245,7 +245,7 @@ public class BattleTests
     [Fact]
     public void LimitedDungeonFightWonShowsItsRewards()
     {
-        string output = GameRun.Play("b3", Fresh("b3",
+        string output = GameRun.Play("limited", Fresh("limited",
             "click MainScene/Btn10",
             "click " + P + "Dup/Tab/NewLimitDup/Panel/item1/Btn",
             "click " + P + "Dup/Tab/LimitDupLvChoice/Panel/item1/Button",

@@ -8,7 +8,7 @@ public class BossTests
     [Fact]
     public void HuntListsBossesKeepsToThreeAttacksAndFightsTheOtherForItsRewards()
     {
-        string[] shows = GameRun.Play("b5", BattleTests.Fresh("b5", new[]
+        string[] shows = GameRun.Play("boss", BattleTests.Fresh("boss", new[]
         {
             "click Camera/CenterAnchor/MainUI/Btns_Right/Boss",
             "show",

@@ -29,7 +29,7 @@ public class HelperFriendTests
     [Fact]
     public void StrangerHelperAskedToBeFriendAfterWonFight()
     {
-        string[] shows = FightWithHelper("fr6", "Item(Clone)#2");
+        string[] shows = FightWithHelper("stranger", "Item(Clone)#2");
         Assert.Contains("Item(Clone)#2/Label_Name = 周瑜", shows[0]);
         Assert.Contains("Item(Clone)#2/Label_Guild = 陌生", shows[0]);
         Assert.Contains("label FightUI/newBattleWin/CoinNum = 600", shows[1]);
@@ -39,7 +39,7 @@ public class HelperFriendTests
     [Fact]
     public void FriendHelperIsNotAskedAgain()
     {
-        string[] shows = FightWithHelper("fr6b", "Item(Clone)");
+        string[] shows = FightWithHelper("friend", "Item(Clone)");
         Assert.Contains("Item(Clone)/Label_Guild = 好友", shows[0]);
         Assert.Contains("label FightUI/newBattleWin/CoinNum = 600", shows[1]);
         Assert.DoesNotContain("你已请求加", shows[1]);

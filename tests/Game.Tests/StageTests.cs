@@ -237,7 +237,7 @@ public class StageTests
     public void BerserkDungeonFightTakesItsOwnAttempt()
     {
         bool weekday = DateTime.UtcNow.DayOfWeek != DayOfWeek.Saturday && DateTime.UtcNow.DayOfWeek != DayOfWeek.Sunday;
-        string[] shows = GameRun.Play("s12", BattleTests.Fresh("s12", "click MainScene/Btn10", "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item1/Button",
+        string[] shows = GameRun.Play("berserk", BattleTests.Fresh("berserk", "click MainScene/Btn10", "click " + Limited + "item2/Btn", "click " + Choice + "Panel/item1/Button",
             "click " + Stage + "Detial/Tips4/Enter", "click Camera/CenterAnchor/AidSelect/Btn_Cancel", "click Camera/CenterAnchor/Embattle/Trigger_Row2",
             "click Camera/CenterAnchor/BagSelect/ClipView/Panel/ItemRoot/Item(Clone)", "click Camera/CenterAnchor/Embattle/Trigger_Commit", "wait 90",
             "click FightUI/newBattleWin/ExitBotton", "wait 5", "click " + Limited + "item1/Btn", "show", "click " + Choice + "Button_Close", "click " + Limited + "item2/Btn", "show")).Split("\n--\n");
