@@ -91,6 +91,7 @@ public class TaskMediator : BaseMediator
     protected override void AddEvent()
     {
         this.view.onClickBtn = OnClickBtn;
+        this.view.SetTaskItemClickCallback(OnClickTaskItem);
     }
 
     private void OnClickBtn(string btnName)

@@ -49,6 +49,13 @@ public class TaskTests
     }
 
     [Fact]
+    public void PressingATaskInProgressGoesToItsTarget()
+    {
+        string output = Play("click " + Main + "#4", "wait 2", "show")[0];
+        Assert.Contains("click Camera/CenterAnchor/Battle/Btn_Close", output);
+    }
+
+    [Fact]
     public void AnotherRolesStageTaskGoesToTheMap()
     {
         // The veteran's stage task names its stage (Premisest) as the tester's does.
