@@ -765,10 +765,10 @@ public class UIDataManager
         {
             foreach (KillBookSimpleConfig killBookConfig in param.RewardKillBooks)
             {
-                // A book with no entry or a zero count is first added from the KillBookList
-                // template. GetKillBookConfig needs InitKillBookList to have run.
-                if (Instance.role.KillBooks.Find(c => c.ForTalent == killBookConfig.BookForTalent) == null 
-                    || Instance.role.KillBooks.Find(c => c.ForTalent == killBookConfig.BookForTalent).Count <= 0)
+                // A book with no entry is first added from the KillBookList template; an entry at
+                // a zero count is kept and takes the new count below. GetKillBookConfig needs
+                // InitKillBookList to have run.
+                if (Instance.role.KillBooks.Find(c => c.ForTalent == killBookConfig.BookForTalent) == null)
                 {
                     Instance.role.KillBooks.Add(Instance.GetKillBookConfig(killBookConfig.BookForTalent));
                 }
@@ -893,29 +893,25 @@ public class UIDataManager
         });
     }
 
-    private List<Action<int>> levelStarCallback = new List<Action<int>>();
     private List<Action<List<int>>> mapStarCallback = new List<Action<List<int>>>();
+    private List<int> mapStarChapter = new List<int>();
 
     public void GetLevelStar(int chapter, int section, Action<int> callback)
     {
-        // Callbacks pile up until GetChapterStar answers, then all of them get this call's section
-        // value and the queue is emptied.
-        levelStarCallback.Add(callback);
+        // GetChapterStar queues each call, so every callback gets its own section's value.
         GetChapterStar(chapter, (list) =>
         {
-            for (int i = 0, length = levelStarCallback.Count; i < length; i++)
-            {
-                levelStarCallback[i](list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
-            }
-            levelStarCallback.Clear();
+            callback(list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
         });
     }
 
     public void GetChapterStar(int chapter, Action<List<int>> callback)
     {
-        // Callbacks are queued while the first request is in flight. isLoadingMapStar keeps it to
-        // a single GetMapStarList call, and every queued callback runs when it returns.
+        // Callbacks are queued with their chapters while the first request is in flight.
+        // isLoadingMapStar keeps it to a single GetMapStarList call, and every queued callback gets
+        // its own chapter's list when it returns.
         mapStarCallback.Add(callback);
+        mapStarChapter.Add(chapter);
         if (_stageClearRecord == null)
         {
             if (isLoadingMapStar)
@@ -928,26 +924,27 @@ public class UIDataManager
             {
                 isLoadingMapStar = false;
                 _stageClearRecord = param;
-                // Each chapter caches 8 section star counts the first time it is asked for.
-                // SetLevelStar edits this same list in place, so the cache follows later star
-                // updates.
-                if (!starAmountDic.ContainsKey(chapter))
+                for (int j = 0, length = mapStarCallback.Count; j < length; j++)
                 {
-                    List<int> tempList = new List<int>();
-                    // Sections are 1-based in the record and 0-based in the list: section 3 is
-                    // index 2.
-                    for (int i = 0; i < 8; i++)
+                    int queuedChapter = mapStarChapter[j];
+                    // Each chapter caches 8 section star counts the first time it is asked for.
+                    // SetLevelStar edits this same list in place, so the cache follows later star
+                    // updates.
+                    if (!starAmountDic.ContainsKey(queuedChapter))
                     {
-                        tempList.Add(_stageClearRecord.GetStarByCS(chapter, i + 1));
+                        List<int> tempList = new List<int>();
+                        // Sections are 1-based in the record and 0-based in the list: section 3 is
+                        // index 2.
+                        for (int i = 0; i < 8; i++)
+                        {
+                            tempList.Add(_stageClearRecord.GetStarByCS(queuedChapter, i + 1));
+                        }
+                        starAmountDic.Add(queuedChapter, tempList);
                     }
-                    starAmountDic.Add(chapter, tempList);
-                }
-
-                for (int i = 0, length = mapStarCallback.Count; i < length; i++)
-                {
-                    mapStarCallback[i](starAmountDic[chapter]);
+                    mapStarCallback[j](starAmountDic[queuedChapter]);
                 }
                 mapStarCallback.Clear();
+                mapStarChapter.Clear();
             });
         }
         else
@@ -966,6 +963,7 @@ public class UIDataManager
                 mapStarCallback[i](starAmountDic[chapter]);
             }
             mapStarCallback.Clear();
+            mapStarChapter.Clear();
         }
     }
 
@@ -973,7 +971,7 @@ public class UIDataManager
 
     public bool IsBagOverflow()
     {
-        return role.RoleInfo.MaxBag >= Bag.Count;
+        return Bag.Count > role.RoleInfo.MaxBag;
     }
 
     private Dictionary<string, ZhenConfig> stageInfoDic;
