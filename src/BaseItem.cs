@@ -28,13 +28,12 @@ public class BaseItem : BaseView
         get { return _LocalPos; }
         set
         {
-            // Writes only when the position differs, so _LocalPos can lag if the transform is
-            // moved elsewhere.
+            // Moves the transform only when the position differs; _LocalPos always keeps the value.
             if (value != mTrans.localPosition)
             {
                 mTrans.localPosition = value;
-                _LocalPos = value;
             }
+            _LocalPos = value;
         }
     }
 

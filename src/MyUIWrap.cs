@@ -197,13 +197,13 @@ public class MyUIWrap : MonoBehaviour {
         float dis = v.x - cPos.x;
         if (dis < -halfWidth) {
           v.x += itemWidth;
-          index -= itemMax;
+          index += itemMax;
           // The widget's new position comes from its new index in UpdateItem. The shifted v is not
           // applied.
           UpdateItem(item, index);
         } else if (dis > halfWidth) {
           v.x -= itemWidth;
-          index += itemMax;
+          index -= itemMax;
           UpdateItem(item, index);
         } else {
 					NGUITools.SetActive(item.cachedGO, index >= 0 && index < max, false);
