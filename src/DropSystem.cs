@@ -25,7 +25,8 @@ public class DropSystem : MonoBehaviour
     public void Drop(Transform tr)
     {
         GameObject obj = Breed.Instance().Get("DropCard").Spawn(tr.position, Quaternion.Euler(Vector3.zero), Team, false);
-        // Animation needs the target given by DropCard.Setup, which is not called here.
+        // The card starts its flight at the given transform.
+        obj.GetComponent<DropCard>().Setup(tr.gameObject);
         obj.GetComponent<DropCard>().Animation();
     }
 
