@@ -143,7 +143,7 @@ public class CardEvolveView : BaseView
         // and level 10 give 150.
         currHp.text = "生命：" +( currLevelData.Hp_Max + mainVO.Level * currLevelData.Hp_MaxDelta).ToString();
         currATK.text ="攻击：" + ( currLevelData.ATK + mainVO.Level * currLevelData.ATKDelta ).ToString();
-        currSkill.text = "特性技： Lv." + (mainVO.SkillCaptain != null ? mainVO.SkillCaptain.LevelData[currLevelData.Quality].Level.ToString() : string.Empty);
+        currSkill.text = "特性技： Lv." + (mainVO.SkillVice != null ? mainVO.SkillVice.LevelData[currLevelData.Quality].Level.ToString() : string.Empty);
         currSkill2.text = "统帅技： Lv." + (mainVO.SkillCaptain != null ? mainVO.SkillCaptain.LevelData[currLevelData.Quality].Level.ToString() : string.Empty);
 
         // Next stats clamp to the last entry, so at top quality the next column repeats the
@@ -151,7 +151,7 @@ public class CardEvolveView : BaseView
         var nextLevelData = mainVO.lvData[Mathf.Clamp(mainVO.CurrQualityIndex + 1, 0, mainVO.lvData.Count - 1)];
         nextHp.text ="生命：" + (nextLevelData.Hp_Max + mainVO.Level * nextLevelData.Hp_MaxDelta).ToString();
         nextATK.text = "攻击：" + (nextLevelData.ATK + mainVO.Level * nextLevelData.ATKDelta).ToString();
-        nextSkill.text = "特性技： Lv." + (mainVO.SkillCaptain != null ? mainVO.SkillCaptain.LevelData[nextLevelData.Quality].Level.ToString() : string.Empty);
+        nextSkill.text = "特性技： Lv." + (mainVO.SkillVice != null ? mainVO.SkillVice.LevelData[nextLevelData.Quality].Level.ToString() : string.Empty);
         nextSkill2.text = "统帅技： Lv." + (mainVO.SkillCaptain != null ? mainVO.SkillCaptain.LevelData[nextLevelData.Quality].Level.ToString() : string.Empty);
 
 
