@@ -163,19 +163,6 @@ namespace Assets.Scripts.UI
                     rewardItems[num].transform.Find("Icon").GetComponent<UISprite>().spriteName = "NoteLingSprite" + zStone._id; ;
                     num++;
                 }
-                // Skill books are checked twice, so a pack with skill books uses two slots for
-                // them; with five slots, a pack that has every reward kind runs past the list and
-                // throws.
-                if (data.Killbook.Count > 0)
-                {
-                    rewardItems[num].SetActive(true);
-                    rewardItems[num].transform.Find("Type").GetComponent<UISprite>().alpha = 0;
-                    string name = data.Killbook.Keys.ToList()[0];
-                    int count = data.Killbook.Values.ToList()[0];
-                    KillBookConfig killBookConfig = UIDataManager.Instance.GetKillBookConfig(name);
-                    rewardItems[num].transform.Find("Icon").GetComponent<UISprite>().spriteName = "T" + killBookConfig._id; ;
-                    num++;
-                }
                 // Hides every slot after the last one filled, so slots left over from an earlier
                 // VO do not stay visible.
                 for (int i = num; i < rewardItems.Count; i++)
