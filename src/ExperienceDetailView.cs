@@ -124,7 +124,7 @@ public class ExperienceDetailView : BaseView {
                 var quality = herolist[i].lvData[herolist[i].CurrQualityIndex].Quality;
                 var items = ItemStarts[i];
                 // Two quality steps make one star: quality 5 gives 3 full stars, quality 4 gives
-                // one full and one half star.
+                // two full and one half star.
                 int curQ1 = (quality + 1) / 2;
                 if (items != null) {
                     // The first star is always full, so quality 0 still shows one star.
